@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 using Photon;
+using bsp;
 using TimeTypes = System.DateTime;
 using DeltaTimer = System.Diagnostics.Stopwatch;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using System;
 using System.Linq;
-using PhotonNetworkAPI;
 
 using static ext;
 using static Base;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using KeyAction = Player.KeyAction;
 
 [Serializable]
 public class Input2 : bs

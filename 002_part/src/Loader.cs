@@ -1,8 +1,6 @@
-using AntiCheat;
 using bsp;
 using CodeStage.AntiCheat.ObscuredTypes;
 using ExitGames.Client.Photon;
-using MeshExtension;
 using System;
 using System.Collections;
 using System.Collections.Generic;

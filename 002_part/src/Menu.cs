@@ -1,5 +1,3 @@
-using Enums;
-using MyDebugger;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,8 +6,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WebApplication4;
 using static bs;
-using static bs._Loader;
-using static bs._VoiceReader;
 using static bs.Proxy<WebApplication4.IController>;
 using static bsNetwork;
 using static GuiClasses;

@@ -11,6 +11,7 @@ public class Team
     /// </summary>
     public static Team[] teams = new Team[teamStrings.Length].Fill(i => new Team {team = (TeamEnum)i});
     public int score;
+    public static Team Both = new Team();
 
     public int id
     {

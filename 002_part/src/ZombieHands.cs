@@ -1,6 +1,4 @@
 using Photon;
-using Default;
-using Layout;
 using UnityEngine;
 
 public class ZombieHands : Knife

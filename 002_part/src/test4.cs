@@ -2,10 +2,9 @@ using System.Diagnostics;
 using UnityEngine;
 using Photon;
 using Debug = UnityEngine.Debug;
-using Default;
 
 
-public class Test4 : MonoBehaviour
+public class Test4 : UnityEngine.MonoBehaviour
 {
     void Start()
     {

@@ -1,0 +1,5 @@
+public enum AccessLevel
+{
+    Dev = 0,
+    Public = 1,
+}

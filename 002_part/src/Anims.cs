@@ -1,0 +1,4 @@
+public enum Anims
+{
+    fly = 0,
+}

@@ -1,0 +1,4 @@
+public class Armor : GunBase
+{
+    public float life;
+}

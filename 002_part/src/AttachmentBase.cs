@@ -1,0 +1,5 @@
+public class AttachmentBase : GunBase
+{
+    public AttachmentType attachmentType;
+    public WeaponType[] weaponTypes;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BombPlace
+{
+    public Bounds bounds;
+}

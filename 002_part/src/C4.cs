@@ -1,0 +1,3 @@
+public class C4 : GunBase
+{
+}

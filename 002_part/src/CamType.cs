@@ -1,0 +1,7 @@
+using BattleRoyale;
+
+public enum CamType
+{
+    FPS = 0,
+    Vehicle = 1,
+}

@@ -1,0 +1,5 @@
+public class Cast
+{
+    public float time;
+    public Medkit medkit;
+}

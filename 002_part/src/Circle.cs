@@ -1,0 +1,4 @@
+public class Circle
+{
+    public float radius;
+}

@@ -1,0 +1,6 @@
+public class Device
+{
+    public int minVer;
+    public string fileSite;
+    public string updateFile;
+}

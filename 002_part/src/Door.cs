@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Door : ItemBase
+{
+    public bool teleport;
+    public string target;
+    public string targetName;
+    public Vector3 move;
+    public Vector3 rotate;
+}

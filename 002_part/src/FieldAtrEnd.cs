@@ -1,0 +1,9 @@
+using System;
+
+public class FieldAtrEnd : System.Attribute
+{
+    public FieldAtrEnd()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class FieldAtrStart : FieldAtr
+{
+    public FieldAtrStart()
+    {
+        throw new NotImplementedException();
+    }
+}

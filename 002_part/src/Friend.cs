@@ -1,0 +1,6 @@
+public class Friend
+{
+    public FriendInfo frinendInfo;
+    public int id;
+    public string name;
+}

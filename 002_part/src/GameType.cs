@@ -1,0 +1,4 @@
+public enum GameType
+{
+    Custom = 0,
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Hands : bs
+{
+    public List<Renderer> renderers;
+}

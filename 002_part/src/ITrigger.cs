@@ -1,0 +1,6 @@
+public interface ITrigger
+{
+    void TriggerEnter(Player pl);
+    void TriggerExit(Player pl);
+    void TriggerStay(Player pl);
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class LevelEditor
+{
+    public ItemBase bombPlacePrefab;
+    public ItemBase doorPrefab;
+    public ItemBase glassPrefab;
+    public ItemBase ladderPrefab;
+    public ItemBase lightPrefab;
+    public ItemBase spawnCtPrefab;
+    public ItemBase spawnTPrefab;
+    public ItemBase sunLightPrefab;
+    public ItemBase wallPrefab;
+    public Transform[] level;
+    public WeaponShop buyZonePrefab;
+}

@@ -1,0 +1,4 @@
+public enum LogTypes
+{
+    Err = 0,
+}

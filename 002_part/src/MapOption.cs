@@ -1,0 +1,7 @@
+using System;
+
+[Flags]
+public enum MapOption
+{
+    NoDetail = 1,
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class Medkit
+{
+    public void UpdateEffect()
+    {
+        throw new NotImplementedException();
+    }
+}

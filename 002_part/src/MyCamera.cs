@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MyCamera
+{
+    public Camera camera;
+}

@@ -1,0 +1,9 @@
+using System;
+
+public static class Patcher
+{
+    public static void EnableMethodLog()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+using WebApplication4;
+
+public partial class PhotonPlayer
+{
+    public float GetKd(GameType gameType)
+    {
+        throw new NotImplementedException();
+    }
+    public void UpdateValues(bool b = true)
+    {
+        throw new NotImplementedException();
+    }
+    public bool mute => throw new NotImplementedException();
+    public GameObject GameObject => throw new NotImplementedException();
+    public Player pl { get; set; }
+    public PlayerStats stats => throw new NotImplementedException();
+    public PlayerStatsHost statsHost => throw new NotImplementedException();
+    public string playerName => throw new NotImplementedException();
+}

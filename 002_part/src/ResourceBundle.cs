@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ResourceBundle : MonoBehaviour
+{
+    public Transform[] roots;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Scope : MonoBehaviour
+{
+    public float scopeFov;
+}

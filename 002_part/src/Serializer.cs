@@ -1,0 +1,17 @@
+using System;
+
+public static class Serializer
+{
+    public static T DeepClone<T>(T obj)
+    {
+        throw new NotImplementedException();
+    }
+    public static void FillObject(string json, object target)
+    {
+        throw new NotImplementedException();
+    }
+    public static void InvokeConstructor()
+    {
+        throw new NotImplementedException();
+    }
+}

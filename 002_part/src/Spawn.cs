@@ -1,0 +1,6 @@
+public class Spawn : ItemBase
+{
+    public float spawnTime;
+    public PosRot spawn;
+    public TeamEnum team;
+}

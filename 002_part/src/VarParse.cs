@@ -1,0 +1,7 @@
+using System;
+using System.Collections.Generic;
+
+public class VarParse
+{
+    public static List<object> varParses => throw new NotImplementedException();
+}

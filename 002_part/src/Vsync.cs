@@ -1,0 +1,4 @@
+public enum Vsync
+{
+    unlimited = 0,
+}

@@ -1,0 +1,4 @@
+public class Wall : ItemBase
+{
+    public bool noColliders;
+}

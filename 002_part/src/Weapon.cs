@@ -1,0 +1,5 @@
+public class Weapon : GunBase
+{
+    public int bullets;
+    public int totalBullets;
+}

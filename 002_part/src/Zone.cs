@@ -1,0 +1,5 @@
+public class Zone : bs
+{
+    public Circle WhiteCircle;
+    public float radius;
+}

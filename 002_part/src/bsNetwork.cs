@@ -1,0 +1,51 @@
+using System;
+
+public class bsNetwork : bs
+{
+    public virtual void Awake()
+    {
+        throw new NotImplementedException();
+    }
+    public virtual void OnDestroy()
+    {
+        throw new NotImplementedException();
+    }
+    public virtual void OnInspectorGUI()
+    {
+        throw new NotImplementedException();
+    }
+    public virtual void OnPlConnected(PhotonPlayer photonPlayer)
+    {
+        throw new NotImplementedException();
+    }
+    public void CallRPC(Action rpc)
+    {
+        throw new NotImplementedException();
+    }
+    public void CallRPC<T1, T2, T3, T4>(Action<T1, T2, T3, T4> rpc, T1 a1, T2 a2, T3 a3, T4 a4)
+    {
+        throw new NotImplementedException();
+    }
+    public void CallRPC<T1, T2, T3>(Action<T1, T2, T3> rpc, T1 a1, T2 a2, T3 a3)
+    {
+        throw new NotImplementedException();
+    }
+    public void CallRPC<T1, T2>(Action<T1, T2> rpc, T1 a1, T2 a2)
+    {
+        throw new NotImplementedException();
+    }
+    public void CallRPC<T1>(Action<T1> rpc, T1 a1)
+    {
+        throw new NotImplementedException();
+    }
+    public void CallRPC2<T1, T2, T3>(Action<T1, T2, T3> rpc, PhotonPlayer target, T1 a1, T2 a2, T3 a3)
+    {
+        throw new NotImplementedException();
+    }
+    public bool IsMine => throw new NotImplementedException();
+    public float messagePing => throw new NotImplementedException();
+    public int viewId { get; set; }
+    public PhotonPlayer owner => throw new NotImplementedException();
+    public PhotonView photonView => throw new NotImplementedException();
+    public static int rpcCount => throw new NotImplementedException();
+}

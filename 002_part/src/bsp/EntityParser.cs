@@ -1,0 +1,12 @@
+using System;
+
+namespace bsp
+{
+    public class EntityParser
+    {
+        public Entity ReadEntity()
+    {
+        throw new NotImplementedException();
+    }
+    }
+}

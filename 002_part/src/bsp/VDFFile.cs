@@ -1,0 +1,12 @@
+using System;
+
+namespace bsp
+{
+    public class VDFFile
+    {
+        public VDFFile()
+    {
+        throw new NotImplementedException();
+    }
+    }
+}

@@ -1,0 +1,80 @@
+// Stand-in for the Unity engine: Input.
+using System;
+
+namespace UnityEngine
+{
+    public class Event
+    {
+        public EventType type { get; set; }
+        public KeyCode keyCode { get; set; }
+    }
+
+    public enum EventType
+    {
+        KeyUp = 5,
+    }
+
+    public static class Input
+    {
+        public static bool GetKey(KeyCode key)
+    {
+        throw new NotImplementedException();
+    }
+        public static bool GetKeyDown(KeyCode key)
+    {
+        throw new NotImplementedException();
+    }
+        public static bool GetKeyUp(KeyCode key)
+    {
+        throw new NotImplementedException();
+    }
+        public static string inputString => throw new NotImplementedException();
+    }
+
+    public enum KeyCode
+    {
+        Backspace = 8,
+        Escape = 27,
+        Space = 32,
+        Alpha1 = 49,
+        A = 97,
+        C = 99,
+        D = 100,
+        E = 101,
+        F = 102,
+        G = 103,
+        H = 104,
+        J = 106,
+        K = 107,
+        M = 109,
+        Q = 113,
+        R = 114,
+        S = 115,
+        T = 116,
+        W = 119,
+        X = 120,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276,
+        F1 = 282,
+        LeftShift = 304,
+        Mouse0 = 323,
+        Mouse1 = 324,
+        Mouse2 = 325,
+        Mouse3 = 326,
+        Mouse4 = 327,
+        Mouse5 = 328,
+    }
+
+    public class TouchScreenKeyboard
+    {
+        public static TouchScreenKeyboard Open(string text)
+    {
+        throw new NotImplementedException();
+    }
+        public bool done => throw new NotImplementedException();
+        public bool wasCanceled => throw new NotImplementedException();
+        public string text { get; set; }
+    }
+}
