@@ -1,172 +1,161 @@
 // Stand-in for the Unity engine: Application.
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text.Json;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Application
 {
-    public static class Application
-    {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+    public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
-        public static event Application.LogCallback logMessageReceived;
-        public static void ExternalCall(string functionName, params object[] args)
+    public static event Application.LogCallback logMessageReceived;
+    internal static void Raise(string c, string s, LogType t) => logMessageReceived?.Invoke(c, s, t);
+    public static void ExternalCall(string functionName, params object[] args)
     {
         throw new NotImplementedException();
     }
-        public static void Quit()
-    {
-        throw new NotImplementedException();
-    }
-        public static bool isEditor => throw new NotImplementedException();
-        public static int targetFrameRate { get; set; }
-        public static string absoluteURL => throw new NotImplementedException();
-        public static string streamingAssetsPath => throw new NotImplementedException();
-    }
+    public static void Quit() => Environment.Exit(0);
+    public static bool isEditor => false;
+    public static int targetFrameRate { get; set; } = -1;
+    public static string absoluteURL => "";
+    public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+}
 
-    public class AsyncOperation
-    {
-    }
+public class AsyncOperation
+{
+}
 
-    public static class Debug
+public static class Debug
+{
+    public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+    public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+    public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+    public static void DrawRay(Vector3 start, Vector3 dir) { }
+    static void Write(LogType t, object m, string st)
     {
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-    {
-        throw new NotImplementedException();
+        var s = m?.ToString() ?? "Null";
+        Engine.log.Add(t + ": " + s + (t == LogType.Exception ? "\n" + st : ""));
+        Application.Raise(s, st, t);
     }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-    {
-        throw new NotImplementedException();
-    }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-    {
-        throw new NotImplementedException();
-    }
-        public static void DrawRay(Vector3 start, Vector3 dir)
-    {
-        throw new NotImplementedException();
-    }
-        public static void Log(object message)
-    {
-        throw new NotImplementedException();
-    }
-        public static void LogError(object message, Object context)
-    {
-        throw new NotImplementedException();
-    }
-        public static void LogError(object message)
-    {
-        throw new NotImplementedException();
-    }
-        public static void LogException(Exception exception)
-    {
-        throw new NotImplementedException();
-    }
-        public static void LogWarning(object message)
-    {
-        throw new NotImplementedException();
-    }
-    }
+    static string Trace => new StackTrace(2, true).ToString();
+    public static void Log(object message) => Write(LogType.Log, message, Trace);
+    public static void LogError(object message, Object context) => Write(LogType.Error, message, Trace);
+    public static void LogError(object message) => Write(LogType.Error, message, Trace);
+    public static void LogException(Exception exception) =>
+        Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
+    public static void LogWarning(object message) => Write(LogType.Warning, message, Trace);
+}
 
-    public enum DeviceType
-    {
-    }
+public enum DeviceType
+{
+    Desktop = 3,
+}
 
-    public enum FullScreenMode
-    {
-        FullScreenWindow = 1,
-    }
+public enum FullScreenMode
+{
+    FullScreenWindow = 1,
+}
 
-    public enum LogType
-    {
-        Error = 0,
-        Log = 3,
-        Exception = 4,
-    }
+public enum LogType
+{
+    Error = 0,
+    Warning = 2,
+    Log = 3,
+    Exception = 4,
+}
 
-    public static class PlayerPrefs
+public static class PlayerPrefs
+{
+    static Dictionary<string, string> d;
+    static string file;
+    static Dictionary<string, string> D
     {
-        public static bool HasKey(string key)
+        get
+        {
+            if (file != Engine.prefsFile)
+            {
+                file = Engine.prefsFile;
+                d = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new();
+            }
+            return d;
+        }
+    }
+    public static bool HasKey(string key) => D.ContainsKey(key);
+    public static int GetInt(string key, int defaultValue) => D.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
+    public static int GetInt(string key) => GetInt(key, 0);
+    public static string GetString(string key) => D.TryGetValue(key, out var v) ? v : "";
+    public static void DeleteAll()
     {
-        throw new NotImplementedException();
+        D.Clear();
+        Save();
     }
-        public static int GetInt(string key, int defaultValue)
+    public static void Save() => File.WriteAllText(Engine.prefsFile, JsonSerializer.Serialize(D));
+    public static void SetInt(string key, int value) => SetString(key, value.ToString());
+    public static void SetString(string key, string value)
     {
-        throw new NotImplementedException();
+        D[key] = value;
+        Save();
     }
-        public static int GetInt(string key)
-    {
-        throw new NotImplementedException();
-    }
-        public static string GetString(string key)
-    {
-        throw new NotImplementedException();
-    }
-        public static void DeleteAll()
-    {
-        throw new NotImplementedException();
-    }
-        public static void Save()
-    {
-        throw new NotImplementedException();
-    }
-        public static void SetInt(string key, int value)
-    {
-        throw new NotImplementedException();
-    }
-        public static void SetString(string key, string value)
-    {
-        throw new NotImplementedException();
-    }
-    }
+}
 
-    public static class QualitySettings
-    {
-        public static int vSyncCount { get; set; }
-    }
+public static class QualitySettings
+{
+    public static int vSyncCount { get; set; }
+}
 
-    public struct Resolution
-    {
-        public int height { get; set; }
-        public int width { get; set; }
-    }
+public struct Resolution
+{
+    public int height { get; set; }
+    public int width { get; set; }
+}
 
-    public static class Resources
-    {
-        public static Object Load(string path, Type systemTypeInstance)
-    {
-        throw new NotImplementedException();
-    }
-        public static T Load<T>(string path) where T : Object
-    {
-        throw new NotImplementedException();
-    }
-    }
+public static class Resources
+{
+    public static Object Load(string path, Type systemTypeInstance) => null;
+    public static T Load<T>(string path) where T : Object => null;
+}
 
-    public static class Screen
-    {
-        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
-    {
-        throw new NotImplementedException();
-    }
-        public static int height => throw new NotImplementedException();
-        public static int width => throw new NotImplementedException();
-        public static Resolution currentResolution => throw new NotImplementedException();
-    }
+public static class Screen
+{
+    static Resolution r = new() { width = 1024, height = 768 };
+    public static void SetResolution(int width, int height, FullScreenMode fullscreenMode) => r = new() { width = width, height = height };
+    public static int height => r.height;
+    public static int width => r.width;
+    public static Resolution currentResolution => r;
+}
 
-    public static class SystemInfo
-    {
-        public static DeviceType deviceType => throw new NotImplementedException();
-        public static string deviceName => throw new NotImplementedException();
-        public static string deviceUniqueIdentifier => throw new NotImplementedException();
-        public static string operatingSystem => throw new NotImplementedException();
-    }
+public static class SystemInfo
+{
+    public static DeviceType deviceType => DeviceType.Desktop;
+    public static string deviceName => Environment.MachineName;
+    public static string deviceUniqueIdentifier =>
+        Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(deviceName + Environment.UserName))).ToLower();
+    public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
+}
 
-    public static class Time
+public static class Time
+{
+    static readonly Stopwatch clock = Stopwatch.StartNew();
+    internal static float fixedTime;
+    internal static void Advance()
     {
-        public static float deltaTime => throw new NotImplementedException();
-        public static float fixedDeltaTime => throw new NotImplementedException();
-        public static float realtimeSinceStartup => throw new NotImplementedException();
-        public static float smoothDeltaTime => throw new NotImplementedException();
-        public static float time => throw new NotImplementedException();
-        public static float timeScale { get; set; }
+        deltaTime = timeScale / 60f;
+        time += deltaTime;
+        frameCount++;
     }
+    internal static void Reset()
+    {
+        time = fixedTime = deltaTime = frameCount = 0;
+        timeScale = 1;
+    }
+    public static int frameCount { get; private set; }
+    public static float deltaTime { get; private set; }
+    public static float fixedDeltaTime => 0.02f;
+    public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
+    public static float smoothDeltaTime => deltaTime;
+    public static float time { get; private set; }
+    public static float timeScale { get; set; } = 1;
 }

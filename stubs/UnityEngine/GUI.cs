@@ -1,123 +1,93 @@
 // Stand-in for the Unity engine: GUI.
-using System;
-using UnityEngine.UI;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class GUI
 {
-    public static class GUI
+    internal static string label;
+    internal static void Draw(string kind, string text)
     {
-        public static bool Button(Rect position, string text)
+        Engine.drawn.Add(kind + ": " + text);
+        label = kind == "Label" ? text : null;
+    }
+    internal static bool Clicked(string text) => enabled && Engine.clicks.Remove(text);
+    public static bool Button(Rect position, string text)
     {
-        throw new NotImplementedException();
+        Draw("Button", text);
+        return Clicked(text);
     }
-        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
+    public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
     {
-        throw new NotImplementedException();
+        Draw("Slider", value.ToString());
+        return value;
     }
-        public static bool enabled { get; set; }
-        public static GUISkin skin { get; set; }
-    }
+    public static bool enabled { get; set; } = true;
+    public static GUISkin skin { get; set; } = new() { box = new(), window = new() };
+}
 
-    public class GUIContent
+public class GUIContent
+{
+    public string text;
+    public Texture image;
+    public GUIContent(string text, Texture image)
     {
-        public GUIContent(string text, Texture image)
-    {
-        throw new NotImplementedException();
+        this.text = text;
+        this.image = image;
     }
-    }
+}
 
-    public static class GUILayout
+public static class GUILayout
+{
+    public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) => GUI.Button(default, text);
+    public static bool Button(string text, params GUILayoutOption[] options) => GUI.Button(default, text);
+    public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
     {
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
+        if (GUI.Clicked(text)) value = !value;
+        GUI.Draw("Toggle", (value ? "[x] " : "[ ] ") + text);
+        return value;
+    }
+    public static GUILayoutOption Height(float height) => new();
+    public static GUILayoutOption Width(float width) => new();
+    public static string TextField(string text, params GUILayoutOption[] options)
     {
-        throw new NotImplementedException();
+        if (GUI.label != null && Engine.clicks.Remove(GUI.label)) Engine.focus = GUI.label;
+        if (Engine.typed != null && (Engine.focus == null || Engine.focus == GUI.label))
+        {
+            text = Engine.typed;
+            Engine.typed = null;
+        }
+        GUI.Draw("TextField", text);
+        return text;
     }
-        public static bool Button(string text, params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-        public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-        public static GUILayoutOption Height(float height)
-    {
-        throw new NotImplementedException();
-    }
-        public static GUILayoutOption Width(float width)
-    {
-        throw new NotImplementedException();
-    }
-        public static string TextField(string text, params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-        public static void BeginArea(Rect screenRect, GUIStyle style)
-    {
-        throw new NotImplementedException();
-    }
-        public static void BeginHorizontal(params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-        public static void BeginVertical(params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-        public static void EndArea()
-    {
-        throw new NotImplementedException();
-    }
-        public static void EndHorizontal()
-    {
-        throw new NotImplementedException();
-    }
-        public static void EndScrollView()
-    {
-        throw new NotImplementedException();
-    }
-        public static void EndVertical()
-    {
-        throw new NotImplementedException();
-    }
-        public static void FlexibleSpace()
-    {
-        throw new NotImplementedException();
-    }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-        public static void Label(string text, params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-        public static void Label(Texture image, params GUILayoutOption[] options)
-    {
-        throw new NotImplementedException();
-    }
-    }
+    public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) => scrollPosition;
+    public static void BeginArea(Rect screenRect, GUIStyle style) { }
+    public static void BeginHorizontal(params GUILayoutOption[] options) { }
+    public static void BeginVertical(params GUILayoutOption[] options) { }
+    public static void EndArea() { }
+    public static void EndHorizontal() { }
+    public static void EndScrollView() { }
+    public static void EndVertical() { }
+    public static void FlexibleSpace() { }
+    public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) => GUI.Draw("Label", text);
+    public static void Label(string text, params GUILayoutOption[] options) => GUI.Draw("Label", text);
+    public static void Label(Texture image, params GUILayoutOption[] options) => GUI.Draw("Label", image ? image.name : "");
+}
 
-    public class GUILayoutOption
-    {
-    }
+public class GUILayoutOption
+{
+}
 
-    public class GUISkin : Object
-    {
-        public GUIStyle box { get; set; }
-        public GUIStyle window { get; set; }
-    }
+public class GUISkin : Object
+{
+    public GUIStyle box { get; set; }
+    public GUIStyle window { get; set; }
+}
 
-    public class GUIStyle
-    {
-    }
+public class GUIStyle
+{
+}
 
-    public class GUIText : Behaviour
-    {
-        public string text { get; set; }
-    }
+public class GUIText : Behaviour
+{
+    public string text { get; set; }
 }

@@ -1,34 +1,31 @@
 // Stand-in for the Unity engine: Input.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Event
     {
+        public static Event current { get; internal set; }
         public EventType type { get; set; }
         public KeyCode keyCode { get; set; }
     }
 
     public enum EventType
     {
+        KeyDown = 4,
         KeyUp = 5,
+        Repaint = 7,
     }
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key)
-    {
-        throw new NotImplementedException();
-    }
-        public static bool GetKeyDown(KeyCode key)
-    {
-        throw new NotImplementedException();
-    }
-        public static bool GetKeyUp(KeyCode key)
-    {
-        throw new NotImplementedException();
-    }
-        public static string inputString => throw new NotImplementedException();
+        internal static HashSet<KeyCode> held = new(), down = new(), up = new();
+        internal static string str = "";
+        public static bool GetKey(KeyCode key) => held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+        public static string inputString => str;
     }
 
     public enum KeyCode

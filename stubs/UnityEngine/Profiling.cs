@@ -1,21 +1,11 @@
 // Stand-in for the Unity engine: Profiling.
 using System;
 
-namespace UnityEngine.Profiling
+namespace UnityEngine.Profiling;
+
+public static class Profiler
 {
-    public static class Profiler
-    {
-        public static long GetTotalAllocatedMemoryLong()
-    {
-        throw new NotImplementedException();
-    }
-        public static void BeginSample(string name)
-    {
-        throw new NotImplementedException();
-    }
-        public static void EndSample()
-    {
-        throw new NotImplementedException();
-    }
-    }
+    public static long GetTotalAllocatedMemoryLong() => GC.GetTotalMemory(false);
+    public static void BeginSample(string name) { }
+    public static void EndSample() { }
 }
