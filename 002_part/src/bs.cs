@@ -12,16 +12,34 @@ using bsp;
 
 public class bs : Base
 {
+    // A call to the web server: it runs on a later frame and hands back its result or its error.
     public class Proxy<T>
     {
+        public static T server;
         public static void Call<TR>(Expression<Func<T, TR>> call, Action<TR> onSuccess = null, Action<Exception> onError = null, object arg4 = null)
-    {
-        throw new NotImplementedException();
-    }
-        public static void Call2<TR>(Expression<Func<T, TR>> call, Action<TR> onSuccess, Action<Exception> onError, bool b)
-    {
-        throw new NotImplementedException();
-    }
+        {
+            var f = call.Compile();
+            Action run = null;
+            run = () =>
+            {
+                Engine.beforeFrame -= run;
+                try
+                {
+                    TR r;
+                    try { r = f(server); }
+                    catch (Exception e)
+                    {
+                        if (onError == null) Debug.LogError(e.Message);
+                        else onError(e);
+                        return;
+                    }
+                    onSuccess?.Invoke(r);
+                }
+                catch (Exception e) { Debug.LogException(e); }
+            };
+            Engine.beforeFrame += run;
+        }
+        public static void Call2<TR>(Expression<Func<T, TR>> call, Action<TR> onSuccess, Action<Exception> onError, bool b) => Call(call, onSuccess, onError);
     }
 
     public static RaycastHit h;
@@ -83,7 +101,9 @@ public class bs : Base
     }
     public static Task Proxy3<TR>(Expression<Func<IController, TR>> call, Action<TR> onSuccess)
     {
-        throw new NotImplementedException();
+        var t = new TaskCompletionSource();
+        Proxy<IController>.Call(call, r => { onSuccess(r); t.SetResult(); }, e => t.SetException(e));
+        return t.Task;
     }
     public static Texture DrawIcon(string url)
     {

@@ -1,5 +1,4 @@
 // Stand-in for Photon PUN (classic) and its server.
-using System;
 using System.Collections.Generic;
 
 namespace ExitGames.Client.Photon
@@ -15,7 +14,8 @@ namespace ExitGames.Client.Photon
 
     public class TrafficStats
     {
-        public int ReliableCommandCount => throw new NotImplementedException();
-        public int TotalPacketBytes => throw new NotImplementedException();
+        // Nothing goes over a wire here.
+        public int ReliableCommandCount { get; }
+        public int TotalPacketBytes { get; }
     }
 }

@@ -1,20 +1,27 @@
 // Stand-in for Photon PUN (classic) and its server.
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PhotonStream
 {
-    public void Serialize(ref short value)
+    List<object> data;
+    int next;
+    public PhotonStream(bool write, object[] incomingData)
     {
-        throw new NotImplementedException();
+        isWriting = write;
+        data = new List<object>(incomingData ?? new object[0]);
     }
-    public void Serialize(ref Vector2 obj)
+    public void SendNext(object obj) => data.Add(obj);
+    public object ReceiveNext() => data[next++];
+    public object[] ToArray() => data.ToArray();
+    void Serialize<T>(ref T value)
     {
-        throw new NotImplementedException();
+        if (isWriting) SendNext(value);
+        else value = (T)ReceiveNext();
     }
-    public void Serialize(ref Vector3 obj)
-    {
-        throw new NotImplementedException();
-    }
-    public bool isReading => throw new NotImplementedException();
+    public void Serialize(ref short value) => Serialize<short>(ref value);
+    public void Serialize(ref Vector2 obj) => Serialize<Vector2>(ref obj);
+    public void Serialize(ref Vector3 obj) => Serialize<Vector3>(ref obj);
+    public bool isWriting { get; }
+    public bool isReading => !isWriting;
 }

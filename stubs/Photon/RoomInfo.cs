@@ -1,11 +1,13 @@
 // Stand-in for Photon PUN (classic) and its server.
 using ExitGames.Client.Photon;
-using System;
+using System.Collections.Generic;
 
 public partial class RoomInfo
 {
-    public byte MaxPlayers => throw new NotImplementedException();
+    public byte MaxPlayers { get; internal set; }
     public Hashtable CustomProperties { get; set; }
-    public int PlayerCount => throw new NotImplementedException();
-    public string Name => throw new NotImplementedException();
+    public int PlayerCount => players.Count;
+    public string Name { get; internal set; }
+    internal List<PhotonPlayer> players = new List<PhotonPlayer>();
+    internal string[] lobbyProps;
 }

@@ -1,17 +1,13 @@
 // Stand-in for the game's web server: the API's data classes.
 using CodeStage.AntiCheat.ObscuredTypes;
 using ExitGames.Client.Photon;
-using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace WebApplication4
 {
     public class Bundle
     {
-        public Bundle()
-    {
-        throw new NotImplementedException();
-    }
         public AccessLevel accesLevel;
         public bool isCrypt;
         public bool local;
@@ -26,20 +22,17 @@ namespace WebApplication4
 
     public class DownloadRes
     {
+        public string url;
     }
 
     public class MapStat
     {
-        public MapStat()
-    {
-        throw new NotImplementedException();
-    }
         public AccessLevel accessLevel;
         public float rate;
         public GameType gameType;
-        public Hashtable customProperties;
+        public Hashtable customProperties = new Hashtable();
         public int id;
-        public List<Bundle> assetBunddles;
+        public List<Bundle> assetBunddles = new List<Bundle>();
         public MapType type;
         public string description;
         public string iconUrl;
@@ -48,11 +41,8 @@ namespace WebApplication4
         public string sceneUrl;
         public string uid;
         public string userName;
-        public ViewCount ViewCount;
-        public int GetID()
-    {
-        throw new NotImplementedException();
-    }
+        public ViewCount ViewCount = new ViewCount();
+        public int GetID() => (uid ?? mapName ?? "").Aggregate(17, (h, c) => h * 31 + c);
     }
 
     public enum MapType
@@ -71,14 +61,11 @@ namespace WebApplication4
     {
         public object country;
         public ObscuredInt id;
+        public PlayerStats stats;
     }
 
     public class PlayerStatsLogin
     {
-        public PlayerStatsLogin()
-    {
-        throw new NotImplementedException();
-    }
         public string email;
         public string password;
     }

@@ -1,12 +1,12 @@
 // Stand-in for the bl_MiniMap asset: items are GameObjects that follow a target and carry an icon and text.
-using System;
 using UnityEngine;
 
 public class bl_IconItem : MonoBehaviour
 {
+    public string text;
     public void SetText(string text)
     {
-        throw new NotImplementedException();
+        this.text = text;
     }
 }
 
@@ -14,15 +14,30 @@ public class bl_MiniMap
 {
     public bl_MiniMapItem CreateNewItem(bl_MiniMapItemInfo item)
     {
-        throw new NotImplementedException();
+        var target = new GameObject("MiniMapTarget").transform;
+        target.position = item.Position;
+        var m = new GameObject("MiniMapItem").AddComponent<bl_MiniMapItem>();
+        m.info = item;
+        m.Target = target;
+        return m;
     }
 }
 
 public class bl_MiniMapItem : MonoBehaviour
 {
+    public bl_MiniMapItemInfo info;
+    public Sprite sprite;
+    void Awake()
+    {
+        icon = icon ?? gameObject.AddComponent<bl_IconItem>();
+    }
+    void Update()
+    {
+        if (Target) transform.position = Target.position;
+    }
     public void SetIcon(Sprite ico)
     {
-        throw new NotImplementedException();
+        sprite = ico;
     }
     public bl_IconItem icon { get; set; }
     public Transform Target { get; set; }
@@ -33,8 +48,9 @@ public class bl_MiniMapItemInfo
 {
     public bl_MiniMapItemInfo(Vector3 position)
     {
-        throw new NotImplementedException();
+        Position = position;
     }
+    public Vector3 Position;
     public Color Color { get; set; }
     public float Size { get; set; }
 }
