@@ -47,7 +47,7 @@ public class Base : MonoBehaviour
     }
     public static string ConcatTr(params object[] args)
     {
-        throw new NotImplementedException();
+        return string.Concat(Array.ConvertAll(args, a => a is string s ? Tr(s) : a.ToStringC()));
     }
     public static string Tr(string text)
     {
@@ -79,7 +79,7 @@ public class Base : MonoBehaviour
     public static bool lockCursor { get; set; }
     public static bool logConfig => throw new NotImplementedException();
     public static bool webPlayer => throw new NotImplementedException();
-    public static Camera CameraMain => throw new NotImplementedException();
+    public static Camera CameraMain => Camera.main;
     public static Config config => throw new NotImplementedException();
     public static float scrollWhell => throw new NotImplementedException();
     public static MemoryStream ms => throw new NotImplementedException();

@@ -1,3 +1,3 @@
-public class DeactiveWaitForGame
+public class DeactiveWaitForGame : UnityEngine.MonoBehaviour
 {
 }

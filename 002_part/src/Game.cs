@@ -21,7 +21,7 @@ public class Game : bs
     public Game.GameState gameState;
     public GameRes res;
     public List<BombPlace> BombPlace;
-    public List<Glass> glasses;
+    public List<Glass> glasses = new List<Glass>();
     public List<ItemBase> objectItems;
     public List<Player> players;
     public List<Player> playersAll;
@@ -36,7 +36,17 @@ public class Game : bs
     }
     public void ExplodePhysics(Vector3 pos, float force, float radius)
     {
-        throw new NotImplementedException();
+        // Props in range wake up and get a push that fades to nothing at the edge.
+        foreach (var p in PhysicObject.physicObjects)
+        {
+            var d = p.transform.position - pos;
+            var r = p.GetComponent<Rigidbody>();
+            if (d.magnitude >= radius || !r) continue;
+            p.collider.isTrigger = r.isKinematic = false;
+            r.velocity += d.normalized * (force * AutoQuality.forceFix * Time.fixedDeltaTime * (1 - d.magnitude / radius));
+            p.CancelInvoke("Reset2");
+            p.Invoke("Reset2", 10);
+        }
     }
     public void RpcAddTeamScore(Team team, int score)
     {

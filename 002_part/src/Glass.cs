@@ -6,6 +6,8 @@ public class Glass : ItemBase
     public int lifeDef;
     public void SetLife(int life, Vector3 pos)
     {
-        throw new NotImplementedException();
+        if (life > 0) return;
+        _Game.glasses.Remove(this);
+        gameObject.SetActive(false);
     }
 }

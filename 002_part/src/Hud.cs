@@ -232,7 +232,7 @@ public class Hud : bsNetwork
             StartCoroutine2(AddMethod(() => t.done || t.wasCanceled, () =>
             {
                 if (t.done && t.text.Length > 0)
-                    this.CallRPC(TeamChat, t.text, _photonPlayer, teamChat);
+                    this.CallRPC(TeamChat, t.text, _photonPlayer, _teamchat);
             }));
         }
         else

@@ -1,7 +1,6 @@
-using System;
-
 public static class Layer
 {
-    public static int levelMask => throw new NotImplementedException();
-    public static int ui => throw new NotImplementedException();
+    // Level geometry sits on the Default layer; 5 is Unity's built-in UI layer.
+    public static int levelMask => 1 << 0;
+    public static int ui => 5;
 }

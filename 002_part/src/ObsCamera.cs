@@ -15,11 +15,13 @@ public class ObsCamera : bs
     }
     public void PlayDamageAnim()
     {
-        throw new NotImplementedException();
+        foreach (var a in animators)
+            a.SetTrigger(Animator.StringToHash("damage"));
     }
     public void PlayExplodeAnim()
     {
-        throw new NotImplementedException();
+        foreach (var a in animators)
+            a.SetTrigger(Animator.StringToHash("explode"));
     }
     public Camera camera { get; set; }
 }

@@ -12,7 +12,7 @@ public partial class PhotonPlayer
     {
         throw new NotImplementedException();
     }
-    public bool mute => throw new NotImplementedException();
+    public bool mute { get; set; }
     public GameObject GameObject => throw new NotImplementedException();
     public Player pl { get; set; }
     public PlayerStats stats => throw new NotImplementedException();

@@ -12,6 +12,6 @@ public static class Serializer
     }
     public static void InvokeConstructor()
     {
-        throw new NotImplementedException();
+        // Unity's hook for constructor work deferred to the GUI pass; nothing here defers any.
     }
 }

@@ -35,7 +35,7 @@ public class bs : Base
     }
     public static bool RayCastLine(Vector3 from, Vector3 to)
     {
-        throw new NotImplementedException();
+        return Physics.Raycast(from, to - from, (to - from).magnitude, Layer.levelMask);
     }
     public static BSPModel bspModelFromBytes2(MemoryStream ms)
     {
@@ -153,7 +153,7 @@ public class bs : Base
     public static Game _Game => throw new NotImplementedException();
     public static GameConsole _GameConsole => throw new NotImplementedException();
     public static GameRes gameRes => throw new NotImplementedException();
-    public static Hud _Hud => throw new NotImplementedException();
+    public static Hud _Hud => Singleton<Hud>.i;
     public static LevelEditor _LevelEditor => throw new NotImplementedException();
     public static List<ItemBase> itemsz => throw new NotImplementedException();
     public static Loader _Loader => throw new NotImplementedException();

@@ -54,11 +54,11 @@ public static class ext
     }
     public static string ToStringC(this object o)
     {
-        throw new NotImplementedException();
+        return Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture);
     }
     public static string[] SplitToLines(this string s)
     {
-        throw new NotImplementedException();
+        return s.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
     }
     public static StringBuilder Append(this StringBuilder sb, params object[] args)
     {

@@ -124,6 +124,8 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
+        public Texture2D() { }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain, bool linear) { }
         public Color GetPixelBilinear(float u, float v)
     {
         throw new NotImplementedException();

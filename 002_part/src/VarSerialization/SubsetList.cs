@@ -3,11 +3,14 @@ using System.Collections.Generic;
 
 namespace VarSerialization
 {
-    public class SubsetList<T>
+    // The items picked (this list) out of those the source gives when asked.
+    public class SubsetList<T> : List<T>
     {
+        public Func<IEnumerable<T>> source;
+
         public SubsetList(Func<IEnumerable<T>> source)
-    {
-        throw new NotImplementedException();
-    }
+        {
+            this.source = source;
+        }
     }
 }

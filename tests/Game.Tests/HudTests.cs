@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("engine")]
+public class HudTests
+{
+    static void Frames(int n) { for (int i = 0; i < n; i++) Engine.RunFrame(); }
+    static Text T() => new GameObject().AddComponent<Text>();
+    const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
+
+    static Player Pl(TeamEnum t, bool active = false)
+    {
+        var g = new GameObject();
+        g.SetActive(active);
+        var p = g.AddComponent<Player>();
+        p.team = t; p.life = 100;
+        p.playerClassPrefab = new PlayerClass { playerLife = 100 };
+        return p;
+    }
+
+    static Game NewGame()
+    {
+        Engine.Reset();
+        PhotonNetwork.offlineMode = true;
+        return new GameObject("Game").AddComponent<Game>();
+    }
+
+    static Hud NewHud()
+    {
+        NewGame();
+        var go = new GameObject("Hud");
+        go.SetActive(false);
+        var h = go.AddComponent<Hud>();
+        h.damage = new GameObject().transform;
+        h.KillText = T(); h.chatOutput = T(); h.chatInput = T(); h.centerText = T();
+        go.SetActive(true);
+        PhotonNetwork.player.pl = Pl(TeamEnum.team1);
+        return h;
+    }
+
+    [Fact]
+    public void ChatTypedWithBackspaceAndEnterIsSent()
+    {
+        var h = NewHud();
+        h.ShowChat(false);
+        Engine.Type("hx\bi\n");
+        Frames(2);
+        Assert.False(Base.chatInputEnabled);
+        Assert.EndsWith(": hi\r\n", h.chatOutput.text);
+    }
+
+    [Fact]
+    public void WriteKeepsFiveLinesOnceAndDropsEachAfter16s()
+    {
+        var h = NewHud();
+        for (int i = 0; i < 7; i++)
+            h.Write(h.KillText, "l" + i);
+        h.Write(h.KillText, "l6");
+        Assert.Equal("l2\r\nl3\r\nl4\r\nl5\r\nl6\r\n", h.KillText.text);
+        Frames(900);
+        Assert.Contains("l6", h.KillText.text);
+        Frames(120);
+        Assert.Equal("", h.KillText.text);
+    }
+
+    [Fact]
+    public void CenterTextIsRebuiltEachFrameForItsTime()
+    {
+        var h = NewHud();
+        bs._Game.gameState = Game.GameState.PreMatch;
+        bs._Game.matchTime = 7.5f;
+        h.CenterText("hi", 1);
+        h.DamageDeal(10); h.DamageDeal(15);
+        Frames(3);
+        var s = h.centerText.text;
+        Assert.Contains("25\nGame starts in 7\n", s);
+        Assert.Equal(s.IndexOf("hi"), s.LastIndexOf("hi"));
+        Frames(70);
+        Assert.Equal("Game starts in 7\n", h.centerText.text);
+    }
+
+    [Fact]
+    public void TeamChatReachesTheTeamOnlyAndHidesMuted()
+    {
+        var h = NewHud();
+        PhotonPlayer P(TeamEnum t)
+        {
+            var p = (PhotonPlayer)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(PhotonPlayer));
+            p.pl = Pl(t);
+            return p;
+        }
+        var foe = P(TeamEnum.team2);
+        void Say(string s, PhotonPlayer p, bool team) => typeof(Hud).GetMethod("TeamChat", Priv).Invoke(h, new object[] { s, p, team });
+        Say("a", P(TeamEnum.team1), true);
+        Say("b", foe, true);
+        Say("c", foe, false);
+        foe.mute = true;
+        Say("d", foe, false);
+        Assert.Matches("^[^\n]*: a\r\n[^\n]*: c\r\n$", h.chatOutput.text);
+    }
+
+    [Fact]
+    public void GrenadeBreaksGlassAndDamageFallsToHalfAtTheEdge()
+    {
+        var game = NewGame();
+        var thrower = Pl(TeamEnum.team1, true);
+        var centre = Pl(TeamEnum.team2, true);
+        var edge = Pl(TeamEnum.team2, true);
+        var mate = Pl(TeamEnum.team1, true);
+        game.players = new List<Player> { thrower, centre, edge, mate };
+        var glass = new GameObject().AddComponent<Glass>();
+        game.glasses.Add(glass);
+        var gun = new GameObject().AddComponent<Grenade>();
+        gun.pl = thrower;
+        gun.range = 10; gun.damage = 40; gun.time = 1;
+        var at = new Vector3(0, 2, 0);
+        centre.pos = glass.pos = at;
+        edge.pos = at + Vector3.right * 9.9f;
+        thrower.pos = mate.pos = at + Vector3.left * 5;
+        var b = new GameObject().AddComponent<GrenadeBullet>();
+        typeof(GrenadeBullet).GetField("gun", Priv).SetValue(b, gun);
+        b.transform.position = at;
+        b.explosion = new GameObject().transform;
+        Frames(50);
+        Assert.True(b);
+        Frames(20);
+        Assert.False(b || glass.gameObject.activeInHierarchy);
+        Assert.Empty(game.glasses);
+        Assert.Equal(new[] { 70, 60, 80, 100 }, game.players.ConvertAll(p => (int)(float)p.life));
+    }
+
+    [Fact]
+    public void PropWakesOnHitAndResetsTenSecondsAfterTheLastHit()
+    {
+        Engine.Reset();
+        var go = new GameObject();
+        var at = go.transform.position = new Vector3(1, 2, 3);
+        var r = go.AddComponent<Rigidbody>();
+        var c = go.AddComponent<BoxCollider>();
+        var p = go.AddComponent<PhysicObject>();
+        var ball = new GameObject().AddComponent<Rigidbody>().gameObject.AddComponent<BoxCollider>();
+        Frames(1);
+        Assert.True(r.isKinematic && c.isTrigger);
+        p.OnTriggerEnter(ball);
+        go.transform.position = Vector3.zero;
+        Frames(5 * 60);
+        p.OnTriggerEnter(ball);
+        Frames(6 * 60);
+        Assert.False(r.isKinematic);
+        Frames(5 * 60);
+        Assert.True(r.isKinematic && c.isTrigger);
+        Assert.Equal(at, go.transform.position);
+    }
+
+    [Fact]
+    public void AutoDestroyWaitsItsTimeAndFreezesWithTimeScaleZero()
+    {
+        Engine.Reset();
+        var a = new GameObject().AddComponent<AutoDestroy>();
+        a.time = 1;
+        Time.timeScale = 0;
+        Frames(120);
+        Assert.True(a);
+        Time.timeScale = 1;
+        Frames(70);
+        Assert.False(a);
+    }
+
+    [Fact]
+    public void SettingsPanelEditsPersistAcrossFrames()
+    {
+        Engine.Reset();
+        new GameObject().AddComponent<VarParseGuiTest>().skin = new GUISkin();
+        Frames(1);
+        Engine.Type("edited");
+        Frames(3);
+        Assert.Contains("TextField: edited", Engine.drawn);
+    }
+}
