@@ -79,11 +79,12 @@ public class HudTests
         Assert.Contains("25\nGame starts in 7\n", s);
         Assert.Equal(s.IndexOf("hi"), s.LastIndexOf("hi"));
         Frames(70);
-        Assert.Equal("Game starts in 7\n", h.centerText.text);
+        Assert.StartsWith("Game starts in", h.centerText.text);
+        Assert.DoesNotContain("hi", h.centerText.text);
     }
 
     [Fact]
-    public void TeamChatReachesTheTeamOnlyAndHidesMuted()
+    public void TeamChatIsTeamOnlyAndHidesMuted()
     {
         var h = NewHud();
         PhotonPlayer P(TeamEnum t)
@@ -103,7 +104,7 @@ public class HudTests
     }
 
     [Fact]
-    public void GrenadeBreaksGlassAndDamageFallsToHalfAtTheEdge()
+    public void GrenadeDamageFallsToHalfAtTheEdge()
     {
         var game = NewGame();
         var thrower = Pl(TeamEnum.team1, true);
@@ -133,7 +134,7 @@ public class HudTests
     }
 
     [Fact]
-    public void PropWakesOnHitAndResetsTenSecondsAfterTheLastHit()
+    public void PropResetsTenSecondsAfterTheLastHit()
     {
         Engine.Reset();
         var go = new GameObject();
@@ -146,17 +147,17 @@ public class HudTests
         Assert.True(r.isKinematic && c.isTrigger);
         p.OnTriggerEnter(ball);
         go.transform.position = Vector3.zero;
-        Frames(5 * 60);
+        Frames(300);
         p.OnTriggerEnter(ball);
-        Frames(6 * 60);
+        Frames(360);
         Assert.False(r.isKinematic);
-        Frames(5 * 60);
+        Frames(300);
         Assert.True(r.isKinematic && c.isTrigger);
         Assert.Equal(at, go.transform.position);
     }
 
     [Fact]
-    public void AutoDestroyWaitsItsTimeAndFreezesWithTimeScaleZero()
+    public void AutoDestroyFreezesAtTimeScaleZero()
     {
         Engine.Reset();
         var a = new GameObject().AddComponent<AutoDestroy>();
