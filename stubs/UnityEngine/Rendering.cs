@@ -128,6 +128,8 @@ public class Texture : Object
 
 public class Texture2D : Texture
 {
+    public Texture2D() { }
+    public Texture2D(int width, int height, TextureFormat format, bool mipChain, bool linear) { }
     public Color GetPixelBilinear(float u, float v)
     {
         throw new NotImplementedException();
