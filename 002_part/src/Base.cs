@@ -7,7 +7,7 @@ public class Base : MonoBehaviour
 {
     public static bool IsLogging(LogTypes logType)
     {
-        throw new NotImplementedException();
+        return (settings.logTypes & logType) != 0;
     }
     public static bool KeyDebug(KeyCode key, string description)
     {
@@ -15,11 +15,14 @@ public class Base : MonoBehaviour
     }
     public static bool KeyDebugDown(KeyCode key, string description)
     {
-        throw new NotImplementedException();
+        // Debug keys are held with LeftShift, so plain play keys never fire them.
+        if (!Input.GetKeyDown(key) || !Input.GetKey(KeyCode.LeftShift)) return false;
+        print("debug key: " + description);
+        return true;
     }
     public static bool TimeElapsed(float seconds)
     {
-        throw new NotImplementedException();
+        return (int)(Time.time / seconds) != (int)((Time.time - Time.deltaTime) / seconds);
     }
     public static IDisposable dispProfiler(string name)
     {
@@ -35,15 +38,20 @@ public class Base : MonoBehaviour
     }
     public static IEnumerator AddMethod(Func<bool> condition, Action action)
     {
-        throw new NotImplementedException();
+        while (!condition()) yield return null;
+        action();
     }
     public static IEnumerator AddMethodRepeat(float seconds, Action action)
     {
-        throw new NotImplementedException();
+        for (;;)
+        {
+            for (var end = Time.time + seconds; Time.time < end;) yield return null;
+            action();
+        }
     }
     public static string Concat(params object[] args)
     {
-        throw new NotImplementedException();
+        return string.Concat(args);
     }
     public static string ConcatTr(params object[] args)
     {
@@ -51,7 +59,7 @@ public class Base : MonoBehaviour
     }
     public static string Tr(string text)
     {
-        throw new NotImplementedException();
+        return text;
     }
     public static void AddLastError(string error)
     {
@@ -59,32 +67,33 @@ public class Base : MonoBehaviour
     }
     public static void LogScreen(object message)
     {
-        throw new NotImplementedException();
+        if (isLogging) bs.sbuilder.Append(message).Append('\n');
     }
     public static void print(params object[] args)
     {
-        throw new NotImplementedException();
+        Debug.Log(string.Join(" ", args));
     }
     public Animator animator => throw new NotImplementedException();
     public Collider collider => throw new NotImplementedException();
     public static BinaryReader br => throw new NotImplementedException();
     public static BinaryWriter bw => throw new NotImplementedException();
-    public static bool Android => throw new NotImplementedException();
-    public static bool AndroidIOS => throw new NotImplementedException();
+    public static bool Android => OperatingSystem.IsAndroid();
+    public static bool AndroidIOS => Android || OperatingSystem.IsIOS();
     public static bool chatInputEnabled { get; set; }
     public static bool exiting => throw new NotImplementedException();
-    public static bool isDebug => throw new NotImplementedException();
-    public static bool isLogging => throw new NotImplementedException();
+    public static bool isDebug => settings.debug;
+    public static bool isLogging => settings.logTypes != 0;
     public static bool isPlaying { get; set; }
     public static bool lockCursor { get; set; }
     public static bool logConfig => throw new NotImplementedException();
-    public static bool webPlayer => throw new NotImplementedException();
+    public static bool webPlayer => OperatingSystem.IsBrowser();
     public static Camera CameraMain => throw new NotImplementedException();
-    public static Config config => throw new NotImplementedException();
+    public static Config config => settings.config;
     public static float scrollWhell => throw new NotImplementedException();
     public static MemoryStream ms => throw new NotImplementedException();
     public static Settings settings { get; set; }
-    public static string mainSite => throw new NotImplementedException();
+    // The site folder (a path or file:// URL ending in /): the start program or a test points it at this machine.
+    public static string mainSite { get; set; } = new Uri(Path.GetFullPath("site") + "/").AbsoluteUri;
     public static Transform CameraMainTransform => throw new NotImplementedException();
     public virtual AudioSource audio => throw new NotImplementedException();
 }

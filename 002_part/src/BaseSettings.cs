@@ -1,6 +1,6 @@
-using System;
+using UnityEngine;
 
-public class BaseSettings
+public class BaseSettings : MonoBehaviour
 {
     public bool debug;
     public bool disableCache;
@@ -8,13 +8,12 @@ public class BaseSettings
     public bool offline;
     public bool serverDownloadBsp;
     public bool webDebug;
-    public Config config;
+    public Config config = new Config();
     public int mapVersion;
     public int mpVersion;
     public int version;
     public LogTypes logTypes;
     public virtual void Awake()
     {
-        throw new NotImplementedException();
     }
 }

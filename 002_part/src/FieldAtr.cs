@@ -1,11 +1,6 @@
-using System;
-
+// Marks a field for VarParse2: save keeps it in PlayerPrefs, dontDraw hides it.
 public class FieldAtr : System.Attribute
 {
-    public FieldAtr()
-    {
-        throw new NotImplementedException();
-    }
     public bool dontDraw;
     public bool readOnly;
     public bool recursive;

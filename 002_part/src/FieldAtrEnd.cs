@@ -1,9 +1,4 @@
-using System;
-
+// Ends the fields of the last FieldAtrStart, from this field on.
 public class FieldAtrEnd : System.Attribute
 {
-    public FieldAtrEnd()
-    {
-        throw new NotImplementedException();
-    }
 }

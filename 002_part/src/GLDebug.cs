@@ -1,9 +1,10 @@
 using System;
+using UnityEngine;
 
 public static class GLDebug
 {
     public static void RegisterPreUpdate(Action preUpdate)
     {
-        throw new NotImplementedException();
+        Engine.beforeFrame += preUpdate;
     }
 }

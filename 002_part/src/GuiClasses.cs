@@ -7,7 +7,7 @@ public class GuiClasses
 {
     public static bool Button(string text)
     {
-        throw new NotImplementedException();
+        return GUILayout.Button(text);
     }
     public static bool ButtonLayout(GUIContent content, string style, params GUILayoutOption[] options)
     {
@@ -31,7 +31,7 @@ public class GuiClasses
     }
     public static bool Toggle(bool value, string label)
     {
-        throw new NotImplementedException();
+        return GUILayout.Toggle(value, label);
     }
     public static bool ToolbarEnum<T>(ref T value, string label = "", params T[] hidden)
     {
@@ -43,7 +43,7 @@ public class GuiClasses
     }
     public static GUIStyle GetStyle(string name)
     {
-        throw new NotImplementedException();
+        return styles.TryGetValue(name, out var s) ? s : styles[name] = new GUIStyle();
     }
     public static IDisposable BeginHorizontal()
     {
@@ -51,7 +51,8 @@ public class GuiClasses
     }
     public static IDisposable BeginScrollView(object key = null, bool b1 = false, bool b2 = false, bool b3 = false, int i1 = 0, int i2 = 0)
     {
-        throw new NotImplementedException();
+        GUILayout.BeginScrollView(Vector2.zero);
+        return new End(GUILayout.EndScrollView);
     }
     public static IDisposable BeginVertical(params GUILayoutOption[] options)
     {
@@ -79,7 +80,8 @@ public class GuiClasses
     }
     public static string TextField(string label, string value)
     {
-        throw new NotImplementedException();
+        GUILayout.Label(label);
+        return GUILayout.TextField(value);
     }
     public static T ToolbarEnum2<T>(T value)
     {
@@ -87,11 +89,11 @@ public class GuiClasses
     }
     public static void Back()
     {
-        throw new NotImplementedException();
+        win.Back();
     }
     public static void CloseWindow()
     {
-        throw new NotImplementedException();
+        win.CloseWindow();
     }
     public static void DrawRow<T>(string header, IEnumerable<T> rows, Action<T> drawCell)
     {
@@ -99,7 +101,7 @@ public class GuiClasses
     }
     public static void Label(string text)
     {
-        throw new NotImplementedException();
+        GUILayout.Label(text);
     }
     public static void LabelC(string label, object value)
     {
@@ -115,21 +117,31 @@ public class GuiClasses
     }
     public static void SelectAll(int length)
     {
-        throw new NotImplementedException();
+        // The stand-in's text fields keep no selection.
     }
     public static void ShowPopup(object message, Action onClose = null)
     {
-        throw new NotImplementedException();
+        win.ShowPopup(message, onClose);
     }
     public static void ShowWindow(Action draw)
     {
-        throw new NotImplementedException();
+        win.ShowWindow(draw, false);
     }
     public static void Split()
     {
         throw new NotImplementedException();
     }
     public static GUISkin guistyles => throw new NotImplementedException();
-    public static List<object> guiUp => throw new NotImplementedException();
-    public static Window win => throw new NotImplementedException();
+    public static List<object> guiUp { get; } = new List<object>();
+    static Window m_win;
+    static Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
+    // The GUI window object of the scene, made when there is none.
+    public static Window win => m_win ? m_win : m_win = UnityEngine.Object.FindObjectsOfType(typeof(Window)) is { Length: > 0 } a
+        ? (Window)a[0] : new GameObject("Window").AddComponent<Window>();
+    class End : IDisposable
+    {
+        Action end;
+        public End(Action end) => this.end = end;
+        public void Dispose() => end();
+    }
 }

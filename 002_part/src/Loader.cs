@@ -89,7 +89,7 @@ public class Loader : bsNetwork {
     private void Client_OpenReadCompleted(object sender, OpenReadCompletedEventArgs e)
     {
         Debug.Log("update check " + e.Error);
-        if (e.Cancelled) return;
+        if (e.Cancelled || e.Error != null) return;
         e.Result.Close();
     }
 

@@ -1,4 +1,5 @@
+[System.Flags]
 public enum LogTypes
 {
-    Err = 0,
+    Err = 1,
 }

@@ -1,3 +1,4 @@
 public interface OnValueChanged
 {
+    void ValueChanged(string key, FieldCache fc);
 }

@@ -15,7 +15,7 @@ public partial class PhotonPlayer
     public bool mute => throw new NotImplementedException();
     public GameObject GameObject => throw new NotImplementedException();
     public Player pl { get; set; }
-    public PlayerStats stats => throw new NotImplementedException();
-    public PlayerStatsHost statsHost => throw new NotImplementedException();
+    public PlayerStats stats { get; } = new PlayerStats();
+    public PlayerStatsHost statsHost { get; } = new PlayerStatsHost();
     public string playerName => throw new NotImplementedException();
 }

@@ -7,7 +7,6 @@ public class RoomSettings
 {
     public RoomSettings()
     {
-        throw new NotImplementedException();
     }
     public bool enableZombies;
     public bool privateRoom;

@@ -1,7 +1,6 @@
-using System;
 using System.Collections.Generic;
 
 public class VarParse
 {
-    public static List<object> varParses => throw new NotImplementedException();
+    public static List<object> varParses { get; } = new List<object>();
 }

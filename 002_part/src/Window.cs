@@ -1,27 +1,70 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
-public class Window
+// The window stack: the top window's method is drawn each OnGUI, with a Back button under it.
+public class Window : MonoBehaviour
 {
+    List<Action> stack = new List<Action>();
+    Action popup;
+    float width = 600, height = 400;
+    internal string block;
+
     public void Back()
     {
-        throw new NotImplementedException();
+        if (stack.Count > 0) stack.RemoveAt(stack.Count - 1);
     }
     public void CloseWindow()
     {
-        throw new NotImplementedException();
+        stack.Clear();
     }
     public void SetupWindow(int width, int height)
     {
-        throw new NotImplementedException();
+        this.width = width;
+        this.height = height;
     }
     public void ShowWindow(Action draw, bool b)
     {
-        throw new NotImplementedException();
+        stack.Add(draw);
+    }
+    // A popup replaces the popup on top; its OK button calls onClose, else goes back.
+    internal void ShowPopup(object message, Action onClose)
+    {
+        if (popup != null && stack.Count > 0 && stack[stack.Count - 1] == popup) Back();
+        ShowWindow(popup = () =>
+        {
+            showBackButton = false;
+            GUILayout.Label(message + "");
+            if (GUILayout.Button("OK")) (onClose ?? Back)();
+        }, true);
+    }
+    // The key event is seen only while the GUI runs; the pass ends as Unity's Repaint does.
+    void OnGUI()
+    {
+        ext.lastEvent = Event.current;
+        if (block != null) GUILayout.Label(block);
+        else if (active) Draw();
+        ext.lastEvent = null;
+    }
+    void Draw()
+    {
+        showBackButton = true;
+        backButton = null;
+        GUILayout.BeginArea(new Rect(0, 0, width, height), null);
+        stack[stack.Count - 1]();
+        GUILayout.BeginHorizontal();
+        backButton?.Invoke();
+        if (showBackButton && GUILayout.Button("Back")) Back();
+        GUILayout.EndHorizontal();
+        GUILayout.EndArea();
+    }
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
     }
     public Action backButton { get; set; }
-    public bool active => throw new NotImplementedException();
+    public bool active => stack.Count > 0 || block != null;
     public bool showBackButton { get; set; }
     public GUISkin unitySkin => throw new NotImplementedException();
-    public static bool textControlActive => throw new NotImplementedException();
+    public static bool textControlActive => GUIUtility.keyboardControl != 0;
 }

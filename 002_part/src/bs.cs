@@ -24,6 +24,20 @@ public class bs : Base
     }
     }
 
+    static class Found<T> where T : UnityEngine.Object
+    {
+        public static T o;
+    }
+    // Finds the object of that type once and keeps it until it is destroyed.
+    static T Find<T>() where T : UnityEngine.Object
+    {
+        if (!(UnityEngine.Object)Found<T>.o)
+        {
+            var a = FindObjectsOfType(typeof(T));
+            Found<T>.o = a.Length > 0 ? (T)a[0] : null;
+        }
+        return Found<T>.o;
+    }
     public static RaycastHit h;
     public static bool CheckNoWalls(Vector3 pos)
     {
@@ -55,11 +69,25 @@ public class bs : Base
     }
     public static IEnumerator StartDownload(string url, Action<WWW> onLoad, object arg3 = null, bool waitOnError = true, bool isCrypt = false)
     {
-        throw new NotImplementedException();
+        if (isCrypt) throw new NotImplementedException();
+        if (!url.Contains("://") && !Path.IsPathRooted(url)) url = mainSite + url;
+        for (;;)
+        {
+            var web = new Web(url);
+            yield return web.w;
+            if (string.IsNullOrEmpty(web.w.error))
+            {
+                onLoad(web.w);
+                yield break;
+            }
+            Debug.LogError("download failed " + url + " " + web.w.error);
+            if (!waitOnError) yield break;
+            for (var end = Time.time + 3; Time.time < end;) yield return null;
+        }
     }
     public static int GetRandomInt()
     {
-        throw new NotImplementedException();
+        return UnityEngine.Random.Range(1, int.MaxValue);
     }
     public static Link StartDownload2(string url, Action<WWW> onLoad, bool isCached = false, bool waitOnError = true)
     {
@@ -143,38 +171,38 @@ public class bs : Base
     }
     public float posy { set { throw new NotImplementedException(); } }
     public Quaternion rot { get; set; }
-    public static Ambient _Ambient => throw new NotImplementedException();
+    public static Ambient _Ambient => Find<Ambient>();
     public static bl_MiniMap _bl_MiniMap => throw new NotImplementedException();
     public static bool admin => throw new NotImplementedException();
     public static bool fxEnabled => throw new NotImplementedException();
     public static bool winActive => throw new NotImplementedException();
     public static BspGenerateMapVis _BspGenerateMapVis => throw new NotImplementedException();
-    public static EventSystem _EventSystem => throw new NotImplementedException();
+    public static EventSystem _EventSystem => Find<EventSystem>();
     public static Game _Game => throw new NotImplementedException();
-    public static GameConsole _GameConsole => throw new NotImplementedException();
+    public static GameConsole _GameConsole => Find<GameConsole>();
     public static GameRes gameRes => throw new NotImplementedException();
     public static Hud _Hud => throw new NotImplementedException();
     public static LevelEditor _LevelEditor => throw new NotImplementedException();
     public static List<ItemBase> itemsz => throw new NotImplementedException();
-    public static Loader _Loader => throw new NotImplementedException();
+    public static Loader _Loader => Find<Loader>();
     public static LoaderSettingsPrefs userSettings => _Loader.loaderPrefs;
     public static MapStat mapStats => throw new NotImplementedException();
     public static MiniMap _MiniMap { get; set; }
     public static MyCamera _MyCamera => throw new NotImplementedException();
     public static ObsCamera _ObsCamera => throw new NotImplementedException();
-    public static PhotonPlayer _photonPlayer => throw new NotImplementedException();
+    public static PhotonPlayer _photonPlayer => PhotonNetwork.player;
     public static Player _ObsPlayer => throw new NotImplementedException();
     public static Player _Player => throw new NotImplementedException();
-    public static PlayerStats _PlayerStats => throw new NotImplementedException();
-    public static PlayerStatsHost _PlayerStats2 => throw new NotImplementedException();
+    public static PlayerStats _PlayerStats => _photonPlayer.stats;
+    public static PlayerStatsHost _PlayerStats2 => _photonPlayer.statsHost;
     public static RoomInfo hostRoom { get; set; }
     public static RoomInfo previousRoom { get; set; }
     public static RoomInfo room => throw new NotImplementedException();
     public static RoomSettings roomSettings => throw new NotImplementedException();
     public static string _playerName => throw new NotImplementedException();
     public static string loginPassword { get; set; }
-    public static StringBuilder sbuilder { get; set; }
-    public static StringBuilder sbuilder2 { get; set; }
+    public static StringBuilder sbuilder { get; set; } = new StringBuilder();
+    public static StringBuilder sbuilder2 { get; set; } = new StringBuilder();
     public static Vector2 mouseDelta => throw new NotImplementedException();
     public static Zone _Zone => throw new NotImplementedException();
     public Transform tr => throw new NotImplementedException();

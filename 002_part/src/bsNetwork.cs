@@ -4,7 +4,6 @@ public class bsNetwork : bs
 {
     public virtual void Awake()
     {
-        throw new NotImplementedException();
     }
     public virtual void OnDestroy()
     {
@@ -47,5 +46,5 @@ public class bsNetwork : bs
     public int viewId { get; set; }
     public PhotonPlayer owner => throw new NotImplementedException();
     public PhotonView photonView => throw new NotImplementedException();
-    public static int rpcCount => throw new NotImplementedException();
+    public static int rpcCount { get; set; }
 }

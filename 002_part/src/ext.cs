@@ -62,7 +62,8 @@ public static class ext
     }
     public static StringBuilder Append(this StringBuilder sb, params object[] args)
     {
-        throw new NotImplementedException();
+        foreach (var a in args) sb.Append(a);
+        return sb;
     }
     public static T Component<T>(this Component c, Action<T> init = null)
     {
@@ -128,6 +129,8 @@ public static class ext
     }
     public static void Block(string message)
     {
-        throw new NotImplementedException();
+        // The game stops here: from now on the GUI window shows only this message and input is off.
+        Debug.LogError(message);
+        GuiClasses.win.block = message;
     }
 }
