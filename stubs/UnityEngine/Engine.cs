@@ -63,7 +63,9 @@ public static class Engine
             type = Input.down.Count > 0 ? EventType.KeyDown : Input.up.Count > 0 ? EventType.KeyUp : EventType.Repaint,
             keyCode = Input.down.Concat(Input.up).FirstOrDefault()
         };
+        GUIUtility.focused = false;
         Each(Live(), "OnGUI");
+        GUIUtility.wasFocused = GUIUtility.focused;
         Event.current = null;
         clicks.Clear();
         typed = null;

@@ -36,6 +36,12 @@ public class GUIContent
     }
 }
 
+public static class GUIUtility
+{
+    internal static bool focused, wasFocused;
+    public static int keyboardControl => wasFocused ? 1 : 0;
+}
+
 public static class GUILayout
 {
     public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) => GUI.Button(default, text);
@@ -56,6 +62,7 @@ public static class GUILayout
             text = Engine.typed;
             Engine.typed = null;
         }
+        if (Engine.focus == GUI.label) GUIUtility.focused = true;
         GUI.Draw("TextField", text);
         return text;
     }
