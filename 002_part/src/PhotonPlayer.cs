@@ -8,14 +8,20 @@ public partial class PhotonPlayer
     {
         throw new NotImplementedException();
     }
-    public void UpdateValues(bool b = true)
+    bool loaded;
+    // The first call loads the saved stats; later calls save them when asked.
+    public void UpdateValues(bool save = true)
     {
-        throw new NotImplementedException();
+        if (!loaded && PlayerPrefs.HasKey("stats"))
+            Serializer.FillObject(PlayerPrefs.GetString("stats"), statsHost);
+        else if (loaded && save)
+            PlayerPrefs.SetString("stats", fastJSON.JSON.ToJSON(statsHost));
+        loaded = true;
     }
     public bool mute { get; set; }
-    public GameObject GameObject => throw new NotImplementedException();
+    public GameObject GameObject => pl ? pl.gameObject : null;
     public Player pl { get; set; }
-    public PlayerStats stats { get; } = new PlayerStats();
-    public PlayerStatsHost statsHost { get; } = new PlayerStatsHost();
-    public string playerName => throw new NotImplementedException();
+    public PlayerStats stats => statsHost.stats;
+    public PlayerStatsHost statsHost { get; } = new PlayerStatsHost { stats = new PlayerStats() };
+    public string playerName => string.IsNullOrEmpty(stats.name) ? NickName : stats.name;
 }

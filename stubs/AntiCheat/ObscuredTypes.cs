@@ -5,7 +5,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 {
     public struct ObscuredFloat
     {
-        float value;
+        public float value;
         public static implicit operator float(ObscuredFloat value) => value.value;
         public static implicit operator ObscuredFloat(float value) => new ObscuredFloat { value = value };
         public override string ToString() => value.ToString();
@@ -13,7 +13,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
     public struct ObscuredInt
     {
-        int value;
+        public int value;
         public static implicit operator int(ObscuredInt value) => value.value;
         public static implicit operator ObscuredInt(int value) => new ObscuredInt { value = value };
         public override string ToString() => value.ToString();
