@@ -11,7 +11,7 @@ public class Base : MonoBehaviour
     }
     public static bool KeyDebug(KeyCode key, string description)
     {
-        throw new NotImplementedException();
+        return isDebug && Input.GetKey(key);
     }
     public static bool KeyDebugDown(KeyCode key, string description)
     {
@@ -27,11 +27,14 @@ public class Base : MonoBehaviour
     }
     public static IEnumerator AddMethod(Action action)
     {
-        throw new NotImplementedException();
+        yield return null;
+        action();
     }
     public static IEnumerator AddMethod(float seconds, Action action)
     {
-        throw new NotImplementedException();
+        for (var end = Time.time + seconds; Time.time < end;)
+            yield return null;
+        action();
     }
     public static IEnumerator AddMethod(Func<bool> condition, Action action)
     {
@@ -65,10 +68,10 @@ public class Base : MonoBehaviour
     {
         throw new NotImplementedException();
     }
-    public Animator animator => throw new NotImplementedException();
+    public Animator animator => GetComponentInChildren<Animator>();
     public Collider collider => throw new NotImplementedException();
-    public static BinaryReader br => throw new NotImplementedException();
-    public static BinaryWriter bw => throw new NotImplementedException();
+    public static BinaryReader br => new BinaryReader(ms);
+    public static BinaryWriter bw => new BinaryWriter(ms);
     public static bool Android => throw new NotImplementedException();
     public static bool AndroidIOS => throw new NotImplementedException();
     public static bool chatInputEnabled { get; set; }
@@ -81,10 +84,10 @@ public class Base : MonoBehaviour
     public static bool webPlayer => throw new NotImplementedException();
     public static Camera CameraMain => throw new NotImplementedException();
     public static Config config => throw new NotImplementedException();
-    public static float scrollWhell => throw new NotImplementedException();
-    public static MemoryStream ms => throw new NotImplementedException();
+    public static float scrollWhell => Input.mouseScrollDelta.y;
+    public static MemoryStream ms { get; } = new MemoryStream();
     public static Settings settings { get; set; }
     public static string mainSite => throw new NotImplementedException();
-    public static Transform CameraMainTransform => throw new NotImplementedException();
-    public virtual AudioSource audio => throw new NotImplementedException();
+    public static Transform CameraMainTransform => Camera.main.transform;
+    public virtual AudioSource audio => GetComponent<AudioSource>();
 }

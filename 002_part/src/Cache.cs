@@ -2,17 +2,20 @@ using System;
 
 public class Cache<T>
 {
-    public Cache()
-    {
-        throw new NotImplementedException();
-    }
+    Func<T> getter;
+    bool dirty = true;
+    T value;
     public T GetCached()
     {
-        throw new NotImplementedException();
+        if (dirty)
+            value = getter();
+        dirty = false;
+        return value;
     }
     public void Setup(Func<T> getter, ref Action invalidateEvent)
     {
-        throw new NotImplementedException();
+        this.getter = getter;
+        invalidateEvent += () => dirty = true;
     }
-    public bool inited => throw new NotImplementedException();
+    public bool inited => getter != null;
 }

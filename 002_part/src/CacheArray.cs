@@ -1,23 +1,34 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 public class CacheArray<T>
 {
-    public CacheArray()
-    {
-        throw new NotImplementedException();
-    }
+    Func<IEnumerable<T>> getter;
+    Func<Many<object>> dependencies;
+    object[] deps;
+    bool dirty = true;
+    List<T> list = new List<T>();
     public List<T> GetCached()
     {
-        throw new NotImplementedException();
+        var d = dependencies().items;
+        if (dirty || !d.SequenceEqual(deps))
+        {
+            list = getter().ToList();
+            deps = d;
+            dirty = false;
+        }
+        return list;
     }
     public void SetDirty()
     {
-        throw new NotImplementedException();
+        dirty = true;
     }
     public void Setup(Func<IEnumerable<T>> getter, Func<Many<object>> dependencies, ref Action invalidateEvent)
     {
-        throw new NotImplementedException();
+        this.getter = getter;
+        this.dependencies = dependencies;
+        invalidateEvent += SetDirty;
     }
-    public bool inited => throw new NotImplementedException();
+    public bool inited => getter != null;
 }

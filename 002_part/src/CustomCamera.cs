@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CustomCamera
+public class CustomCamera : MonoBehaviour
 {
     public Transform target;
 }

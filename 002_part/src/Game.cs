@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class Game : bs
@@ -16,23 +17,47 @@ public class Game : bs
     public bool preMatch;
     public bool started;
     public Bounds bounds;
-    public Dictionary<int, PlayerSkin> playerSkins;
+    public Dictionary<int, PlayerSkin> playerSkins = new Dictionary<int, PlayerSkin>();
     public float matchTime;
     public Game.GameState gameState;
     public GameRes res;
     public List<BombPlace> BombPlace;
     public List<Glass> glasses;
-    public List<ItemBase> objectItems;
-    public List<Player> players;
-    public List<Player> playersAll;
-    public List<PosRot> GeneratedSpawnsInZone;
-    public List<Spawn> spawns;
+    public List<ItemBase> objectItems = new List<ItemBase>();
+    public List<Player> players = new List<Player>();
+    public List<Player> playersAll = new List<Player>();
+    public List<PosRot> GeneratedSpawnsInZone
+    {
+        get
+        {
+            if (generatedSpawns.Count == 0)
+                foreach (TeamEnum t in Enum.GetValues(typeof(TeamEnum)))
+                    for (int i = 0; i < 10; i++)
+                    {
+                        var p = UnityEngine.Random.insideUnitCircle * _Zone.WhiteCircle.radius;
+                        if (Physics.Raycast(_Zone.pos + new Vector3(p.x, bounds.min.y + bounds.size.y + 1, p.y), Vector3.down, out var hit, float.PositiveInfinity, Layer.levelMask))
+                            generatedSpawns.Add(new PosRot { pos = hit.point, team = t });
+                    }
+            return generatedSpawns;
+        }
+    }
+    List<PosRot> generatedSpawns = new List<PosRot>();
+    public List<Spawn> spawns = new List<Spawn>();
     public PlayerClass[] playerClasses;
     public ResourceBundle[] resourceBundles;
     public WeaponShop weaponShop;
-    public void EmitParticles(Vector3 pos, Vector3 normal, Transform prefab, bool b = false)
+    void Awake()
     {
-        throw new NotImplementedException();
+        Singleton<Game>.i = this;
+        playerCountChanged += () =>
+        {
+            players.Clear();
+            players.AddRange(playersAll.Where(a => !a.spectator));
+        };
+    }
+    public void EmitParticles(Vector3 pos, Vector3 normal, Transform prefab, bool decal = false)
+    {
+        Destroy(Instantiate(prefab, pos, LookRotation(normal)).gameObject, decal ? 30 : 5);
     }
     public void ExplodePhysics(Vector3 pos, float force, float radius)
     {
@@ -40,6 +65,6 @@ public class Game : bs
     }
     public void RpcAddTeamScore(Team team, int score)
     {
-        throw new NotImplementedException();
+        team.score += score;
     }
 }

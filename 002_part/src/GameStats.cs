@@ -3,13 +3,9 @@ using System;
 
 public class GameStats
 {
-    public GameStats()
-    {
-        throw new NotImplementedException();
-    }
-    public Counter deaths;
-    public Counter kills;
-    public Counter zombieKills;
+    public Counter deaths = new Counter();
+    public Counter kills = new Counter();
+    public Counter zombieKills = new Counter();
     public GameType gameType;
     public int mapRated;
     public ObscuredInt money;

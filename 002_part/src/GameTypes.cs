@@ -1,8 +1,7 @@
-using System;
-
 public class GameTypes
 {
-    public static bool NoTeams => throw new NotImplementedException();
-    public static bool SurvivalType => throw new NotImplementedException();
-    public static bool TDM => throw new NotImplementedException();
+    static GameType type => bs.roomSettings.gameType;
+    public static bool NoTeams => type == GameType.DeathMatch || type == GameType.Survival;
+    public static bool SurvivalType => type == GameType.Survival;
+    public static bool TDM => type == GameType.TeamDeathMatch;
 }

@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,21 +9,22 @@ public class GunBase : MonoBehaviour
     public bool canSelect;
     public bool Disabled;
     public bool enableLookAtAnimation;
-    public bool have;
-    public bool haveGun;
+    public bool have => info.count > 0;
+    public bool haveGun => have && !Disabled;
     public bool inited;
     public bool isReloading;
     public bool isShooting;
-    public Dictionary<AttachmentType, GunBase> weaponAttachments;
+    public Dictionary<AttachmentType, GunBase> weaponAttachments = new Dictionary<AttachmentType, GunBase>();
     public float scopeFov;
     public float weight;
-    public GunInfo info;
+    public GunInfo info = new GunInfo();
+    public int startCount;
     public Hands gunSkin;
     public Hands Hands;
-    public int count;
+    public int count { get { return info.count; } set { info.count = value; } }
     public int id;
-    public ObscuredFloat recoverLerp;
-    public ObscuredFloat runSpeed;
+    public ObscuredFloat recoverLerp = 1f;
+    public ObscuredFloat runSpeed = 1f;
     public Player pl;
     public Scope scope;
     public string weaponIcon;
@@ -33,30 +33,43 @@ public class GunBase : MonoBehaviour
     public WeaponType weaponType;
     public virtual void Update2()
     {
-        throw new NotImplementedException();
+        isShooting = pl.MouseButton;
     }
     public void Init()
     {
-        throw new NotImplementedException();
+        pl = GetComponentInParent<Player>();
     }
-    public void LateUpdate2()
+    public virtual void LateUpdate2()
     {
-        throw new NotImplementedException();
     }
     public void OnSelectGun(bool selected)
     {
-        throw new NotImplementedException();
+        active = inited = selected;
+        foreach (var h in new[] { Hands, gunSkin })
+            if (h)
+                h.gameObject.SetActive(selected);
     }
-    public void Reset()
+    public virtual void Reset()
     {
-        throw new NotImplementedException();
+        count = startCount;
+        isReloading = false;
+        pl.countChanged?.Invoke();
     }
     public void RpcDropWeapon()
     {
-        throw new NotImplementedException();
+        if (!haveGun)
+            return;
+        var drop = (WeaponShop)bs._LevelEditor.buyZonePrefab.Create(pl.pos, Quaternion.identity);
+        drop.infinite = drop.allWeapons = false;
+        drop.deadPlayerDrop = true;
+        drop.weapons[id] += info;
+        drop.Sync();
+        count = 0;
+        pl.countChanged?.Invoke();
+        if (pl.curGun == this && !pl.dead)
+            pl.SelectNextGun();
     }
-    public void RPCReload()
+    public virtual void RPCReload()
     {
-        throw new NotImplementedException();
     }
 }

@@ -1,11 +1,7 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 
 public class GunDict : Dictionary<int, GunBase>
 {
-    public GunDict()
-    {
-        throw new NotImplementedException();
-    }
-    public List<GunBase> Values => throw new NotImplementedException();
+    public new List<GunBase> Values => base.Values.ToList();
 }

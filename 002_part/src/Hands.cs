@@ -3,5 +3,5 @@ using UnityEngine;
 
 public class Hands : bs
 {
-    public List<Renderer> renderers;
+    public List<Renderer> renderers = new List<Renderer>();
 }

@@ -1,14 +1,14 @@
-using System;
 using System.Collections.Generic;
 
 public class Many<T>
 {
+    public T[] items;
     public Many(params T[] items)
     {
-        throw new NotImplementedException();
+        this.items = items;
     }
     public IEnumerator<T> GetEnumerator()
     {
-        throw new NotImplementedException();
+        return ((IEnumerable<T>)items).GetEnumerator();
     }
 }

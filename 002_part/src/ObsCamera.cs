@@ -8,10 +8,18 @@ public class ObsCamera : bs
     public CamType camType;
     public CustomCamera customCamera;
     public Hands visibleHands;
-    public List<Animator> animators;
+    public List<Animator> animators = new List<Animator>();
+    public Player pl;
+    void Awake()
+    {
+        Singleton<ObsCamera>.i = this;
+    }
     public void ObserverPlayer(Player pl)
     {
-        throw new NotImplementedException();
+        this.pl = pl;
+        transform.SetParent(pl.Cam.transform, false);
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
     }
     public void PlayDamageAnim()
     {

@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using System;
 using UnityEngine;
 
 public class PlayerClass
@@ -29,6 +28,6 @@ public class PlayerClass
     public WeaponGroup[] weaponGroups;
     public float GetCurveValue(float velocity, AnimationCurve curve, bool crouch)
     {
-        throw new NotImplementedException();
+        return curve.Evaluate(velocity / walkSpeed / (crouch ? Player.crouchSpeedFactor : 1));
     }
 }

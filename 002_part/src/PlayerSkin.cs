@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,7 +11,7 @@ public class PlayerSkin : bs
     public bool oneDirectionZombie;
     public float hitSlowDown;
     public int playerClassId;
-    public List<Renderer> renderers;
+    public List<Renderer> renderers = new List<Renderer>();
     public TeamEnum[] teams;
     public Transform headTransform;
     public TransformCache transformCache;
@@ -20,6 +19,8 @@ public class PlayerSkin : bs
     public Vector3 tpsRotationOffset;
     public void SetRagdoll(bool enable)
     {
-        throw new NotImplementedException();
+        animator.enabled = !enable;
+        foreach (var r in GetComponentsInChildren<Rigidbody>())
+            r.isKinematic = !enable;
     }
 }

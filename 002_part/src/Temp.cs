@@ -1,10 +1,11 @@
-using System;
 using System.Collections.Generic;
 
 public class Temp<T>
 {
+    static List<T> list = new List<T>();
     public static List<T> GetTempList()
     {
-        throw new NotImplementedException();
+        list.Clear();
+        return list;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 
 public class WeaponShop : ItemBase
 {
@@ -8,14 +9,19 @@ public class WeaponShop : ItemBase
     public bool infinite;
     public bool loaded;
     public float timeToBuy;
-    public WeaponShopCollection weapons;
+    public WeaponShopCollection weapons = new WeaponShopCollection();
     public bool canBuy(Player pl)
     {
-        throw new NotImplementedException();
+        return Time.time - pl.spawnTime < timeToBuy;
     }
     public static void WriteWeapons(BinaryWriter bw, WeaponShopCollection weapons)
     {
-        throw new NotImplementedException();
+        bw.Write(weapons.Count);
+        foreach (var w in weapons)
+        {
+            bw.Write(w.Key);
+            bw.Write((int)w.Value.count);
+        }
     }
     public void AutoBuyRandomWeapons()
     {
@@ -23,10 +29,21 @@ public class WeaponShop : ItemBase
     }
     public void ReadWeapons(BinaryReader br)
     {
-        throw new NotImplementedException();
+        weapons = new WeaponShopCollection();
+        for (int i = br.ReadInt32(); i > 0; i--)
+            weapons[br.ReadInt32()] = new GunInfo { count = br.ReadInt32() };
+        loaded = true;
     }
     public void Sync()
     {
-        throw new NotImplementedException();
+        ms.SetLength(0);
+        WriteWeapons(bw, weapons);
+        CallRPC(SetWeapons, ms.GetBuffer2());
+    }
+    [PunRPC]
+    void SetWeapons(ArraySegment<byte> bts)
+    {
+        ms.SetBuffer2(bts);
+        ReadWeapons(br);
     }
 }

@@ -1,10 +1,6 @@
-using System;
+using System.Collections.Generic;
 
-public class WeaponShopCollection
+public class WeaponShopCollection : Dictionary<int, GunInfo>
 {
-    public WeaponShopCollection()
-    {
-        throw new NotImplementedException();
-    }
-    public GunInfo this[int id] { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+    public new GunInfo this[int id] { get { return this.GetOrCreate(id); } set { base[id] = value; } }
 }

@@ -1,5 +1,9 @@
 public class Zone : bs
 {
-    public Circle WhiteCircle;
+    public Circle WhiteCircle = new Circle();
     public float radius;
+    void Awake()
+    {
+        Singleton<Zone>.i = this;
+    }
 }

@@ -27,11 +27,12 @@ public class bs : Base
     public static RaycastHit h;
     public static bool CheckNoWalls(Vector3 pos)
     {
-        throw new NotImplementedException();
+        var from = CameraMainTransform.position;
+        return !Physics.Raycast(from, pos - from, (pos - from).magnitude, Layer.levelMask);
     }
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
     {
-        throw new NotImplementedException();
+        return Physics.Raycast(origin, direction, out hit, distance, layerMask);
     }
     public static bool RayCastLine(Vector3 from, Vector3 to)
     {
@@ -43,11 +44,11 @@ public class bs : Base
     }
     public static float clampAngle(float angle)
     {
-        throw new NotImplementedException();
+        return Mathf.DeltaAngle(0, angle);
     }
     public static float Magnitude(Vector3 v)
     {
-        throw new NotImplementedException();
+        return v.magnitude;
     }
     public static IEnumerator RunCoroutine(IEnumerator routine, Action<object> onStep)
     {
@@ -67,19 +68,21 @@ public class bs : Base
     }
     public static Many<object> Many(params object[] items)
     {
-        throw new NotImplementedException();
+        return new Many<object>(items);
     }
     public static Quaternion LookRotation(Vector3 forward)
     {
-        throw new NotImplementedException();
+        return forward == Vector3.zero ? Quaternion.identity : Quaternion.LookRotation(forward);
     }
     public static string HashPassword(string password)
     {
         throw new NotImplementedException();
     }
-    public static T InstanciateAndParent<T>(T prefab, Transform parent, bool b)
+    public static T InstanciateAndParent<T>(T prefab, Transform parent, bool worldPositionStays) where T : UnityEngine.Object
     {
-        throw new NotImplementedException();
+        var t = Instantiate(prefab, parent.position, parent.rotation);
+        (t as Component).transform.SetParent(parent, worldPositionStays);
+        return t;
     }
     public static Task Proxy3<TR>(Expression<Func<IController, TR>> call, Action<TR> onSuccess)
     {
@@ -115,7 +118,7 @@ public class bs : Base
     }
     public static void PlayOneShot(AudioClip clip, Vector3 pos)
     {
-        throw new NotImplementedException();
+        AudioSource.PlayClipAtPoint(clip, pos);
     }
     public static void RateLabel(float rate)
     {
@@ -131,29 +134,29 @@ public class bs : Base
     }
     public void InvokeRepeating(Action action, float interval)
     {
-        throw new NotImplementedException();
+        StartCoroutine(AddMethodRepeat(interval, action));
     }
     public void PlayOneShot(AudioClip clip)
     {
-        throw new NotImplementedException();
+        audio.PlayOneShot(clip);
     }
     public void StartCoroutine2(IEnumerator routine, Action<Exception> onError = null)
     {
         throw new NotImplementedException();
     }
-    public float posy { set { throw new NotImplementedException(); } }
-    public Quaternion rot { get; set; }
+    public float posy { set { pos = pos.SetY(value); } }
+    public Quaternion rot { get { return transform.rotation; } set { transform.rotation = value; } }
     public static Ambient _Ambient => throw new NotImplementedException();
-    public static bl_MiniMap _bl_MiniMap => throw new NotImplementedException();
+    public static bl_MiniMap _bl_MiniMap => Singleton<bl_MiniMap>.i ??= new bl_MiniMap();
     public static bool admin => throw new NotImplementedException();
-    public static bool fxEnabled => throw new NotImplementedException();
-    public static bool winActive => throw new NotImplementedException();
+    public static bool fxEnabled => userSettings.enableEffects;
+    public static bool winActive => GuiClasses.win.active;
     public static BspGenerateMapVis _BspGenerateMapVis => throw new NotImplementedException();
     public static EventSystem _EventSystem => throw new NotImplementedException();
-    public static Game _Game => throw new NotImplementedException();
+    public static Game _Game => Singleton<Game>.i;
     public static GameConsole _GameConsole => throw new NotImplementedException();
-    public static GameRes gameRes => throw new NotImplementedException();
-    public static Hud _Hud => throw new NotImplementedException();
+    public static GameRes gameRes => _Game.res;
+    public static Hud _Hud => Singleton<Hud>.i;
     public static LevelEditor _LevelEditor => throw new NotImplementedException();
     public static List<ItemBase> itemsz => throw new NotImplementedException();
     public static Loader _Loader => throw new NotImplementedException();
@@ -161,10 +164,10 @@ public class bs : Base
     public static MapStat mapStats => throw new NotImplementedException();
     public static MiniMap _MiniMap { get; set; }
     public static MyCamera _MyCamera => throw new NotImplementedException();
-    public static ObsCamera _ObsCamera => throw new NotImplementedException();
+    public static ObsCamera _ObsCamera => Singleton<ObsCamera>.i;
     public static PhotonPlayer _photonPlayer => throw new NotImplementedException();
-    public static Player _ObsPlayer => throw new NotImplementedException();
-    public static Player _Player => throw new NotImplementedException();
+    public static Player _ObsPlayer => _ObsCamera.pl;
+    public static Player _Player => PhotonNetwork.player.pl;
     public static PlayerStats _PlayerStats => throw new NotImplementedException();
     public static PlayerStatsHost _PlayerStats2 => throw new NotImplementedException();
     public static RoomInfo hostRoom { get; set; }
@@ -176,9 +179,9 @@ public class bs : Base
     public static StringBuilder sbuilder { get; set; }
     public static StringBuilder sbuilder2 { get; set; }
     public static Vector2 mouseDelta => throw new NotImplementedException();
-    public static Zone _Zone => throw new NotImplementedException();
+    public static Zone _Zone => Singleton<Zone>.i;
     public Transform tr => throw new NotImplementedException();
-    public Vector3 eulerAngles { get; set; }
-    public Vector3 forward { get; set; }
-    public Vector3 pos { get; set; }
+    public Vector3 eulerAngles { get { return transform.eulerAngles; } set { transform.eulerAngles = value; } }
+    public Vector3 forward { get { return transform.forward; } set { transform.forward = value; } }
+    public Vector3 pos { get { return transform.position; } set { transform.position = value; } }
 }

@@ -20,27 +20,31 @@ public class bsNetwork : bs
     }
     public void CallRPC(Action rpc)
     {
-        throw new NotImplementedException();
+        photonView.RPC(rpc.Method.Name, PhotonTargets.All);
     }
     public void CallRPC<T1, T2, T3, T4>(Action<T1, T2, T3, T4> rpc, T1 a1, T2 a2, T3 a3, T4 a4)
     {
-        throw new NotImplementedException();
+        photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2, a3, a4);
     }
     public void CallRPC<T1, T2, T3>(Action<T1, T2, T3> rpc, T1 a1, T2 a2, T3 a3)
     {
-        throw new NotImplementedException();
+        photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2, a3);
     }
     public void CallRPC<T1, T2>(Action<T1, T2> rpc, T1 a1, T2 a2)
     {
-        throw new NotImplementedException();
+        photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2);
     }
     public void CallRPC<T1>(Action<T1> rpc, T1 a1)
     {
-        throw new NotImplementedException();
+        photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1);
     }
     public void CallRPC2<T1, T2, T3>(Action<T1, T2, T3> rpc, PhotonPlayer target, T1 a1, T2 a2, T3 a3)
     {
-        throw new NotImplementedException();
+        photonView.RPC(rpc.Method.Name, target, a1, a2, a3);
+    }
+    void OnPhotonPlayerConnected(PhotonPlayer photonPlayer)
+    {
+        OnPlConnected(photonPlayer);
     }
     public bool IsMine => throw new NotImplementedException();
     public float messagePing => throw new NotImplementedException();

@@ -10,7 +10,7 @@ public static class ext
 {
     public static ArraySegment<byte> GetBuffer2(this MemoryStream ms)
     {
-        throw new NotImplementedException();
+        return new ArraySegment<byte>(ms.ToArray());
     }
     public static bool EndsWithC(this string s, string value)
     {
@@ -22,7 +22,10 @@ public static class ext
     }
     public static float Sum<T>(this IEnumerable<T> e, Func<T, float, float> accumulate)
     {
-        throw new NotImplementedException();
+        float s = 0;
+        foreach (var a in e)
+            s = accumulate(a, s);
+        return s;
     }
     public static IEnumerable<T> Concat2<T>(this IEnumerable<T> e, T item)
     {
@@ -34,11 +37,20 @@ public static class ext
     }
     public static int IndexOf<T>(this IEnumerable<T> e, T item)
     {
-        throw new NotImplementedException();
+        int i = 0;
+        foreach (var a in e)
+        {
+            if (Equals(a, item))
+                return i;
+            i++;
+        }
+        return -1;
     }
     public static List<T> ToListNonAlloc<T>(this IEnumerable<T> e)
     {
-        throw new NotImplementedException();
+        var l = Temp<T>.GetTempList();
+        l.AddRange(e);
+        return l;
     }
     public static string Join(this IEnumerable<string> e, string separator)
     {
@@ -68,17 +80,19 @@ public static class ext
     {
         throw new NotImplementedException();
     }
-    public static T Component<T>(this GameObject g, Action<T> init = null)
+    public static T Component<T>(this GameObject g, Action<T> init = null) where T : Component
     {
-        throw new NotImplementedException();
+        var c = g.AddComponent<T>();
+        init?.Invoke(c);
+        return c;
     }
     public static T FirstOrDefault<T, K>(this IEnumerable<T> e, Func<T, K> selector, K value)
     {
-        throw new NotImplementedException();
+        return System.Linq.Enumerable.FirstOrDefault(e, a => Equals(selector(a), value));
     }
     public static T GetComponentNonAlloc<T>(this Component c)
     {
-        throw new NotImplementedException();
+        return c.GetComponent<T>();
     }
     public static T LastElement<T>(this IEnumerable<T> e)
     {
@@ -86,45 +100,59 @@ public static class ext
     }
     public static T Random<T>(this IEnumerable<T> e)
     {
-        throw new NotImplementedException();
+        var l = new List<T>(e);
+        if (l.Count == 0)
+            return default(T);
+        lastRandom = UnityEngine.Random.Range(0, l.Count);
+        return l[lastRandom];
     }
-    public static T ToObject<T>(this int viewId)
+    public static T ToObject<T>(this int viewId) where T : bsNetwork
     {
-        throw new NotImplementedException();
+        foreach (T a in UnityEngine.Object.FindObjectsOfType(typeof(T)))
+            if (a.viewId == viewId)
+                return a;
+        return null;
     }
     public static T[] Fill<T>(this T[] array, Func<int, T> create)
     {
-        throw new NotImplementedException();
+        for (int i = 0; i < array.Length; i++)
+            array[i] = create(i);
+        return array;
     }
     public static V GetOrAdd<K, V>(this Dictionary<K, V> d, K key, V value)
     {
         throw new NotImplementedException();
     }
-    public static V GetOrCreate<K, V>(this Dictionary<K, V> d, K key)
+    public static V GetOrCreate<K, V>(this Dictionary<K, V> d, K key) where V : new()
     {
-        throw new NotImplementedException();
+        if (!d.TryGetValue(key, out var v))
+            d[key] = v = new V();
+        return v;
     }
     public static Vector3 MouseToEuler(this Vector2 mouse)
     {
-        throw new NotImplementedException();
+        return new Vector3(-mouse.y, mouse.x, 0);
     }
     public static Vector3 SetY(this Vector3 v, float y)
     {
-        throw new NotImplementedException();
+        v.y = y;
+        return v;
     }
     public static Vector3 ZeroY(this Vector3 v)
     {
-        throw new NotImplementedException();
+        return v.SetY(0);
     }
     public static void SetBuffer2(this MemoryStream ms, ArraySegment<byte> bytes)
     {
-        throw new NotImplementedException();
+        ms.SetLength(0);
+        ms.Write(bytes.Array, bytes.Offset, bytes.Count);
+        ms.Position = 0;
     }
     public static Event lastEvent;
     public static int lastRandom;
     public static bool Contains<T>(IEnumerable<T> list, T item)
     {
-        throw new NotImplementedException();
+        return System.Linq.Enumerable.Contains(list, item);
     }
     public static void Block(string message)
     {

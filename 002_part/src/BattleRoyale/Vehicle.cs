@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace BattleRoyale
@@ -7,14 +6,14 @@ namespace BattleRoyale
     {
         public bool cantDamage;
         public bool takeControl;
-        public List<Player> pls;
+        public List<Player> pls = new List<Player>();
         public void OnEnter(Player pl)
-    {
-        throw new NotImplementedException();
-    }
+        {
+            pls.Add(pl);
+        }
         public void OnExit(Player pl)
-    {
-        throw new NotImplementedException();
-    }
+        {
+            pls.Remove(pl);
+        }
     }
 }

@@ -1,0 +1,190 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("engine")]
+public class PlayerTests
+{
+    static Hud hud;
+
+    static GameObject Go(string n, Transform parent = null, bool active = true)
+    {
+        var g = new GameObject(n);
+        g.SetActive(active);
+        if (parent) g.transform.SetParent(parent, false);
+        return g;
+    }
+    static T Gun<T>(Player pl, int id, WeaponGroupE group, int count, bool select = true) where T : GunBase
+    {
+        var g = Go("gun" + id, pl.transform).AddComponent<T>();
+        g.id = id; g.groupNumber = group; g.startCount = count; g.canSelect = select;
+        g.Hands = Go("hands", g.transform).AddComponent<Hands>();
+        g.Hands.gameObject.AddComponent<Animator>();
+        pl.gunsDict[id] = g;
+        return g;
+    }
+    static Player Make(TeamEnum team = TeamEnum.team1, bool active = true)
+    {
+        var go = Go("pl", null, false);
+        go.AddComponent<PhotonView>().ownerId = PhotonNetwork.player.ID;
+        go.AddComponent<CharacterController>();
+        go.AddComponent<TransformCache>();
+        var pl = go.AddComponent<Player>();
+        pl.team = team;
+        pl.playerAudioSource = go.AddComponent<AudioSource>();
+        pl.Input2 = go.AddComponent<Input2>();
+        pl.Cam = Go("cam", go.transform).AddComponent<bs>();
+        pl.CamRnd = pl.Cam.transform;
+        pl.playerMarker = Go("marker").AddComponent<bl_MiniMapItem>();
+        pl.playerClassPrefab = bs._Game.playerClasses[0];
+        Gun<Knife>(pl, 0, WeaponGroupE.knife, 1);
+        Gun<Weapon>(pl, 1, WeaponGroupE.primary, 1);
+        Gun<Weapon>(pl, 2, WeaponGroupE.primary, 1);
+        Gun<Money>(pl, 3, WeaponGroupE.bomb, 0, false);
+        pl.c4 = Gun<C4>(pl, 4, WeaponGroupE.bomb, 0);
+        go.SetActive(active);
+        return pl;
+    }
+    static Player Scene(GameType type = GameType.TeamDeathMatch)
+    {
+        Engine.Reset();
+        bs.roomSettings.gameType = type;
+        var game = Go("game").AddComponent<Game>();
+        game.gameObject.AddComponent<AudioSource>();
+        game.res = new GameRes { skullIcon = "(skull)", headshotIcon = "(hs)", multiKillSounds = new AudioClip[0] };
+        game.bounds = new Bounds { size = new Vector3(1000, 1000, 1000) };
+        Go("obs").AddComponent<ObsCamera>();
+        Go("zone").AddComponent<Zone>();
+        var h = Go("hud", null, false);
+        hud = h.AddComponent<Hud>();
+        hud.KillText = h.AddComponent<Text>();
+        Singleton<Hud>.i = hud;
+        var shop = Go("shop").AddComponent<WeaponShop>();
+        shop.gameObject.AddComponent<PhotonView>();
+        shop.boundsTr = shop.transform;
+        Go("le").AddComponent<LevelEditor>().buyZonePrefab = shop;
+        var skin = Go("skin").AddComponent<PlayerSkin>();
+        skin.gameObject.AddComponent<Animator>();
+        skin.AnimatorParameters = new AnimatorControllerParameter[0];
+        skin.headTransform = skin.transform;
+        skin.transformCache = skin.gameObject.AddComponent<TransformCache>();
+        skin.transformCacheOutline = Go("outline", skin.transform).AddComponent<TransformCache>();
+        skin.animWalkFactorCurve = skin.animCrouchFactorCurve = AnimationCurve.Linear(0, 1, 1, 1);
+        skin.hitSlowDown = 1;
+        game.playerSkins[0] = skin;
+        game.playerClasses = new[] { new PlayerClass { walkSpeed = 4, jump = 5, gravity = 1, q3Speed = 1, q3Decline = 0.9f, q3minVel = 0.01f, weightMultiplyer = 1, playerLife = 100, fallDamageFactor = 1, EnableRun = true, weightCurve = AnimationCurve.Linear(0, 1, 1, 1),
+            weaponGroups = new[] { new WeaponGroup { Group = WeaponGroupE.primary, keyCode = KeyCode.Alpha1 } } } };
+        var pl = Make();
+        pl.RPCReset(true, Vector3.up, 0);
+        return pl;
+    }
+    static void Frames(int n) { while (n-- > 0) Engine.RunFrame(); }
+
+    [Fact]
+    public void Job14_SpawnsWalksJumps()
+    {
+        var pl = Scene();
+        Assert.True(pl.alive && pl.life == 100 && pl.curGun.id == 0);
+        Assert.Same(pl, bs._ObsPlayer);
+        Engine.KeyDown(KeyCode.W);
+        Frames(60);
+        Engine.KeyUp(KeyCode.W);
+        Assert.True(pl.pos.z > 0.5f);
+        Assert.True(pl.pos.y >= 0.99f);
+        Engine.KeyDown(KeyCode.Space);
+        Frames(5);
+        Assert.True(pl.pos.y > 1.05f);
+    }
+
+    [Fact]
+    public void Job15_DieWritesKillLineAndDeath()
+    {
+        var pl = Scene();
+        pl.RPCDie();
+        Assert.True(pl.dead);
+        Assert.Equal(1, pl.Deaths);
+        Assert.Contains("(skull)", hud.KillText.text);
+    }
+
+    [Fact]
+    public void Job16_JoiningPlayerGetsState()
+    {
+        var pl = Scene();
+        pl.RPCAddLife(-40);
+        Assert.Equal(60f, (float)pl.life);
+        Engine.SendToAll("OnPhotonPlayerConnected", PhotonNetwork.player);
+        Assert.Equal(100f, (float)pl.life);
+    }
+
+    [Fact]
+    public void IsEnemyByZombieNoTeamsAndTeam()
+    {
+        var a = Scene();
+        var b = Make(TeamEnum.team1, false);
+        var c = Make(TeamEnum.team2, false);
+        Assert.False(a.IsEnemy(null));
+        Assert.False(a.IsEnemy(a));
+        Assert.False(a.IsEnemy(b));
+        Assert.True(a.IsEnemy(c));
+        b.playerClassPrefab = new PlayerClass { zombie = true };
+        Assert.True(a.IsEnemy(b));
+        bs.roomSettings.gameType = GameType.DeathMatch;
+        Assert.True(a.IsEnemy(Make(TeamEnum.team1, false)));
+    }
+
+    [Fact]
+    public void SpawnByTeamIndexOrLatest()
+    {
+        var a = Scene();
+        var b = Make();
+        foreach (var (t, id) in new[] { (TeamEnum.team1, 2), (TeamEnum.team2, 3), (TeamEnum.team1, 1) })
+        {
+            var s = Go("spawn", null, false).AddComponent<Spawn>();
+            s.team = t; s.viewId = id; s.spawnTime = id;
+            s.spawn = new PosRot { pos = Vector3.up * id, team = t };
+            bs._Game.spawns.Add(s);
+        }
+        Assert.Equal(Vector3.up, a.GetSpawnStartPos(TeamEnum.team1).pos);
+        Assert.Equal(Vector3.up * 2, b.GetSpawnStartPos(TeamEnum.team1).pos);
+        bs.roomSettings.gameType = GameType.DeathMatch;
+        Assert.Equal(Vector3.up * 3, a.GetSpawnStartPos(TeamEnum.team1).pos);
+        Assert.Equal(Time.time, bs._Game.spawns[1].spawnTime);
+    }
+
+    [Fact]
+    public void FallDamageThresholds()
+    {
+        var pl = Scene();
+        pl.dontDamageOnFall = false;
+        pl.pos = Vector3.up * 4;
+        Frames(60);
+        Assert.Equal(100f, (float)pl.life);
+        pl.pos = Vector3.up * 12;
+        Frames(120);
+        Assert.InRange((float)pl.life, 50f, 60f);
+    }
+
+    [Fact]
+    public void WeaponGroupCyclesWithinGroup()
+    {
+        var pl = Scene();
+        var wg = pl.playerClassPrefab.weaponGroups[0];
+        pl.FindGun(wg);
+        Assert.Equal(1, pl.curGun.id);
+        pl.FindGun(wg);
+        Assert.Equal(2, pl.curGun.id);
+        pl.FindGun(wg);
+        Assert.Equal(1, pl.curGun.id);
+    }
+
+    [Fact]
+    public void SetLifeKillsOnlyAtZero()
+    {
+        var pl = Scene();
+        pl.SetLife(1, -1, -1, HumanBodyBones.LeftHand);
+        Assert.True(pl.alive && pl.handDamaged);
+        pl.SetLife(0, -1, -1, HumanBodyBones.Head);
+        Assert.True(pl.dead);
+        Assert.False(pl.curGun.haveGun);
+    }
+}
