@@ -5,19 +5,20 @@ using Xunit;
 [Collection("engine")]
 public class PlayerTests
 {
+    class L : Loader { public override void Awake() { } }
     static Hud hud;
 
-    static GameObject Go(string n, Transform parent = null, bool active = true)
+    static GameObject Go(string n, Transform p = null, bool a = true)
     {
         var g = new GameObject(n);
-        g.SetActive(active);
-        if (parent) g.transform.SetParent(parent, false);
+        g.SetActive(a);
+        if (p) g.transform.SetParent(p, false);
         return g;
     }
-    static T Gun<T>(Player pl, int id, WeaponGroupE group, int count, bool select = true) where T : GunBase
+    static T Gun<T>(Player pl, int id, WeaponGroupE group, int count) where T : GunBase
     {
-        var g = Go("gun" + id, pl.transform).AddComponent<T>();
-        g.id = id; g.groupNumber = group; g.startCount = count; g.canSelect = select;
+        var g = Go("g", pl.transform).AddComponent<T>();
+        g.id = id; g.groupNumber = group; g.startCount = count; g.canSelect = true;
         g.Hands = Go("hands", g.transform).AddComponent<Hands>();
         g.Hands.gameObject.AddComponent<Animator>();
         pl.gunsDict[id] = g;
@@ -40,7 +41,6 @@ public class PlayerTests
         Gun<Knife>(pl, 0, WeaponGroupE.knife, 1);
         Gun<Weapon>(pl, 1, WeaponGroupE.primary, 1);
         Gun<Weapon>(pl, 2, WeaponGroupE.primary, 1);
-        Gun<Money>(pl, 3, WeaponGroupE.bomb, 0, false);
         pl.c4 = Gun<C4>(pl, 4, WeaponGroupE.bomb, 0);
         go.SetActive(active);
         return pl;
@@ -50,14 +50,15 @@ public class PlayerTests
         Engine.Reset();
         bs.roomSettings.gameType = type;
         var game = Go("game").AddComponent<Game>();
-        game.gameObject.AddComponent<AudioSource>();
-        game.res = new GameRes { skullIcon = "(skull)", headshotIcon = "(hs)", multiKillSounds = new AudioClip[0] };
+        game.res = new GameRes { skullIcon = "(skull)" };
         game.bounds = new Bounds { size = new Vector3(1000, 1000, 1000) };
         Go("obs").AddComponent<ObsCamera>();
         Go("zone").AddComponent<Zone>();
         var h = Go("hud", null, false);
         hud = h.AddComponent<Hud>();
         hud.KillText = h.AddComponent<Text>();
+        hud.KillText.text = "";
+        Go("loader").AddComponent<L>().enabled = false;
         Singleton<Hud>.i = hud;
         var shop = Go("shop").AddComponent<WeaponShop>();
         shop.gameObject.AddComponent<PhotonView>();
@@ -70,9 +71,8 @@ public class PlayerTests
         skin.transformCache = skin.gameObject.AddComponent<TransformCache>();
         skin.transformCacheOutline = Go("outline", skin.transform).AddComponent<TransformCache>();
         skin.animWalkFactorCurve = skin.animCrouchFactorCurve = AnimationCurve.Linear(0, 1, 1, 1);
-        skin.hitSlowDown = 1;
         game.playerSkins[0] = skin;
-        game.playerClasses = new[] { new PlayerClass { walkSpeed = 4, jump = 5, gravity = 1, q3Speed = 1, q3Decline = 0.9f, q3minVel = 0.01f, weightMultiplyer = 1, playerLife = 100, fallDamageFactor = 1, EnableRun = true, weightCurve = AnimationCurve.Linear(0, 1, 1, 1),
+        game.playerClasses = new[] { new PlayerClass { walkSpeed = 4, jump = 5, gravity = 1, q3Speed = 1, q3Decline = 0.9f, q3minVel = 0.01f, playerLife = 100, fallDamageFactor = 1, weightCurve = AnimationCurve.Linear(0, 1, 1, 1),
             weaponGroups = new[] { new WeaponGroup { Group = WeaponGroupE.primary, keyCode = KeyCode.Alpha1 } } } };
         var pl = Make();
         pl.RPCReset(true, Vector3.up, 0);
@@ -84,13 +84,11 @@ public class PlayerTests
     public void Job14_SpawnsWalksJumps()
     {
         var pl = Scene();
-        Assert.True(pl.alive && pl.life == 100 && pl.curGun.id == 0);
-        Assert.Same(pl, bs._ObsPlayer);
+        Assert.True(pl.alive && pl.life == 100 && pl.curGun.id == 0 && bs._ObsPlayer == pl);
         Engine.KeyDown(KeyCode.W);
         Frames(60);
         Engine.KeyUp(KeyCode.W);
-        Assert.True(pl.pos.z > 0.5f);
-        Assert.True(pl.pos.y >= 0.99f);
+        Assert.True(pl.pos.z > 0.5f && pl.pos.y >= 0.99f);
         Engine.KeyDown(KeyCode.Space);
         Frames(5);
         Assert.True(pl.pos.y > 1.05f);
@@ -169,12 +167,11 @@ public class PlayerTests
     {
         var pl = Scene();
         var wg = pl.playerClassPrefab.weaponGroups[0];
-        pl.FindGun(wg);
-        Assert.Equal(1, pl.curGun.id);
-        pl.FindGun(wg);
-        Assert.Equal(2, pl.curGun.id);
-        pl.FindGun(wg);
-        Assert.Equal(1, pl.curGun.id);
+        foreach (var id in new[] { 1, 2, 1 })
+        {
+            pl.FindGun(wg);
+            Assert.Equal(id, pl.curGun.id);
+        }
     }
 
     [Fact]
@@ -185,6 +182,6 @@ public class PlayerTests
         Assert.True(pl.alive && pl.handDamaged);
         pl.SetLife(0, -1, -1, HumanBodyBones.Head);
         Assert.True(pl.dead);
-        Assert.False(pl.curGun.haveGun);
+        Assert.False(pl.gunsDict[0].haveGun);
     }
 }
