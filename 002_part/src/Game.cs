@@ -35,7 +35,7 @@ public class Game : bs
                     for (int i = 0; i < 10; i++)
                     {
                         var p = UnityEngine.Random.insideUnitCircle * _Zone.WhiteCircle.radius;
-                        if (Physics.Raycast(_Zone.pos + new Vector3(p.x, bounds.min.y + bounds.size.y + 1, p.y), Vector3.down, out var hit, float.PositiveInfinity, Layer.levelMask))
+                        if (Physics.Raycast((_Zone.pos + new Vector3(p.x, 0, p.y)).SetY(bounds.min.y + bounds.size.y + 1), Vector3.down, out var hit, float.PositiveInfinity, Layer.levelMask))
                             generatedSpawns.Add(new PosRot { pos = hit.point, team = t });
                     }
             return generatedSpawns;
@@ -61,7 +61,12 @@ public class Game : bs
     }
     public void ExplodePhysics(Vector3 pos, float force, float radius)
     {
-        throw new NotImplementedException();
+        foreach (Rigidbody r in FindObjectsOfType(typeof(Rigidbody)))
+        {
+            var d = r.position - pos;
+            if (d.magnitude < radius && !r.isKinematic)
+                r.velocity += d.normalized * force * (1 - d.magnitude / radius) * Time.deltaTime;
+        }
     }
     public void RpcAddTeamScore(Team team, int score)
     {
