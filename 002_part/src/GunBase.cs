@@ -17,6 +17,7 @@ public class GunBase : MonoBehaviour
     public Dictionary<AttachmentType, GunBase> weaponAttachments = new Dictionary<AttachmentType, GunBase>();
     public float scopeFov;
     public float weight;
+    [System.NonSerialized]
     public GunInfo info = new GunInfo();
     public int startCount;
     public Hands gunSkin;

@@ -9,6 +9,7 @@ public class WeaponShop : ItemBase
     public bool infinite;
     public bool loaded;
     public float timeToBuy;
+    [NonSerialized]
     public WeaponShopCollection weapons = new WeaponShopCollection();
     public bool canBuy(Player pl)
     {
