@@ -134,7 +134,19 @@ public class bs : Base
     }
     public void InvokeRepeating(Action action, float interval)
     {
-        StartCoroutine(AddMethodRepeat(interval, action));
+        IEnumerator Repeat()
+        {
+            for (var t = Time.time + interval; ;)
+            {
+                yield return null;
+                if (Time.time >= t)
+                {
+                    t += interval;
+                    action();
+                }
+            }
+        }
+        StartCoroutine(Repeat());
     }
     public void PlayOneShot(AudioClip clip)
     {
