@@ -11,7 +11,7 @@ public class Base : MonoBehaviour
     }
     public static bool KeyDebug(KeyCode key, string description)
     {
-        throw new NotImplementedException();
+        return isDebug && Input.GetKey(key);
     }
     public static bool KeyDebugDown(KeyCode key, string description)
     {
@@ -30,11 +30,14 @@ public class Base : MonoBehaviour
     }
     public static IEnumerator AddMethod(Action action)
     {
-        throw new NotImplementedException();
+        yield return null;
+        action();
     }
     public static IEnumerator AddMethod(float seconds, Action action)
     {
-        throw new NotImplementedException();
+        for (var end = Time.time + seconds; Time.time < end;)
+            yield return null;
+        action();
     }
     public static IEnumerator AddMethod(Func<bool> condition, Action action)
     {
@@ -73,10 +76,10 @@ public class Base : MonoBehaviour
     {
         Debug.Log(string.Join(" ", args));
     }
-    public Animator animator => throw new NotImplementedException();
+    public Animator animator => GetComponentInChildren<Animator>();
     public Collider collider => throw new NotImplementedException();
-    public static BinaryReader br => throw new NotImplementedException();
-    public static BinaryWriter bw => throw new NotImplementedException();
+    public static BinaryReader br => new BinaryReader(ms);
+    public static BinaryWriter bw => new BinaryWriter(ms);
     public static bool Android => OperatingSystem.IsAndroid();
     public static bool AndroidIOS => Android || OperatingSystem.IsIOS();
     public static bool chatInputEnabled { get; set; }
@@ -89,11 +92,11 @@ public class Base : MonoBehaviour
     public static bool webPlayer => OperatingSystem.IsBrowser();
     public static Camera CameraMain => Camera.main;
     public static Config config => settings.config;
-    public static float scrollWhell => throw new NotImplementedException();
-    public static MemoryStream ms => throw new NotImplementedException();
+    public static float scrollWhell => Input.mouseScrollDelta.y;
+    public static MemoryStream ms { get; } = new MemoryStream();
     public static Settings settings { get; set; }
     // The site folder (a path or file:// URL ending in /): the start program or a test points it at this machine.
     public static string mainSite { get; set; } = new Uri(Path.GetFullPath("site") + "/").AbsoluteUri;
-    public static Transform CameraMainTransform => throw new NotImplementedException();
-    public virtual AudioSource audio => throw new NotImplementedException();
+    public static Transform CameraMainTransform => Camera.main.transform;
+    public virtual AudioSource audio => GetComponent<AudioSource>();
 }

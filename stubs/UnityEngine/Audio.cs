@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Audio.
+// Stand-in for the Unity engine: Audio (plays nothing).
 
 namespace UnityEngine
 {
@@ -13,5 +13,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool spatialize { get; set; }
+        public void PlayOneShot(AudioClip clip) { }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
 }

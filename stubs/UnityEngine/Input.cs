@@ -25,6 +25,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+        public static Vector2 mouseScrollDelta { get; set; }
         public static string inputString => str;
     }
 
