@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BombPlace
+public class BombPlace : ItemBase
 {
     public Bounds bounds;
 }

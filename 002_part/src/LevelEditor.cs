@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LevelEditor
+public class LevelEditor : bs
 {
     public ItemBase bombPlacePrefab;
     public ItemBase doorPrefab;

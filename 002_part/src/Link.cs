@@ -6,11 +6,16 @@ public class Link
 {
     public Link(DownloadRes data, Func<object> dispatch = null)
     {
-        throw new NotImplementedException();
+        this.dispatch = dispatch;
     }
+
+    // Runs the download the link dispatches: a coroutine, a scene load or another link; an uploaded file has none.
     public IEnumerator download()
     {
-        throw new NotImplementedException();
+        var o = dispatch?.Invoke();
+        if (o is Link link) o = link.download();
+        if (o != null) yield return o;
     }
-    public Func<object> dispatch => throw new NotImplementedException();
+
+    public Func<object> dispatch { get; }
 }

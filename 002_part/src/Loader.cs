@@ -454,9 +454,9 @@ public class Loader : bsNetwork {
     }
 
     public IEnumerator StartLoadLevelMap(bool host, params MapStat[] additionalMapstats) {
-        bs.StartDownload(Base.mainSite + "android/sounds.zip", x => {
+        StartCoroutine(bs.StartDownload(Base.mainSite + "android/sounds.zip", x => {
             zip = new Zip(x.bytes);
-        },waitOnError:false);
+        },waitOnError:false));
         var dd = new Dictionary<string, Link>();
         foreach (var stat in additionalMapstats.Concat(bs.room.Map.stats)) {
             if (string.IsNullOrEmpty(stat.mapUrl)) continue;
@@ -502,7 +502,7 @@ public class Loader : bsNetwork {
             }
 
             dd.Add(id.Or(fileName), new Link(null, () =>
-                bs.StartDownload2(stat.sceneUrl, x => LoadBsp(new MemoryStream(x.bytes))
+                bs.StartDownload2(stat.sceneUrl, x => StartCoroutine(LoadBsp(new MemoryStream(x.bytes)))
                     , isCached: true, waitOnError: false)));
             if (stat.sceneUrl.EndsWithC(".bsp")) {
                 foreach (var wad in MapConfig.LoadWads(stat.mapName)) {

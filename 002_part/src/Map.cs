@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -6,6 +5,7 @@ using WebApplication4;
 
 public class Map
 {
+    public static string gameScene = "Game";
     public bool needToLoadEntity;
     public float preLoadProgress;
     public float rate;
@@ -19,12 +19,16 @@ public class Map
     public string iconUrl;
     public string mapName;
     public string userName;
+
     public IEnumerator LoadingScreen()
     {
-        throw new NotImplementedException();
+        bs.LoadScene(gameScene);
+        yield return null;
     }
+
     public void FinishLoad()
     {
-        throw new NotImplementedException();
+        if (bs.room.IsMine) bs._Loader.HostGameRoom();
+        else PhotonNetwork.JoinOrCreateRoom(bs.room.Name, new RoomOptions(), TypedLobby.Default);
     }
 }

@@ -39,7 +39,7 @@ public class bs : Base
     }
     public static BSPModel bspModelFromBytes2(MemoryStream ms)
     {
-        throw new NotImplementedException();
+        return new BSPModel(ms.ToArray());
     }
     public static float clampAngle(float angle)
     {
@@ -51,7 +51,11 @@ public class bs : Base
     }
     public static IEnumerator RunCoroutine(IEnumerator routine, Action<object> onStep)
     {
-        throw new NotImplementedException();
+        while (routine.MoveNext())
+        {
+            onStep(routine.Current);
+            yield return routine.Current;
+        }
     }
     public static IEnumerator StartDownload(string url, Action<WWW> onLoad, object arg3 = null, bool waitOnError = true, bool isCrypt = false)
     {
@@ -63,7 +67,18 @@ public class bs : Base
     }
     public static Link StartDownload2(string url, Action<WWW> onLoad, bool isCached = false, bool waitOnError = true)
     {
-        throw new NotImplementedException();
+        var cache = Path.Combine(Path.GetTempPath(), "cache", Path.GetFileName(url));
+        return new Link(null, () => isCached && File.Exists(cache)
+            ? StartDownload("file://" + cache, onLoad, null, waitOnError)
+            : StartDownload(url, w =>
+            {
+                if (isCached && string.IsNullOrEmpty(w.error))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(cache));
+                    File.WriteAllBytes(cache, w.bytes);
+                }
+                onLoad(w);
+            }, null, waitOnError));
     }
     public static Many<object> Many(params object[] items)
     {
@@ -99,7 +114,7 @@ public class bs : Base
     }
     public static void Hide(GameObject go)
     {
-        throw new NotImplementedException();
+        go.hideFlags = HideFlags.HideInHierarchy;
     }
     public static void LoadScene(string sceneName)
     {
@@ -154,7 +169,8 @@ public class bs : Base
     public static GameConsole _GameConsole => throw new NotImplementedException();
     public static GameRes gameRes => throw new NotImplementedException();
     public static Hud _Hud => throw new NotImplementedException();
-    public static LevelEditor _LevelEditor => throw new NotImplementedException();
+    static LevelEditor m_LevelEditor;
+    public static LevelEditor _LevelEditor => m_LevelEditor ? m_LevelEditor : m_LevelEditor = System.Linq.Enumerable.FirstOrDefault(FindObjectsOfType(typeof(LevelEditor))) as LevelEditor;
     public static List<ItemBase> itemsz => throw new NotImplementedException();
     public static Loader _Loader => throw new NotImplementedException();
     public static LoaderSettingsPrefs userSettings => _Loader.loaderPrefs;

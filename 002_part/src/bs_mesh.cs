@@ -1,3 +1,5 @@
-public class bs_mesh
+using UnityEngine;
+
+public class bs_mesh : MonoBehaviour
 {
 }

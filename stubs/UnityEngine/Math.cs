@@ -9,13 +9,14 @@ namespace UnityEngine
     {
         throw new NotImplementedException();
     }
-        public Vector3 center => throw new NotImplementedException();
+        public Vector3 center { get; set; }
         public Vector3 min => throw new NotImplementedException();
-        public Vector3 size => throw new NotImplementedException();
+        public Vector3 size { get; set; }
     }
 
     public struct Color
     {
+        public Color(float r, float g, float b) => throw new NotImplementedException();
         public Color()
     {
         throw new NotImplementedException();

@@ -1,12 +1,6 @@
-using System;
-
 namespace bsp
 {
     public class VDFFile
     {
-        public VDFFile()
-    {
-        throw new NotImplementedException();
-    }
     }
 }
