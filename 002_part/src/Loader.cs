@@ -459,8 +459,8 @@ public class Loader : bsNetwork {
         },waitOnError:false));
         var dd = new Dictionary<string, Link>();
         foreach (var stat in additionalMapstats.Concat(bs.room.Map.stats)) {
-            if (string.IsNullOrEmpty(stat.mapUrl)) continue;
-            if (stat.mapUrl.EndsWith(".bsp")) toBspdef(stat);
+            if (string.IsNullOrEmpty(stat.sceneUrl)) continue;
+            if (stat.sceneUrl.EndsWith(".bsp")) toBspdef(stat);
         }
 
         foreach (var bundle1 in bs.room.Map.assetBunddles)

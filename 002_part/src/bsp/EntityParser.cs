@@ -12,7 +12,9 @@ namespace bsp
 
         public Entity ReadEntity()
         {
-            if ((p = text.IndexOf('{', p)) < 0) return null;
+            var start = text.IndexOf('{', p);
+            if (start < 0) return null;
+            p = start;
             var entity = new Entity();
             for (string key; (key = Next()) != null;)
                 entity.values[key] = Next();

@@ -13,8 +13,7 @@ namespace bsp
         // The wads a map needs are named by its worldspawn "wad" key; read from the site's copy of the map.
         public static IEnumerable<string> LoadWads(string mapName)
         {
-            var site = Base.mainSite.StartsWith("file:") ? new Uri(Base.mainSite).LocalPath : Base.mainSite;
-            var path = Path.Combine(site, "maps", mapName + ".bsp");
+            var path = new Uri(new Uri(Base.mainSite), "maps/" + mapName + ".bsp").LocalPath;
             if (!File.Exists(path)) return new string[0];
             return (new BSPModel(File.ReadAllBytes(path)).Entities.ReadEntity()["wad"] ?? "")
                 .Split(';', StringSplitOptions.RemoveEmptyEntries)
