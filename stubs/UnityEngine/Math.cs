@@ -18,7 +18,7 @@ public struct Bounds
 public struct Color
 {
     float r, g, b;
-    Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
+    public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
     public Color() { }
     public float a;
     public static Color green => new(0, 1, 0);
