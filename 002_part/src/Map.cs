@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using WebApplication4;
 
@@ -8,17 +9,20 @@ public class Map
     public static string gameScene = "Game";
     public bool needToLoadEntity;
     public float preLoadProgress;
-    public float rate;
-    public GameType gameType;
-    public int id;
-    public List<Bundle> assetBunddles;
-    public List<MapStat> stats;
-    public MapType type;
+    internal RoomInfo room;
+    MapStat map => room.sets.map;
+    public float rate => map.rate;
+    public GameType gameType => map.gameType;
+    public int id => map.id;
+    public List<Bundle> assetBunddles => map.assetBunddles;
+    // The map first, then the maps added as mods.
+    public List<MapStat> stats => room.sets.mapMods.Prepend(map).ToList();
+    public MapType type => map.type;
     public Renderer[] renderer;
     public string currentMapLink;
-    public string iconUrl;
-    public string mapName;
-    public string userName;
+    public string iconUrl => map.iconUrl;
+    public string mapName => map.mapName;
+    public string userName => map.userName;
 
     public IEnumerator LoadingScreen()
     {

@@ -4,9 +4,11 @@ using WebApplication4;
 
 public partial class PhotonPlayer
 {
+    // Kills for each death in that game type.
     public float GetKd(GameType gameType)
     {
-        throw new NotImplementedException();
+        var g = stats.games?[(int)gameType];
+        return g == null ? 0 : (float)g.kills.count / Mathf.Max(1, g.deaths.count);
     }
     bool loaded;
     // The first call loads the saved stats; later calls save them when asked.

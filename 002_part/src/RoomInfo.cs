@@ -1,19 +1,25 @@
-using System;
+using ExitGames.Client.Photon;
+using System.Linq;
 
+// The game's part of a room: its settings travel in the room's properties, so a listed room has them too.
 public partial class RoomInfo
 {
+    Map m_map;
+    VarParse2 m_varParse;
+
     public RoomInfo(string roomName)
     {
-        throw new NotImplementedException();
+        Name = roomName;
+        CustomProperties = new Hashtable();
     }
     public void SetRoomName(string name)
     {
-        throw new NotImplementedException();
+        Name = name;
     }
     public bool IsMine { get; set; }
-    public bool privateRoom { get; set; }
-    public float averrageKd => throw new NotImplementedException();
-    public Map Map => throw new NotImplementedException();
-    public RoomSettings sets => throw new NotImplementedException();
-    public VarParse2 varParse => throw new NotImplementedException();
+    public bool privateRoom { get => sets.privateRoom; set => sets.privateRoom = value; }
+    public float averrageKd => players.Count == 0 ? 0 : players.Average(a => a.GetKd(sets.gameType));
+    public Map Map => m_map ??= new Map { room = this };
+    public RoomSettings sets => (RoomSettings)(CustomProperties.TryGetValue("sets", out var s) ? s : CustomProperties["sets"] = new RoomSettings());
+    public VarParse2 varParse => m_varParse ??= new VarParse2(sets, "room");
 }

@@ -20,10 +20,10 @@ public class RoomSettings
     public int nextRoundMoney;
     public int startMoney;
     public int version;
-    public List<Bundle> assetBunddles;
-    public List<MapStat> mapMods;
+    public List<Bundle> assetBunddles = new List<Bundle>();
+    public List<MapStat> mapMods = new List<MapStat>();
     public MapOption mapOptions;
-    public MapStat map;
+    public MapStat map = new MapStat();
     public ObscuredFloat autoAimX;
     public ObscuredFloat autoAimY;
     public string country;

@@ -236,7 +236,7 @@ public class bs : Base
     public static List<ItemBase> itemsz => throw new NotImplementedException();
     public static Loader _Loader => Find<Loader>();
     public static LoaderSettingsPrefs userSettings => _Loader.loaderPrefs;
-    public static MapStat mapStats => throw new NotImplementedException();
+    public static MapStat mapStats => roomSettings.map;
     public static MiniMap _MiniMap { get; set; }
     public static MyCamera _MyCamera => throw new NotImplementedException();
     public static ObsCamera _ObsCamera => Singleton<ObsCamera>.i;
@@ -247,8 +247,8 @@ public class bs : Base
     public static PlayerStatsHost _PlayerStats2 => _photonPlayer.statsHost;
     public static RoomInfo hostRoom { get; set; }
     public static RoomInfo previousRoom { get; set; }
-    public static RoomInfo room => throw new NotImplementedException();
-    public static RoomSettings roomSettings => throw new NotImplementedException();
+    public static RoomInfo room => PhotonNetwork.room ?? hostRoom;
+    public static RoomSettings roomSettings => room.sets;
     public static string _playerName => throw new NotImplementedException();
     public static string loginPassword { get; set; }
     public static StringBuilder sbuilder { get; set; } = new StringBuilder();

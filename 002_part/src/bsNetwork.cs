@@ -45,10 +45,10 @@ public class bsNetwork : bs
     {
         OnPlConnected(photonPlayer);
     }
-    public bool IsMine => throw new NotImplementedException();
-    public float messagePing => throw new NotImplementedException();
+    public bool IsMine => owner == PhotonNetwork.player;
+    public float messagePing => PhotonNetwork.GetPing() / 1000f;
     public int viewId { get; set; }
-    public PhotonPlayer owner => throw new NotImplementedException();
-    public PhotonView photonView => throw new NotImplementedException();
+    public PhotonPlayer owner => PhotonNetwork.room?.players.Find(a => a.ID == photonView.ownerId) ?? PhotonNetwork.player;
+    public PhotonView photonView => GetComponent<PhotonView>();
     public static int rpcCount { get; set; }
 }

@@ -73,6 +73,7 @@ public static class PhotonNetwork
     public static ServerSettings PhotonServerSettings = new ServerSettings();
     static Dictionary<string, RoomInfo> rooms = new Dictionary<string, RoomInfo>();
     static RoomInfo inRoom;
+    public static RoomInfo room => inRoom;
     static ClientState state = ClientState.PeerCreated;
     static List<Action> later = new List<Action>();
     static int lastId = 1, lastViewId;

@@ -89,7 +89,7 @@ public class HudTests
         var h = NewHud();
         PhotonPlayer P(TeamEnum t)
         {
-            var p = (PhotonPlayer)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(PhotonPlayer));
+            var p = new PhotonPlayer(false, 2, "");
             p.pl = Pl(t);
             return p;
         }

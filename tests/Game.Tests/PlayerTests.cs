@@ -48,6 +48,7 @@ public class PlayerTests
     static Player Scene(GameType type = GameType.TeamDeathMatch)
     {
         Engine.Reset();
+        bs.hostRoom = new RoomInfo("room");
         bs.roomSettings.gameType = type;
         var game = Go("game").AddComponent<Game>();
         game.res = new GameRes { skullIcon = "(skull)" };
