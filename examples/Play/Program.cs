@@ -63,6 +63,8 @@ for (string line; (line = Console.ReadLine()) != null;)
             foreach (var d in Engine.drawn) Console.WriteLine("gui  " + d);
             foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.Text)).Cast<UnityEngine.UI.Text>())
                 if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
+            foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>())
+                if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
             foreach (var l in Engine.log.Skip(shown)) Console.WriteLine(l);
             shown = Engine.log.Count;
             break;
