@@ -26,7 +26,12 @@ public class Base : MonoBehaviour
     }
     public static IDisposable dispProfiler(string name)
     {
-        throw new NotImplementedException();
+        UnityEngine.Profiling.Profiler.BeginSample(name);
+        return new Sample();
+    }
+    class Sample : IDisposable
+    {
+        public void Dispose() => UnityEngine.Profiling.Profiler.EndSample();
     }
     public static IEnumerator AddMethod(Action action)
     {
@@ -88,7 +93,7 @@ public class Base : MonoBehaviour
     public static bool isLogging => settings.logTypes != 0;
     public static bool isPlaying { get; set; }
     public static bool lockCursor { get; set; }
-    public static bool logConfig => throw new NotImplementedException();
+    public static bool logConfig { get; set; }
     public static bool webPlayer => OperatingSystem.IsBrowser();
     public static Camera CameraMain => Camera.main;
     public static Config config => settings.config;

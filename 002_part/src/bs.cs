@@ -169,7 +169,7 @@ public class bs : Base
     }
     public static void LoadScene(string sceneName)
     {
-        throw new NotImplementedException();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(sceneName);
     }
     public static void newGameObject(MeshFilter mf)
     {
@@ -255,7 +255,7 @@ public class bs : Base
     public static StringBuilder sbuilder2 { get; set; } = new StringBuilder();
     public static Vector2 mouseDelta => throw new NotImplementedException();
     public static Zone _Zone => Singleton<Zone>.i;
-    public Transform tr => throw new NotImplementedException();
+    public Transform tr => transform;
     public Vector3 eulerAngles { get { return transform.eulerAngles; } set { transform.eulerAngles = value; } }
     public Vector3 forward { get { return transform.forward; } set { transform.forward = value; } }
     public Vector3 pos { get { return transform.position; } set { transform.position = value; } }

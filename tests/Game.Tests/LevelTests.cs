@@ -25,6 +25,7 @@ public class LevelTests
         item.boundsTr = new GameObject("bounds").transform;
         item.boundsTr.SetParent(go.transform);
         item.light = go.AddComponent<Light>();
+        go.AddComponent<PhotonView>();
         return item;
     }
 
