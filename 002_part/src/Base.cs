@@ -77,7 +77,7 @@ public class Base : MonoBehaviour
         Debug.Log(string.Join(" ", args));
     }
     public Animator animator => GetComponentInChildren<Animator>();
-    public Collider collider => throw new NotImplementedException();
+    public Collider collider => GetComponent<Collider>();
     public static BinaryReader br => new BinaryReader(ms);
     public static BinaryWriter bw => new BinaryWriter(ms);
     public static bool Android => OperatingSystem.IsAndroid();

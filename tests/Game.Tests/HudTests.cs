@@ -34,6 +34,7 @@ public class HudTests
         var go = new GameObject("Hud");
         go.SetActive(false);
         var h = go.AddComponent<Hud>();
+        go.AddComponent<PhotonView>();
         h.damage = new GameObject().transform;
         h.KillText = T(); h.chatOutput = T(); h.chatInput = T(); h.centerText = T();
         go.SetActive(true);
