@@ -9,15 +9,22 @@ public class HudTests
 {
     static void Frames(int n) { for (int i = 0; i < n; i++) Engine.RunFrame(); }
     static Text T() => new GameObject().AddComponent<Text>();
+    class L : Loader { public override void Awake() { } }
     const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
 
     static Player Pl(TeamEnum t, bool active = false)
     {
         var g = new GameObject();
-        g.SetActive(active);
+        g.SetActive(false);
+        g.AddComponent<CharacterController>();
+        g.AddComponent<PhotonView>();
         var p = g.AddComponent<Player>();
+        p.Input2 = g.AddComponent<Input2>();
+        p.playerAudioSource = g.AddComponent<AudioSource>();
         p.team = t; p.life = 100;
         p.playerClassPrefab = new PlayerClass { playerLife = 100 };
+        g.SetActive(active);
+        p.enabled = true; p.dead = false;
         return p;
     }
 
@@ -25,6 +32,7 @@ public class HudTests
     {
         Engine.Reset();
         PhotonNetwork.offlineMode = true;
+        bs.hostRoom = new RoomInfo("room");
         return new GameObject("Game").AddComponent<Game>();
     }
 
@@ -113,6 +121,9 @@ public class HudTests
         var edge = Pl(TeamEnum.team2, true);
         var mate = Pl(TeamEnum.team1, true);
         game.players = new List<Player> { thrower, centre, edge, mate };
+        new GameObject().AddComponent<ObsCamera>().pl = mate;
+        var l = new GameObject().AddComponent<L>();
+        l.enabled = false; l.loaderPrefs.enableEffects = false;
         var glass = new GameObject().AddComponent<Glass>();
         game.glasses.Add(glass);
         var gun = new GameObject().AddComponent<Grenade>();
