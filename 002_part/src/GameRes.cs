@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class GameRes
@@ -13,6 +12,7 @@ public class GameRes
     public string skullIcon;
     public static void SetupAudioCurve(AudioSource audioSource)
     {
-        throw new NotImplementedException();
+        audioSource.spatialBlend = 1;
+        audioSource.rolloffMode = AudioRolloffMode.Linear;
     }
 }

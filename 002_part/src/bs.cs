@@ -226,7 +226,7 @@ public class bs : Base
     public static bool admin => throw new NotImplementedException();
     public static bool fxEnabled => userSettings.enableEffects;
     public static bool winActive => GuiClasses.win.active;
-    public static BspGenerateMapVis _BspGenerateMapVis => throw new NotImplementedException();
+    public static BspGenerateMapVis _BspGenerateMapVis => Singleton<BspGenerateMapVis>.i;
     public static EventSystem _EventSystem => Find<EventSystem>();
     public static Game _Game => Singleton<Game>.i;
     public static GameConsole _GameConsole => Find<GameConsole>();
@@ -253,7 +253,7 @@ public class bs : Base
     public static string loginPassword { get; set; }
     public static StringBuilder sbuilder { get; set; } = new StringBuilder();
     public static StringBuilder sbuilder2 { get; set; } = new StringBuilder();
-    public static Vector2 mouseDelta => throw new NotImplementedException();
+    public static Vector2 mouseDelta => new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
     public static Zone _Zone => Singleton<Zone>.i;
     public Transform tr => throw new NotImplementedException();
     public Vector3 eulerAngles { get { return transform.eulerAngles; } set { transform.eulerAngles = value; } }

@@ -6,6 +6,8 @@ namespace UnityEngine
     {
     }
 
+    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+
     public class AudioListener : Behaviour
     {
     }
@@ -13,6 +15,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool spatialize { get; set; }
+        public float spatialBlend { get; set; }
+        public AudioRolloffMode rolloffMode { get; set; }
         public void PlayOneShot(AudioClip clip) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }

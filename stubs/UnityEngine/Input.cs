@@ -26,6 +26,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static Vector2 mouseScrollDelta { get; set; }
+        public static Dictionary<string, float> axes = new();
+        public static float GetAxis(string name) => axes.GetValueOrDefault(name);
         public static string inputString => str;
     }
 

@@ -48,6 +48,8 @@ public class PlayerTests
     static Player Scene(GameType type = GameType.TeamDeathMatch)
     {
         Engine.Reset();
+        Base.settings = Go("set").AddComponent<Settings>();
+        Engine.prefsFile = System.IO.Path.GetTempPath() + System.IO.Path.GetRandomFileName();
         bs.hostRoom = new RoomInfo("room");
         bs.roomSettings.gameType = type;
         var game = Go("game").AddComponent<Game>();
@@ -76,6 +78,7 @@ public class PlayerTests
         game.playerClasses = new[] { new PlayerClass { walkSpeed = 4, jump = 5, gravity = 1, q3Speed = 1, q3Decline = 0.9f, q3minVel = 0.01f, playerLife = 100, fallDamageFactor = 1, weightCurve = AnimationCurve.Linear(0, 1, 1, 1),
             weaponGroups = new[] { new WeaponGroup { Group = WeaponGroupE.primary, keyCode = KeyCode.Alpha1 } } } };
         var pl = Make();
+        pl.Input2.InitDict();
         pl.RPCReset(true, Vector3.up, 0);
         return pl;
     }

@@ -16,6 +16,7 @@ namespace bsp
         public BspGenerateMapVis(BSPModel model)
         {
             this.model = model;
+            Singleton<BspGenerateMapVis>.i = this;
         }
 
         public BspGenerateMapVis(Transform parent, BSPModel model, Settings settings, MemoryStream wad) : this(model)
