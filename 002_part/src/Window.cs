@@ -38,13 +38,12 @@ public class Window : MonoBehaviour
             if (GUILayout.Button("OK")) (onClose ?? Back)();
         }, true);
     }
-    // The key event is seen only while the GUI runs; the pass ends as Unity's Repaint does.
+    // Input2 reads no keys while a window is open, so the next Update sees its keys through this event.
     void OnGUI()
     {
-        ext.lastEvent = Event.current;
+        ext.lastEvent = active ? Event.current : null;
         if (block != null) GUILayout.Label(block);
         else if (active) Draw();
-        ext.lastEvent = null;
     }
     void Draw()
     {

@@ -38,6 +38,7 @@ public enum ConnectionState
 
 public enum DisconnectCause
 {
+    InvalidAuthentication = 32767,
 }
 
 public class FriendInfo
@@ -97,6 +98,13 @@ public static class PhotonNetwork
     {
         if (offline || state != ClientState.PeerCreated) return false;
         state = ClientState.ConnectingToMasterserver;
+        // The server turns away a client with no app id.
+        if (string.IsNullOrEmpty(PhotonServerSettings.AppID))
+        {
+            later.Add(() => state = ClientState.PeerCreated);
+            Send("OnConnectionFail", DisconnectCause.InvalidAuthentication);
+            return true;
+        }
         later.Add(() => state = ClientState.JoinedLobby);
         Send("OnJoinedLobby");
         Send("OnReceivedRoomListUpdate");

@@ -16,7 +16,7 @@ public class StartupTests
     }
 
     // Scene "1" as the start builds it: Settings, then Loader with Input2, log text and console.
-    static Loader Boot(int version = 1, Action prefs = null)
+    static Loader Boot(int version = 1, Action prefs = null, bool methodLog = false)
     {
         Engine.Reset();
         Engine.prefsFile = Path.GetTempFileName();
@@ -28,6 +28,7 @@ public class StartupTests
         {
             var s = new GameObject("Settings").AddComponent<Settings>();
             s.version = version;
+            s.enableMethodLog = methodLog;
             var g = new GameObject("Loader");
             g.SetActive(false);
             l = g.AddComponent<Loader>();
@@ -77,18 +78,27 @@ public class StartupTests
     }
 
     [Fact]
-    public void ConnectRotatesAppIdsAndLogsFailure()
+    public void ConnectRotatesAppIdsPastRefusedOneAndJoinsRoom()
     {
         var l = Boot();
-        Frames(60);
-        Assert.Equal("local-app-1", PhotonNetwork.PhotonServerSettings.AppID);
-        Assert.NotEqual(ConnectionState.Disconnected, PhotonNetwork.connectionState);
-        l.Connect2Check();
-        Assert.Equal("local-app-1", PhotonNetwork.PhotonServerSettings.AppID);
-        l.Connect2Check();
+        Base.config.appIds = new[] { "", "local-app-2" };
+        Frames(200);
+        Assert.Contains("Error: OnConnectionFail:InvalidAuthentication", Engine.log);
         Assert.Equal("local-app-2", PhotonNetwork.PhotonServerSettings.AppID);
-        Engine.SendToAll("OnConnectionFail", default(DisconnectCause));
-        Assert.Contains(Engine.log, a => a.StartsWith("Error: OnConnectionFail:"));
+        Assert.Equal(ConnectionState.Connected, PhotonNetwork.connectionState);
+        l.InitRoom();
+        bs.hostRoom.sets.maxPlayers = 7;
+        l.HostGameRoom();
+        Frames(2);
+        Assert.Same(PhotonNetwork.room, bs.previousRoom);
+        Assert.Equal(7, bs.roomSettings.maxPlayers);
+    }
+
+    [Fact]
+    public void MethodLogLogsGameCalls()
+    {
+        Boot(methodLog: true).ShowSettingsWindow();
+        Assert.Contains("Log: call Loader.ShowSettingsWindow", Engine.log);
     }
 
     [Fact]
@@ -105,11 +115,10 @@ public class StartupTests
         Frames(1);
         Assert.True(Base.isDebug);
         Assert.Matches("^version:1 Error:[0-9]+ ", l.logGuiText.text);
+        l.ShowConsoleLogWindow();
         Engine.KeyUp(KeyCode.F1);
         Frames(2);
         Assert.False(bs._GameConsole.enabled);
-        l.ShowConsoleLogWindow();
-        Frames(1);
         Assert.Contains(Engine.drawn, a => a.StartsWith("TextField: ") && a.Contains("(2)Error:boom"));
     }
 
