@@ -156,6 +156,11 @@ public class StartupTests
         i.bot = true;
         Assert.False(i.GetKey(KeyCode.W));
         i.bot = false;
+        bs._Loader.ShowSettingsWindow();
+        Engine.Click("sprayText");
+        Frames(2);
+        Assert.True(i.disable);
+        GuiClasses.CloseWindow();
         Engine.KeyUp(KeyCode.UpArrow);
         GuiClasses.ShowWindow(i.SetupKeyboardWindow);
         Frames(1);
