@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using System;
 
 public class GameStats
 {
@@ -11,10 +10,14 @@ public class GameStats
     public ObscuredInt money;
     public void Add(GameStats other)
     {
-        throw new NotImplementedException();
+        kills.count += other.kills.count;
+        deaths.count += other.deaths.count;
+        zombieKills.count += other.zombieKills.count;
+        money += other.money;
+        mapRated += other.mapRated;
     }
     public void DrawStats()
     {
-        throw new NotImplementedException();
+        GuiClasses.LabelFormat("Kills {0} Deaths {1} Zombie kills {2} Money {3}$", kills.count, deaths.count, zombieKills.count, (int)money);
     }
 }

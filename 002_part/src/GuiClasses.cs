@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,23 +12,25 @@ public class GuiClasses
     }
     public static bool ButtonLayout(GUIContent content, string style, params GUILayoutOption[] options)
     {
-        throw new NotImplementedException();
+        return GUILayout.Button(content.text);
     }
     public static bool ButtonLayout(string text, string style, params GUILayoutOption[] options)
     {
-        throw new NotImplementedException();
+        return GUILayout.Button(text);
     }
     public static bool ButtonValidate(string text, bool valid)
     {
-        throw new NotImplementedException();
+        using (GuiEnabled(valid))
+            return Button(text);
     }
     public static bool ButtonValidate(string text, string error)
     {
-        throw new NotImplementedException();
+        if (error != "") LabelRed(error);
+        return ButtonValidate(text, error == "");
     }
     public static bool GlowButton(string text, bool glow, bool b, Color color, object arg5, GUIStyle style)
     {
-        throw new NotImplementedException();
+        return GUILayout.Button(glow ? "[*]" + text : "[ ]" + text);
     }
     public static bool Toggle(bool value, string label)
     {
@@ -35,11 +38,16 @@ public class GuiClasses
     }
     public static bool ToolbarEnum<T>(ref T value, string label = "", params T[] hidden)
     {
-        throw new NotImplementedException();
+        var names = Enum.GetNames(typeof(T)).Where(a => !hidden.Any(h => h.ToString() == a)).ToArray();
+        var i = GUILayout.Toolbar(Array.IndexOf(names, value.ToString()), names);
+        if (i < 0 || names[i] == value.ToString()) return false;
+        value = (T)Enum.Parse(typeof(T), names[i]);
+        return true;
     }
     public static float HorizontalSlider(string label, float value, float min, float max)
     {
-        throw new NotImplementedException();
+        GUILayout.Label(label + ": " + value);
+        return GUI.HorizontalSlider(default, value, min, max);
     }
     public static GUIStyle GetStyle(string name)
     {
@@ -47,7 +55,8 @@ public class GuiClasses
     }
     public static IDisposable BeginHorizontal()
     {
-        throw new NotImplementedException();
+        GUILayout.BeginHorizontal();
+        return new End(GUILayout.EndHorizontal);
     }
     public static IDisposable BeginScrollView(object key = null, bool b1 = false, bool b2 = false, bool b3 = false, int i1 = 0, int i2 = 0)
     {
@@ -56,27 +65,32 @@ public class GuiClasses
     }
     public static IDisposable BeginVertical(params GUILayoutOption[] options)
     {
-        throw new NotImplementedException();
+        GUILayout.BeginVertical();
+        return new End(GUILayout.EndVertical);
     }
     public static IDisposable BeginVertical(string style, params GUILayoutOption[] options)
     {
-        throw new NotImplementedException();
+        return BeginVertical();
     }
     public static IDisposable BeginVerticalStyle(GUIStyle style)
     {
-        throw new NotImplementedException();
+        return BeginVertical();
     }
     public static IDisposable Center()
     {
-        throw new NotImplementedException();
+        return BeginHorizontal();
     }
     public static IDisposable GuiEnabled(bool enabled)
     {
-        throw new NotImplementedException();
+        var old = GUI.enabled;
+        GUI.enabled = old && enabled;
+        return new End(() => GUI.enabled = old);
     }
     public static IDisposable StyleGUI(GUISkin skin)
     {
-        throw new NotImplementedException();
+        var old = GUI.skin;
+        GUI.skin = skin;
+        return new End(() => GUI.skin = old);
     }
     public static string TextField(string label, string value)
     {
@@ -85,7 +99,8 @@ public class GuiClasses
     }
     public static T ToolbarEnum2<T>(T value)
     {
-        throw new NotImplementedException();
+        ToolbarEnum(ref value);
+        return value;
     }
     public static void Back()
     {
@@ -97,7 +112,11 @@ public class GuiClasses
     }
     public static void DrawRow<T>(string header, IEnumerable<T> rows, Action<T> drawCell)
     {
-        throw new NotImplementedException();
+        using (BeginVertical())
+        {
+            Label(header);
+            foreach (var a in rows) drawCell(a);
+        }
     }
     public static void Label(string text)
     {
@@ -105,15 +124,15 @@ public class GuiClasses
     }
     public static void LabelC(string label, object value)
     {
-        throw new NotImplementedException();
+        Label(label + value);
     }
     public static void LabelFormat(string format, params object[] args)
     {
-        throw new NotImplementedException();
+        Label(string.Format(format, args));
     }
     public static void LabelRed(string text)
     {
-        throw new NotImplementedException();
+        Label(text);
     }
     public static void SelectAll(int length)
     {
@@ -129,9 +148,10 @@ public class GuiClasses
     }
     public static void Split()
     {
-        throw new NotImplementedException();
+        GUILayout.EndHorizontal();
+        GUILayout.BeginHorizontal();
     }
-    public static GUISkin guistyles => throw new NotImplementedException();
+    public static GUISkin guistyles => GUI.skin;
     public static List<object> guiUp { get; } = new List<object>();
     static Window m_win;
     static Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();

@@ -296,7 +296,7 @@ public class Menu : bsNetwork
     public void MultiplayerWindow()
     {
         if (_PlayerStats.friends.Count > 0)
-            PhotonNetwork.FindFriends(_PlayerStats.friends.Select(a => a.name).ToArray());
+            PhotonNetwork.FindFriends(_PlayerStats.friends.Select(a => a.id.ToString()).ToArray());
 
         ShowWindow(() =>
         {
@@ -402,6 +402,7 @@ public class Menu : bsNetwork
     void Update()
     {
         Base.lockCursor = false;
+        _Loader.menuLoaded = true;
         PhotonNetwork.playerName = _PlayerStats2.id.ToStringC();
 
         if (KeyDebugDown(KeyCode.Alpha1, "server Save Profile"))

@@ -1,14 +1,14 @@
-using System;
-
+// Asks for a file to open: here the path the start program or a test gives.
 public class OpenFileDialog
 {
+    public static string path;
+
     public OpenFileDialog(string filter)
     {
-        throw new NotImplementedException();
     }
     public bool Open()
     {
-        throw new NotImplementedException();
+        return System.IO.File.Exists(path);
     }
-    public string file => throw new NotImplementedException();
+    public string file => path;
 }

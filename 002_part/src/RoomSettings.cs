@@ -8,17 +8,19 @@ public class RoomSettings
     public RoomSettings()
     {
     }
+    // What the host sets in Server Settings, kept for the next room.
+    [FieldAtrStart]
     public bool enableZombies;
     public bool privateRoom;
     public bool randomBuyWeapons;
     public bool randomZonePlacement;
     public bool useDefaultCamera;
     public float recoilFactor;
-    public GameType gameType;
-    public int maxPlayers;
-    public int mpVersion;
+    public int maxPlayers = 10;
     public int nextRoundMoney;
     public int startMoney;
+    [FieldAtrEnd]
+    public int mpVersion;
     public int version;
     public List<Bundle> assetBunddles = new List<Bundle>();
     public List<MapStat> mapMods = new List<MapStat>();
@@ -27,4 +29,6 @@ public class RoomSettings
     public ObscuredFloat autoAimX;
     public ObscuredFloat autoAimY;
     public string country;
+    // The game type is the map's.
+    public GameType gameType { get => map.gameType; set => map.gameType = value; }
 }

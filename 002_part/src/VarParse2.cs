@@ -27,9 +27,16 @@ public class VarParse2
 
     public void DrawGui()
     {
+        UpdateValues(true);
+    }
+
+    // b1 draws the fields first; syncPrefs keeps unmarked-for-save fields in PlayerPrefs too;
+    // onUpdate then hands the values on (a room's to its properties).
+    public void UpdateValues(bool b1 = false, bool b2 = false, bool b3 = false, bool syncPrefs = false)
+    {
         foreach (var c in fields)
         {
-            if (c.atr.dontDraw) continue;
+            if (!b1 || c.atr.dontDraw) continue;
             var t = c.field.FieldType;
             var v = c.field.GetValue(target);
             var n = c.field.Name;
@@ -51,23 +58,21 @@ public class VarParse2
             }
             c.field.SetValue(target, v);
         }
-        UpdateValues();
-    }
-
-    // The first call loads the saved values; later calls save the changed ones. Both tell the
-    // target which keys changed.
-    public void UpdateValues(bool b1 = false, bool b2 = false, bool b3 = false, bool syncPrefs = false)
-    {
+        // The first call loads the saved values; later calls save the changed ones. Both tell the
+        // target which keys changed.
         foreach (var c in fields)
         {
-            if (!loaded && c.atr.save && PlayerPrefs.HasKey(c.key))
+            var save = c.atr.save || syncPrefs;
+            if (!loaded && save && PlayerPrefs.HasKey(c.key))
                 c.field.SetValue(target, JsonSerializer.Deserialize(PlayerPrefs.GetString(c.key), c.field.FieldType, Serializer.options));
             var v = c.field.GetValue(target);
             if (loaded && Equals(v, c.value)) continue;
             c.value = v;
-            if (loaded && c.atr.save) PlayerPrefs.SetString(c.key, JsonSerializer.Serialize(v, c.field.FieldType, Serializer.options));
+            if (loaded && save) PlayerPrefs.SetString(c.key, JsonSerializer.Serialize(v, c.field.FieldType, Serializer.options));
             (target as OnValueChanged)?.ValueChanged(c.key, c);
         }
         loaded = true;
+        onUpdate?.Invoke();
     }
+    internal Action onUpdate;
 }

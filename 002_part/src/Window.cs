@@ -16,6 +16,7 @@ public class Window : MonoBehaviour
     }
     public void CloseWindow()
     {
+        popup = null;
         stack.Clear();
     }
     public void SetupWindow(int width, int height)
@@ -27,16 +28,19 @@ public class Window : MonoBehaviour
     {
         stack.Add(draw);
     }
-    // A popup replaces the popup on top; its OK button calls onClose, else goes back.
+    // A popup shows over the windows until its OK button, which then calls onClose.
     internal void ShowPopup(object message, Action onClose)
     {
-        if (popup != null && stack.Count > 0 && stack[stack.Count - 1] == popup) Back();
-        ShowWindow(popup = () =>
+        popup = () =>
         {
             showBackButton = false;
             GUILayout.Label(message + "");
-            if (GUILayout.Button("OK")) (onClose ?? Back)();
-        }, true);
+            if (GUILayout.Button("OK"))
+            {
+                popup = null;
+                onClose?.Invoke();
+            }
+        };
     }
     // The key event is seen only while the GUI runs; the pass ends as Unity's Repaint does.
     void OnGUI()
@@ -51,7 +55,7 @@ public class Window : MonoBehaviour
         showBackButton = true;
         backButton = null;
         GUILayout.BeginArea(new Rect(0, 0, width, height), null);
-        stack[stack.Count - 1]();
+        (popup ?? stack[stack.Count - 1])();
         GUILayout.BeginHorizontal();
         backButton?.Invoke();
         if (showBackButton && GUILayout.Button("Back")) Back();
@@ -63,8 +67,8 @@ public class Window : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
     public Action backButton { get; set; }
-    public bool active => stack.Count > 0 || block != null;
+    public bool active => stack.Count > 0 || popup != null || block != null;
     public bool showBackButton { get; set; }
-    public GUISkin unitySkin => throw new NotImplementedException();
+    public GUISkin unitySkin => GUI.skin;
     public static bool textControlActive => GUIUtility.keyboardControl != 0;
 }

@@ -137,7 +137,8 @@ public class bs : Base
     }
     public static string HashPassword(string password)
     {
-        throw new NotImplementedException();
+        return password.Length == 32 && System.Linq.Enumerable.All(password, Uri.IsHexDigit) ? password
+            : Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(password)));
     }
     public static T InstanciateAndParent<T>(T prefab, Transform parent, bool worldPositionStays) where T : UnityEngine.Object
     {
@@ -153,6 +154,7 @@ public class bs : Base
     }
     public static Texture DrawIcon(string url)
     {
+        if (string.IsNullOrEmpty(url)) return null;
         throw new NotImplementedException();
     }
     public static void build()
@@ -177,7 +179,10 @@ public class bs : Base
     }
     public static void PlayerLogged(PlayerStatsHost stats)
     {
-        throw new NotImplementedException();
+        _PlayerStats2.id = stats.id;
+        _PlayerStats2.stats = stats.stats;
+        _photonPlayer.UpdateValues();
+        GuiClasses.CloseWindow();
     }
     public static void PlayOneShot(AudioClip clip, Vector3 pos)
     {
@@ -185,15 +190,16 @@ public class bs : Base
     }
     public static void RateLabel(float rate)
     {
-        throw new NotImplementedException();
+        GUILayout.Label("rate " + rate / 2);
     }
     public static void SetupWindow(int width, int height)
     {
-        throw new NotImplementedException();
+        GuiClasses.win.SetupWindow(width, height);
     }
     public static void SetupWindow(string title, int width, int height)
     {
-        throw new NotImplementedException();
+        SetupWindow(width, height);
+        GUILayout.Label(title);
     }
     public void InvokeRepeating(Action action, float interval)
     {
@@ -223,7 +229,7 @@ public class bs : Base
     public Quaternion rot { get; set; }
     public static Ambient _Ambient => Find<Ambient>();
     public static bl_MiniMap _bl_MiniMap => Singleton<bl_MiniMap>.i ??= new bl_MiniMap();
-    public static bool admin => throw new NotImplementedException();
+    public static bool admin => settings.accessLevel == AccessLevel.Dev;
     public static bool fxEnabled => userSettings.enableEffects;
     public static bool winActive => GuiClasses.win.active;
     public static BspGenerateMapVis _BspGenerateMapVis => Singleton<BspGenerateMapVis>.i;
@@ -249,7 +255,7 @@ public class bs : Base
     public static RoomInfo previousRoom { get; set; }
     public static RoomInfo room => PhotonNetwork.room ?? hostRoom;
     public static RoomSettings roomSettings => room.sets;
-    public static string _playerName => throw new NotImplementedException();
+    public static string _playerName => _photonPlayer.playerName;
     public static string loginPassword { get; set; }
     public static StringBuilder sbuilder { get; set; } = new StringBuilder();
     public static StringBuilder sbuilder2 { get; set; } = new StringBuilder();

@@ -55,6 +55,9 @@ for (string line; (line = Console.ReadLine()) != null;)
             }
             Engine.RunFrame();
             break;
+        case "file":
+            OpenFileDialog.path = Path.GetFullPath(arg);
+            break;
         case "join":
             PhotonNetwork.JoinFakePlayer(arg);
             Engine.RunFrame();

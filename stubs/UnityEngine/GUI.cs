@@ -18,6 +18,7 @@ public static class GUI
     }
     public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
     {
+        value = Mathf.Clamp(value, leftValue, rightValue);
         Draw("Slider", value.ToString());
         return value;
     }
@@ -65,6 +66,12 @@ public static class GUILayout
         if (Engine.focus == GUI.label) GUIUtility.focused = true;
         GUI.Draw("TextField", text);
         return text;
+    }
+    public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options)
+    {
+        GUI.Draw("Toolbar", string.Join(" | ", System.Linq.Enumerable.Select(texts, (t, i) => i == selected ? "[" + t + "]" : t)));
+        var c = System.Array.FindIndex(texts, GUI.Clicked);
+        return c < 0 ? selected : c;
     }
     public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) => scrollPosition;
     public static void BeginArea(Rect screenRect, GUIStyle style) { }

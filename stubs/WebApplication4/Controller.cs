@@ -21,7 +21,9 @@ namespace WebApplication4
             this.site = Path.GetFullPath(site);
         }
 
-        static string Hash(string email, string password) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(email.ToLowerInvariant() + ":" + password)));
+        // The game hashes a password as its client does, so a client's kept hash passes too.
+        static string Hash(string email, string password) => bs.HashPassword(password);
+        static PlayerStatsHost Copy(PlayerStatsHost a) => fastJSON.JSON.DeepCopy(a);
 
         string Write(string folder, string name, byte[] data)
         {
@@ -37,7 +39,7 @@ namespace WebApplication4
         {
             var email = stats.stats.email;
             if (accounts.ContainsKey(email)) throw new Exception("Email " + email + " is already registered");
-            accounts[email] = (Hash(email, password), stats);
+            accounts[email] = (Hash(email, password), Copy(stats));
             return stats;
         }
 
@@ -45,14 +47,14 @@ namespace WebApplication4
         {
             if (!accounts.TryGetValue(login.email, out var a)) throw new Exception("Unknown email " + login.email);
             if (a.hash != Hash(login.email, login.password)) throw new Exception("Wrong password");
-            return a.stats;
+            return Copy(a.stats);
         }
 
         public object Save(PlayerStatsHost stats, string password)
         {
             var email = stats.stats.email;
             if (!accounts.TryGetValue(email, out var a) || a.hash != Hash(email, password)) throw new Exception("Wrong email or password");
-            accounts[email] = (a.hash, stats);
+            accounts[email] = (a.hash, Copy(stats));
             return stats;
         }
 
