@@ -88,7 +88,7 @@ public class Base : MonoBehaviour
     public static bool Android => OperatingSystem.IsAndroid();
     public static bool AndroidIOS => Android || OperatingSystem.IsIOS();
     public static bool chatInputEnabled { get; set; }
-    public static bool exiting => throw new NotImplementedException();
+    public static bool exiting => !isPlaying;
     public static bool isDebug => settings.debug;
     public static bool isLogging => settings.logTypes != 0;
     public static bool isPlaying { get; set; }

@@ -215,9 +215,26 @@ public class bs : Base
     {
         audio.PlayOneShot(clip);
     }
+    // Runs the routine step by step; an exception in it goes to onError (else to the log) and ends it.
     public void StartCoroutine2(IEnumerator routine, Action<Exception> onError = null)
     {
-        throw new NotImplementedException();
+        IEnumerator Guard()
+        {
+            for (;;)
+            {
+                try
+                {
+                    if (!routine.MoveNext()) break;
+                }
+                catch (Exception e) when (onError != null)
+                {
+                    onError(e);
+                    break;
+                }
+                yield return routine.Current;
+            }
+        }
+        StartCoroutine(Guard());
     }
     public float posy { set { pos = pos.SetY(value); } }
     public Quaternion rot { get; set; }

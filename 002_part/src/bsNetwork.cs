@@ -7,7 +7,6 @@ public class bsNetwork : bs
     }
     public virtual void OnDestroy()
     {
-        throw new NotImplementedException();
     }
     public virtual void OnInspectorGUI()
     {
@@ -15,7 +14,6 @@ public class bsNetwork : bs
     }
     public virtual void OnPlConnected(PhotonPlayer photonPlayer)
     {
-        throw new NotImplementedException();
     }
     public void CallRPC(Action rpc)
     {

@@ -14,11 +14,11 @@ public static class ext
     }
     public static bool EndsWithC(this string s, string value)
     {
-        throw new NotImplementedException();
+        return s.EndsWith(value, StringComparison.Ordinal);
     }
     public static bool StartsWithC(this string s, string value)
     {
-        throw new NotImplementedException();
+        return s.StartsWith(value, StringComparison.Ordinal);
     }
     public static float Sum<T>(this IEnumerable<T> e, Func<T, float, float> accumulate)
     {
@@ -33,7 +33,8 @@ public static class ext
     }
     public static IEnumerator AsCoroutine3(this Task task)
     {
-        throw new NotImplementedException();
+        while (!task.IsCompleted) yield return null;
+        if (task.IsFaulted) throw task.Exception.InnerException;
     }
     public static int IndexOf<T>(this IEnumerable<T> e, T item)
     {
@@ -58,7 +59,7 @@ public static class ext
     }
     public static string Or(this string s, string other)
     {
-        throw new NotImplementedException();
+        return string.IsNullOrEmpty(s) ? other : s;
     }
     public static string ReflectedName(this Type t)
     {
@@ -97,7 +98,7 @@ public static class ext
     }
     public static T LastElement<T>(this IEnumerable<T> e)
     {
-        throw new NotImplementedException();
+        return System.Linq.Enumerable.Last(e);
     }
     public static T Random<T>(this IEnumerable<T> e)
     {
@@ -122,7 +123,7 @@ public static class ext
     }
     public static V GetOrAdd<K, V>(this Dictionary<K, V> d, K key, V value)
     {
-        throw new NotImplementedException();
+        return d.TryAdd(key, value) ? value : d[key];
     }
     public static V GetOrCreate<K, V>(this Dictionary<K, V> d, K key) where V : new()
     {

@@ -11,7 +11,11 @@ var site = Directory.GetCurrentDirectory();
 while (!Directory.Exists(Path.Combine(site, "site")) && Path.GetDirectoryName(site) != null) site = Path.GetDirectoryName(site);
 site = Path.Combine(site, "site");
 Scenes.Register(site);
-SceneManager.LoadScene(args.Length > 0 ? args[0] : "1");
+// The game scene needs the Loader that scene "1" starts and keeps, and a room as the menu sets it up.
+var game = args.FirstOrDefault() == Map.gameScene;
+if (args.Length == 0 || game) SceneManager.LoadScene("1");
+if (game) bs._Loader.InitRoom();
+if (args.Length > 0) SceneManager.LoadScene(args[0]);
 var shown = 0;
 for (string line; (line = Console.ReadLine()) != null;)
 {
@@ -35,7 +39,7 @@ for (string line; (line = Console.ReadLine()) != null;)
             Engine.KeyUp(Enum.Parse<KeyCode>(arg));
             break;
         case "type":
-            Engine.Type(arg);
+            Engine.Type(arg.Replace("\\b", "\b").Replace("\\n", "\n"));
             Engine.RunFrame();
             break;
         case "click":
@@ -43,16 +47,25 @@ for (string line; (line = Console.ReadLine()) != null;)
             Engine.RunFrame();
             break;
         case "call":
-            var name = arg.Split('.');
+            var words = arg.Split(' ');
+            var name = words[0].Split('.');
             var target = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).FirstOrDefault(a => a.GetType().Name == name[0]);
+            var method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == name[1] && m.GetParameters().Length == words.Length - 1);
             try
             {
-                target?.GetType().GetMethod(name[1], Type.EmptyTypes)?.Invoke(target, null);
+                method?.Invoke(target, method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
             }
             catch (System.Reflection.TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
             }
+            Engine.RunFrame();
+            break;
+        case "host":
+            // The menu's Start: the host room with the site's map of that name, then the level load.
+            bs._Loader.InitRoom();
+            bs.roomSettings.map = bs.Proxy<WebApplication4.IController>.server.GetMaps(0, 0, (GameType)(-1), 0).First(a => a.mapName == arg);
+            bs._Loader.LoadLevel(true);
             Engine.RunFrame();
             break;
         case "join":
@@ -65,6 +78,10 @@ for (string line; (line = Console.ReadLine()) != null;)
                 if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
             foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>())
                 if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
+            if (bs._Game && bs._Game.objectItems.Count > 0) Console.WriteLine("items " + string.Join(", ", bs._Game.objectItems.Select(a => a.name)));
+            if (bs._Game) foreach (var pl in bs._Game.players) Console.WriteLine($"player {pl.name} pos {pl.pos} life {pl.life} {(pl.dead ? "dead" : "gun " + pl.curGun.name)}");
+            if (bs._Game) Console.WriteLine("glasses " + bs._Game.glasses.Count);
+            if (UnityEngine.Object.FindObjectsOfType(typeof(Renderer)).Length is > 0 and var n) Console.WriteLine("renderers " + n);
             foreach (var l in Engine.log.Skip(shown)) Console.WriteLine(l);
             shown = Engine.log.Count;
             break;

@@ -37,6 +37,8 @@ namespace UnityEngine
         Escape = 27,
         Space = 32,
         Alpha1 = 49,
+        Alpha3 = 51,
+        Alpha4 = 52,
         A = 97,
         C = 99,
         D = 100,

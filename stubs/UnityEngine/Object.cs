@@ -200,6 +200,12 @@ public class Object
             for (var i = 0; i < r.Length; i++) r.SetValue(CopyValue(r.GetValue(i), map), i);
             return r;
         }
+        if (v is IDictionary d)
+        {
+            var r = (IDictionary)Activator.CreateInstance(v.GetType());
+            foreach (DictionaryEntry x in d) r[x.Key] = CopyValue(x.Value, map);
+            return r;
+        }
         if (v is IList l && v.GetType().IsGenericType)
         {
             var r = (IList)Activator.CreateInstance(v.GetType());

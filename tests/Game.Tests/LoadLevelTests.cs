@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using WebApplication4;
+using Xunit;
+
+[Collection("engine")]
+public class LoadLevelTests
+{
+    // Loader.LoadLevel(true) as the menu's Start: the map uploaded and loaded into items, the room hosted; an error pops up and leads back to scene "1".
+    [Fact]
+    public void LoadLevelHostsMapOrPopsUpError()
+    {
+        Engine.Reset();
+        var site = Directory.CreateTempSubdirectory().FullName + "/";
+        foreach (var f in new[] { "maps/room.bsp", "wad/ttn01.wad", "android/sounds.zip" })
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(site + f));
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "../../../../../site/", f), site + f);
+        }
+        typeof(Base).GetProperty("mainSite").SetValue(null, new Uri(site).AbsoluteUri);
+        bs.Proxy<IController>.server = new Controller(site);
+        Engine.scenes[Map.gameScene] = () => typeof(LevelTests).GetMethod("GameScene", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        new GameObject().AddComponent<Window>();
+        PhotonNetwork.offlineMode = true;
+        var go = new GameObject();
+        go.SetActive(false);
+        var loader = go.AddComponent<Loader>();
+        loader.settingsPrefab = new GameObject().AddComponent<Settings>();
+        go.SetActive(true);
+        loader.InitRoom();
+        bs.roomSettings.map = new MapStat { mapName = "room", uid = "maps/room.bsp", sceneUrl = site + "maps/room.bsp" };
+        loader.LoadLevel(true);
+        for (var i = 0; i < 20; i++) Engine.RunFrame();
+        Assert.Equal(15, bs._Game.objectItems.Count);
+        Assert.Single(Directory.GetFiles(site + "uploads/bsp"));
+        Assert.NotNull(PhotonNetwork.room);
+
+        bs.roomSettings.map.sceneUrl = site + "maps/none.bsp";
+        loader.LoadLevel(true);
+        Engine.RunFrame();
+        Engine.Click("OK");
+        Engine.RunFrame();
+        Assert.Equal("1", SceneManager.GetActiveScene().name);
+    }
+}
