@@ -47,6 +47,7 @@ static class Scenes
             l.settingsPrefab = settings;
             l.Input2 = input;
             l.logGuiText = l.gameObject.AddComponent<GUIText>();
+            l.gameObject.AddComponent<MemCheck>();
         });
         Make<Menu>("Menu", m =>
         {
