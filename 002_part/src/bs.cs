@@ -152,10 +152,16 @@ public class bs : Base
         Proxy<IController>.Call(call, r => { onSuccess(r); t.SetResult(); }, e => t.SetException(e));
         return t.Task;
     }
+    static Dictionary<string, Texture> icons = new Dictionary<string, Texture>();
     public static Texture DrawIcon(string url)
     {
         if (string.IsNullOrEmpty(url)) return null;
-        throw new NotImplementedException();
+        if (!icons.TryGetValue(url, out var t))
+        {
+            icons[url] = null;
+            _Loader.StartCoroutine(StartDownload(url, w => icons[url] = w.texture, waitOnError: false));
+        }
+        return t;
     }
     public static void build()
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 public class bsNetwork : bs
 {
@@ -8,9 +9,11 @@ public class bsNetwork : bs
     public virtual void OnDestroy()
     {
     }
+    // ext.ToObject finds a view by its viewId: two views with one id clash
     public virtual void OnInspectorGUI()
     {
-        throw new NotImplementedException();
+        if (viewId != 0 && FindObjectsOfType(typeof(bsNetwork)).Count(a => ((bsNetwork)a).viewId == viewId) > 1)
+            GuiClasses.LabelRed("dublicate viewId " + viewId);
     }
     public virtual void OnPlConnected(PhotonPlayer photonPlayer)
     {

@@ -65,7 +65,8 @@ for (string line; (line = Console.ReadLine()) != null;)
             OpenFileDialog.path = Path.GetFullPath(arg);
             break;
         case "join":
-            PhotonNetwork.JoinFakePlayer(arg);
+            var join = arg.Split(' ', 2);
+            PhotonNetwork.JoinFakePlayer(join[0], join.Length > 1 ? join[1] : null);
             Engine.RunFrame();
             break;
         case "show":

@@ -22,6 +22,7 @@ public class WWW : IEnumerator
 {
     public WWW(string url)
     {
+        this.url = url;
         try
         {
             var u = new Uri(url, UriKind.RelativeOrAbsolute);
@@ -36,6 +37,8 @@ public class WWW : IEnumerator
     public byte[] bytes { get; } = [];
     public string error { get; }
     public string text => Encoding.UTF8.GetString(bytes);
+    public string url { get; }
+    public Texture2D texture => new Texture2D { name = Path.GetFileName(url) };
     public object Current => null;
     public bool MoveNext() => false;
     public void Reset()

@@ -61,7 +61,7 @@ namespace WebApplication4
         public MapStat[] GetMaps(OrderBy order, int mapVersion, GameType gameType, AccessLevel accessLevel)
         {
             var files = new[] { "maps", "uploads/maps" }.Select(a => Path.Combine(site, a)).Where(Directory.Exists)
-                .SelectMany(a => Directory.GetFiles(a, "*", SearchOption.AllDirectories)).Select(a => new FileInfo(a));
+                .SelectMany(a => Directory.GetFiles(a, "*", SearchOption.AllDirectories)).Where(a => !a.EndsWith(".png")).Select(a => new FileInfo(a));
             var maps = files.Select(f =>
             {
                 var m = new MapStat
@@ -70,6 +70,8 @@ namespace WebApplication4
                     uid = Path.GetRelativePath(site, f.FullName),
                     sceneUrl = f.FullName,
                     mapUrl = f.FullName,
+                    // a map's icon is a .png of its name beside it
+                    iconUrl = File.Exists(Path.ChangeExtension(f.FullName, ".png")) ? Path.ChangeExtension(f.FullName, ".png") : null,
                     accessLevel = AccessLevel.Public,
                     type = f.FullName.StartsWith(Path.Combine(site, "uploads")) ? MapType.Guest : MapType.Public,
                     // a map in a folder named after a game type (maps/<GameType>/) is of that type

@@ -193,4 +193,17 @@ public class MenuTests
         Assert.Equal(4, bs._PlayerStats.games[0].kills.count);
         Assert.Equal(1, bs.Proxy<IController>.server.GetMaps(OrderBy.Date, 0, (GameType)(-1), AccessLevel.Public).First(a => a.id == bs.previousRoom.Map.id).rate);
     }
+
+    [Fact]
+    public void InspectorDuplicateIds()
+    {
+        Boot();
+        var l = bs._Loader;
+        ((System.Collections.IList)Field(l, "defaultBundles")).Add(new Bundle { id = 1 });
+        l.OnInspectorGUI();
+        Assert.True(Drawn("Label: dublicate id in assetbundles"));
+        menu.viewId = l.viewId = 600;
+        menu.OnInspectorGUI();
+        Assert.True(Drawn("Label: dublicate viewId 600"));
+    }
 }
