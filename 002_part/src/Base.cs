@@ -71,7 +71,7 @@ public class Base : MonoBehaviour
     }
     public static void AddLastError(string error)
     {
-        throw new NotImplementedException();
+        Debug.LogError(bs._Loader.LastError = error);
     }
     public static void LogScreen(object message)
     {

@@ -44,7 +44,7 @@ public class Game : bs
     List<PosRot> generatedSpawns = new List<PosRot>();
     public List<Spawn> spawns = new List<Spawn>();
     public PlayerClass[] playerClasses;
-    public ResourceBundle[] resourceBundles;
+    public ResourceBundle[] resourceBundles = new ResourceBundle[0];
     public WeaponShop weaponShop;
     void Awake()
     {

@@ -157,13 +157,15 @@ public class bs : Base
         if (string.IsNullOrEmpty(url)) return null;
         throw new NotImplementedException();
     }
+    // What these build can't be told from their callers: each info point (the ambient, a cube-map/PVS probe)
+    // goes into the map config by name and position, and build() hands the config out in the log.
     public static void build()
     {
-        throw new NotImplementedException();
+        print("map config: " + string.Join("; ", MapConfig.config.info));
     }
     public static void buildFijkInfo(Transform t)
     {
-        throw new NotImplementedException();
+        MapConfig.config.info.Add(t.name + " " + t.position);
     }
     public static void Hide(GameObject go)
     {
@@ -261,7 +263,7 @@ public class bs : Base
     public static LoaderSettingsPrefs userSettings => _Loader.loaderPrefs;
     public static MapStat mapStats => roomSettings.map;
     public static MiniMap _MiniMap { get; set; }
-    public static MyCamera _MyCamera => throw new NotImplementedException();
+    public static MyCamera _MyCamera => new MyCamera { camera = CameraMain };
     public static ObsCamera _ObsCamera => Singleton<ObsCamera>.i;
     public static PhotonPlayer _photonPlayer => PhotonNetwork.player;
     public static Player _ObsPlayer => _ObsCamera.pl;

@@ -29,7 +29,7 @@ public static class ext
     }
     public static IEnumerable<T> Concat2<T>(this IEnumerable<T> e, T item)
     {
-        throw new NotImplementedException();
+        return System.Linq.Enumerable.Append(e, item);
     }
     public static IEnumerator AsCoroutine3(this Task task)
     {

@@ -79,6 +79,7 @@ static class Scenes
             o.camera = Go<Camera>("Camera", o.transform);
             o.camera.tag = "MainCamera";
         });
+        Make<Ambient>("Ambient");
         Make<Zone>("Zone", z => z.radius = z.WhiteCircle.radius = 10);
         var skin = Make<PlayerSkin>("Skin", s =>
         {

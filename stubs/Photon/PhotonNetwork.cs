@@ -197,7 +197,7 @@ public static class PhotonNetwork
 
     public static void DestroyAll()
     {
-        throw new NotImplementedException();
+        foreach (PhotonView v in UnityEngine.Object.FindObjectsOfType(typeof(PhotonView))) UnityEngine.Object.Destroy(v.gameObject);
     }
     public static AuthenticationValues AuthValues { get; set; }
     public static bool connectedAndReady => connectionStateDetailed is ClientState.ConnectedToMaster or ClientState.JoinedLobby or ClientState.Joined;

@@ -32,6 +32,7 @@ public class LevelTests
     // The game scene as the start program builds it: Game and the LevelEditor with its prefabs.
     static void GameScene()
     {
+        new GameObject("Ambient").AddComponent<Ambient>();
         var g = new GameObject("Game").AddComponent<Game>();
         g.weaponShop = Prefab<WeaponShop>();
         g.objectItems = new(); g.spawns = new(); g.glasses = new();
@@ -48,12 +49,14 @@ public class LevelTests
     }
 
     // Loader.LoadBsp on the committed map: the game scene is loaded, faces built, entities parsed.
-    static ItemBase[] LoadRoom()
+    static ItemBase[] LoadRoom(MapOption options = 0)
     {
         Engine.Reset();
         Engine.scenes[Map.gameScene] = GameScene;
         bs.hostRoom = new RoomInfo("room") { IsMine = true };
         bs.roomSettings.map = new MapStat();
+        bs.roomSettings.mapOptions = options;
+        if (options != 0) GameScene();
         var loader = new GameObject("Loader").AddComponent<Loader>();
         Object.DontDestroyOnLoad(loader.gameObject);
         var loadBsp = typeof(Loader).GetMethod("LoadBsp", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -77,6 +80,43 @@ public class LevelTests
         var door = items.OfType<Door>().First();
         Assert.Equal(bs._LevelEditor.level[6], Assert.Single(door.sceneMeshes).Value);
         Assert.Equal("door1", door.targetName);
+    }
+
+    // NoDetail: networked objects and the camera go, the scene is reloaded, the ambient's info built; no faces or items.
+    [Fact]
+    public void LoadBspNoDetail()
+    {
+        var pv = new GameObject("pl").AddComponent<PhotonView>();
+        var cam = new GameObject("cam").AddComponent<Camera>();
+        cam.tag = "MainCamera";
+        Object.DontDestroyOnLoad(pv.gameObject);
+        Object.DontDestroyOnLoad(cam.gameObject);
+        Assert.Empty(LoadRoom(MapOption.NoDetail));
+        Assert.False(pv || cam);
+        Assert.Null(bs._LevelEditor.level);
+        Assert.Contains("Log: map config: Ambient (0.00, 0.00, 0.00)", Engine.log);
+        Assert.DoesNotContain(Engine.log, a => a.Contains("LoadBsp"));
+    }
+
+    // Resources2 finds a prefab in the resource bundles before the Game's own children, then in Resources.
+    [Fact]
+    public void Resources2FindsBundlesFirst()
+    {
+        Engine.Reset();
+        GameScene();
+        var inGame = new GameObject("p").AddComponent<Light>();
+        inGame.transform.SetParent(bs._Game.transform);
+        Assert.Equal(inGame, Resources2.Load<Light>("p"));
+        var root = new GameObject("root").transform;
+        var inBundle = new GameObject("p");
+        inBundle.SetActive(false);
+        inBundle.transform.SetParent(root);
+        bs._Game.resourceBundles = new[] { new GameObject().AddComponent<ResourceBundle>() };
+        bs._Game.resourceBundles[0].roots = new[] { root };
+        Assert.Equal(inBundle, Resources2.Load2("p"));
+        Assert.True(inBundle.activeSelf);
+        Assert.Null(Resources2.Load2("q"));
+        Assert.Contains("Error: q not found", Engine.log);
     }
 
     [Fact]

@@ -37,6 +37,10 @@ public class LoadLevelTests
         Assert.Equal(15, bs._Game.objectItems.Count);
         Assert.Single(Directory.GetFiles(site + "uploads/bsp"));
         Assert.NotNull(PhotonNetwork.room);
+        bs.roomSettings.map.uid = null;
+        loader.LoadLevel(true);
+        Assert.Equal("bspId is null in " + site + "maps/room.bsp", loader.LastError);
+        for (var i = 0; i < 5; i++) Engine.RunFrame();
 
         bs.roomSettings.map.sceneUrl = site + "maps/none.bsp";
         loader.LoadLevel(true);
