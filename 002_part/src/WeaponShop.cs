@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public class WeaponShop : ItemBase
@@ -24,9 +25,18 @@ public class WeaponShop : ItemBase
             bw.Write((int)w.Value.count);
         }
     }
+    // Guns have no price: the local player gets one random gun of each group this shop sells.
     public void AutoBuyRandomWeapons()
     {
-        throw new NotImplementedException();
+        var pl = bs._Player;
+        foreach (var g in pl.guns.Where(a => a.canSelect && !a.Disabled && (allWeapons || weapons.ContainsKey(a.id))).GroupBy(a => a.groupNumber))
+        {
+            var gun = g.Random();
+            gun.count += allWeapons ? 1 : (int)weapons[gun.id].count;
+            if (!infinite && !allWeapons)
+                weapons.Remove(gun.id);
+        }
+        pl.countChanged?.Invoke();
     }
     public void ReadWeapons(BinaryReader br)
     {

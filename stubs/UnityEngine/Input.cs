@@ -69,14 +69,13 @@ namespace UnityEngine
         Mouse5 = 328,
     }
 
+    // The phone's on-screen keyboard: the start or a test types into the last opened one and closes it.
     public class TouchScreenKeyboard
     {
-        public static TouchScreenKeyboard Open(string text)
-    {
-        throw new NotImplementedException();
-    }
-        public bool done => throw new NotImplementedException();
-        public bool wasCanceled => throw new NotImplementedException();
+        public static TouchScreenKeyboard last;
+        public static TouchScreenKeyboard Open(string text) => last = new TouchScreenKeyboard { text = text };
+        public bool done { get; set; }
+        public bool wasCanceled { get; set; }
         public string text { get; set; }
     }
 }

@@ -36,8 +36,9 @@ public class Collider : Component
 
 public class Collision
 {
-    public Rigidbody rigidbody => throw new NotImplementedException();
-    public Vector3 relativeVelocity => throw new NotImplementedException();
+    // filled by whoever reports the hit (the floor-only world reports none)
+    public Rigidbody rigidbody { get; set; }
+    public Vector3 relativeVelocity { get; set; }
 }
 
 public enum CollisionFlags

@@ -169,6 +169,48 @@ public class HudTests
     }
 
     [Fact]
+    public void BreakablePropHit()
+    {
+        Engine.Reset();
+        var p = new GameObject().AddComponent<PhysicObject>();
+        var r = p.gameObject.AddComponent<Rigidbody>();
+        p.gameObject.AddComponent<BoxCollider>();
+        p.breakable = true;
+        var ball = new GameObject().AddComponent<Rigidbody>();
+        Frames(1);
+        p.OnCollisionEnter(new Collision { rigidbody = ball, relativeVelocity = Vector3.right * 4 });
+        Assert.True(ball.velocity == Vector3.right * 2 && !r.isKinematic);
+    }
+
+    [Fact]
+    public void Job19_DemoPieces()
+    {
+        NewGame();
+        new GameObject().AddComponent<GUIEffectPicker>().FX = new[] { new GameObject("boom").transform };
+        var t2 = new GameObject().AddComponent<Test2>();
+        var pv = t2.gameObject.AddComponent<PhotonView>();
+        t2.gameObject.AddComponent<TestInstance>();
+        Time.timeScale = 20;
+        Frames(2);
+        Assert.True(Engine.drawn.Contains("Button: boom") && Time.timeScale == 15);
+        Engine.Click("useNull");
+        Frames(3);
+        Assert.Null(((List<Transform>)typeof(Test2).GetField("trs", Priv).GetValue(t2))[0].parent);
+        pv.RPC("Test", PhotonTargets.All, 5, new int[0]);
+        Assert.Contains("Log: got 5", Engine.log);
+        new GameObject().AddComponent<Zone>().radius = 10;
+        new GameObject().AddComponent<Camera>().tag = "MainCamera";
+        var g = new GameObject();
+        g.SetActive(false);
+        var m = g.AddComponent<MiniMap>();
+        (m.cam = new GameObject().AddComponent<Camera>()).transform.parent = g.transform;
+        m.image = g.AddComponent<Renderer>();
+        g.SetActive(true);
+        m.CreateMapSnapShot();
+        Assert.True(m.image.transform.localScale == new Vector3(26, 26, 0) && m.cam.cullingMask == 1 << Layer.ui);
+    }
+
+    [Fact]
     public void AutoDestroyFreezesAtTimeScaleZero()
     {
         Engine.Reset();

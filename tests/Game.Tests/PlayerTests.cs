@@ -188,4 +188,45 @@ public class PlayerTests
         Assert.True(pl.dead);
         Assert.False(pl.gunsDict[0].haveGun);
     }
+
+    class Trig : MonoBehaviour, ITrigger
+    {
+        public string s = "";
+        public void TriggerEnter(Player p) => s += "e";
+        public void TriggerStay(Player p) => s += "s";
+        public void TriggerExit(Player p) => s += "x";
+    }
+
+    [Fact]
+    public void TriggersAndPlatform()
+    {
+        var pl = Scene();
+        var c = Go("p").AddComponent<BoxCollider>();
+        var t = c.gameObject.AddComponent<Trig>();
+        c.tag = "Platform";
+        pl.OnTriggerEnter(c);
+        Frames(2);
+        c.transform.position += Vector3.right * 3;
+        Frames(1);
+        Assert.Equal(3, pl.pos.x, 2);
+        pl.OnTriggerExit(c);
+        Assert.Matches("^ess+x$", t.s);
+    }
+
+    [Fact]
+    public void ReloadAndMarker()
+    {
+        var pl = Scene();
+        pl.RPCSelectGun(1);
+        var w = (Weapon)pl.curGun;
+        w.bullets = 10;
+        pl.mouse = new Vector2(0, -60);
+        Frames(1);
+        Engine.KeyDown(KeyCode.R);
+        Engine.KeyDown(KeyCode.J);
+        Frames(1);
+        Assert.True(w.isReloading && pl.marker.Target.position.y < .01f);
+        Frames(130);
+        Assert.Equal((30, 70), (w.bullets, w.totalBullets));
+    }
 }
