@@ -5,7 +5,18 @@ public class Weapon : GunBase
     public int bullets;
     public int totalBullets;
     public int clipSize = 30, startBullets = 90;
-    public float reloadTime = 2;
+    public float reloadTime = 2, fireInterval = 0.1f;
+    float lastShot;
+    // Each shot takes a bullet from the clip.
+    public override void Update2()
+    {
+        base.Update2();
+        if (isShooting && !isReloading && bullets > 0 && Time.time - lastShot >= fireInterval)
+        {
+            bullets--;
+            lastShot = Time.time;
+        }
+    }
     public override void Reset()
     {
         base.Reset();

@@ -21,6 +21,9 @@ for (string line; (line = Console.ReadLine()) != null;)
 {
     var cmd = line.Trim().Split(' ', 2);
     var arg = cmd.Length > 1 ? cmd[1] : "";
+    // A command that throws is logged as Unity logs an exception, and the start goes on.
+    try
+    {
     switch (cmd[0])
     {
         case "frames":
@@ -51,14 +54,7 @@ for (string line; (line = Console.ReadLine()) != null;)
             var name = words[0].Split('.');
             var target = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).FirstOrDefault(a => a.GetType().Name == name[0]);
             var method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == name[1] && m.GetParameters().Length == words.Length - 1);
-            try
-            {
-                method?.Invoke(target, method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
-            }
-            catch (System.Reflection.TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException);
-            }
+            method?.Invoke(target, method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
             Engine.RunFrame();
             break;
         case "file":
@@ -82,5 +78,10 @@ for (string line; (line = Console.ReadLine()) != null;)
             foreach (var l in Engine.log.Skip(shown)) Console.WriteLine(l);
             shown = Engine.log.Count;
             break;
+    }
+    }
+    catch (Exception e)
+    {
+        Debug.LogException(e is System.Reflection.TargetInvocationException t ? t.InnerException : e);
     }
 }
