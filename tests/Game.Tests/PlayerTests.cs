@@ -214,13 +214,16 @@ public class PlayerTests
     }
 
     [Fact]
-    public void ReloadAndMarker()
+    public void ReloadMarkerAndClanSpray()
     {
         var pl = Scene();
         pl.RPCSelectGun(1);
         var w = (Weapon)pl.curGun;
         w.bullets = 10;
         pl.mouse = new Vector2(0, -60);
+        pl.pv.stats.clan = "clan";
+        bs.gameRes.SprayPrefab = new GameObject("spray");
+        bs.gameRes.SprayPrefab.AddComponent<TextMesh>();
         Frames(1);
         Engine.KeyDown(KeyCode.R);
         Engine.KeyDown(KeyCode.J);
@@ -228,5 +231,9 @@ public class PlayerTests
         Assert.True(w.isReloading && pl.marker.Target.position.y < .01f);
         Frames(130);
         Assert.Equal((30, 70), (w.bullets, w.totalBullets));
+        Frames(500);
+        Engine.KeyDown(KeyCode.T);
+        Frames(1);
+        Assert.Contains(Object.FindObjectsOfType(typeof(TextMesh)), t => ((TextMesh)t).text == "X");
     }
 }
