@@ -96,6 +96,12 @@ public class PlayerTests
         Engine.KeyDown(KeyCode.Space);
         Frames(5);
         Assert.True(pl.pos.y > 1.05f);
+        Base.lockCursor = true;
+        Input.axes["Mouse Y"] = 500;
+        Frames(1);
+        Input.axes.Clear();
+        Base.lockCursor = false;
+        Assert.Equal(85, System.Math.Abs(pl.mouse.y), 3);
     }
 
     [Fact]
