@@ -96,7 +96,8 @@ static class Scenes
         });
         var game = Make<Game>("Game", g =>
         {
-            g.res = new GameRes { skullIcon = "(skull)", headshotIcon = "(head)", BloodDecal = new GameObject("BloodDecal"), ExpDecal = new GameObject("ExpDecal") };
+            g.res = new GameRes { skullIcon = "(skull)", headshotIcon = "(head)", BloodDecal = new GameObject("BloodDecal"), ExpDecal = new GameObject("ExpDecal"),
+                multiKillSounds = new[] { new AudioClip(), new AudioClip(), new AudioClip() }, SprayPrefab = new GameObject("Spray").AddComponent<TextMesh>().gameObject };
             g.bounds = new Bounds { size = new Vector3(100, 100, 100) };
             g.playerSkins[0] = skin;
             g.playerClasses = new[] { new PlayerClass { walkSpeed = 4, jump = 5, gravity = 1, q3Speed = 1, q3Decline = 0.9f, q3minVel = 0.01f, playerLife = 100, fallDamageFactor = 1,
