@@ -24,8 +24,10 @@ public class Map
     public string mapName => map.mapName;
     public string userName => map.userName;
 
+    // The menu's windows close as the game scene loads.
     public IEnumerator LoadingScreen()
     {
+        GuiClasses.CloseWindow();
         bs.LoadScene(gameScene);
         yield return null;
     }
