@@ -31,12 +31,14 @@ public class LoadLevelTests
         loader.settingsPrefab = new GameObject().AddComponent<Settings>();
         go.SetActive(true);
         loader.InitRoom();
+        GuiClasses.ShowWindow(() => { });
         bs.roomSettings.map = new MapStat { mapName = "room", uid = "maps/room.bsp", sceneUrl = site + "maps/room.bsp" };
         loader.LoadLevel(true);
         for (var i = 0; i < 20; i++) Engine.RunFrame();
         Assert.Equal(15, bs._Game.objectItems.Count);
         Assert.Single(Directory.GetFiles(site + "uploads/bsp"));
         Assert.NotNull(PhotonNetwork.room);
+        Assert.False(GuiClasses.win.active);
         bs.roomSettings.map.uid = null;
         loader.LoadLevel(true);
         Assert.Equal("bspId is null in " + site + "maps/room.bsp", loader.LastError);
