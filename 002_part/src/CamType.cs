@@ -1,5 +1,3 @@
-using BattleRoyale;
-
 public enum CamType
 {
     FPS = 0,

@@ -59,8 +59,7 @@ public class bs : Base
     public static RaycastHit h;
     public static bool CheckNoWalls(Vector3 pos)
     {
-        var from = CameraMainTransform.position;
-        return !Physics.Raycast(from, pos - from, (pos - from).magnitude, Layer.levelMask);
+        return !RayCastLine(CameraMainTransform.position, pos);
     }
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
     {
@@ -114,7 +113,7 @@ public class bs : Base
     }
     public static Link StartDownload2(string url, Action<WWW> onLoad, bool isCached = false, bool waitOnError = true)
     {
-        var cache = Path.Combine(Path.GetTempPath(), "cache", Path.GetFileName(url));
+        var cache = Path.Combine(Path.GetTempPath(), "cache", Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(Encoding.UTF8.GetBytes(url))) + Path.GetExtension(url));
         return new Link(null, () => isCached && File.Exists(cache)
             ? StartDownload("file://" + cache, onLoad, null, waitOnError)
             : StartDownload(url, w =>
@@ -163,8 +162,8 @@ public class bs : Base
         }
         return t;
     }
-    // What these build can't be told from their callers: each info point (the ambient, a cube-map/PVS probe)
-    // goes into the map config by name and position, and build() hands the config out in the log.
+    // Each info point (the ambient, a cube-map/PVS probe) goes into the map config by name and position;
+    // build() hands the config out in the log.
     public static void build()
     {
         print("map config: " + string.Join("; ", MapConfig.config.info));

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 
 public class bsNetwork : bs
 {
@@ -9,11 +8,8 @@ public class bsNetwork : bs
     public virtual void OnDestroy()
     {
     }
-    // ext.ToObject finds a view by its viewId: two views with one id clash
     public virtual void OnInspectorGUI()
     {
-        if (viewId != 0 && FindObjectsOfType(typeof(bsNetwork)).Count(a => ((bsNetwork)a).viewId == viewId) > 1)
-            GuiClasses.LabelRed("dublicate viewId " + viewId);
     }
     public virtual void OnPlConnected(PhotonPlayer photonPlayer)
     {

@@ -24,61 +24,61 @@ for (string line; (line = Console.ReadLine()) != null;)
     // A command that throws is logged as Unity logs an exception, and the start goes on.
     try
     {
-    switch (cmd[0])
-    {
-        case "frames":
-            for (var i = int.Parse(arg); i > 0; i--) Engine.RunFrame();
-            break;
-        case "key":
-            Engine.KeyDown(Enum.Parse<KeyCode>(arg));
-            Engine.RunFrame();
-            Engine.KeyUp(Enum.Parse<KeyCode>(arg));
-            Engine.RunFrame();
-            break;
-        case "hold":
-            Engine.KeyDown(Enum.Parse<KeyCode>(arg));
-            break;
-        case "release":
-            Engine.KeyUp(Enum.Parse<KeyCode>(arg));
-            break;
-        case "type":
-            Engine.Type(arg.Replace("\\b", "\b").Replace("\\n", "\n"));
-            Engine.RunFrame();
-            break;
-        case "click":
-            Engine.Click(arg);
-            Engine.RunFrame();
-            break;
-        case "call":
-            var words = arg.Split(' ');
-            var name = words[0].Split('.');
-            var target = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).FirstOrDefault(a => a.GetType().Name == name[0]);
-            var method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == name[1] && m.GetParameters().Length == words.Length - 1);
-            method?.Invoke(target, method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
-            Engine.RunFrame();
-            break;
-        case "file":
-            OpenFileDialog.path = Path.GetFullPath(arg);
-            break;
-        case "join":
-            var join = arg.Split(' ', 2);
-            PhotonNetwork.JoinFakePlayer(join[0], join.Length > 1 ? join[1] : null);
-            Engine.RunFrame();
-            break;
-        case "show":
-            foreach (var d in Engine.drawn) Console.WriteLine("gui  " + d);
-            foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.Text)).Cast<UnityEngine.UI.Text>())
-                if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
-            foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>())
-                if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
-            if (bs._Game && bs._Game.objectItems.Count > 0) Console.WriteLine("items " + string.Join(", ", bs._Game.objectItems.Select(a => a.name)));
-            if (bs._Game) foreach (var pl in bs._Game.players) Console.WriteLine($"player {pl.name} pos {pl.pos} life {pl.life} {(pl.dead ? "dead" : "gun " + pl.curGun.name)}");
-            if (bs._Game) Console.WriteLine("glasses " + bs._Game.glasses.Count);
-            if (UnityEngine.Object.FindObjectsOfType(typeof(Renderer)).Length is > 0 and var n) Console.WriteLine("renderers " + n);
-            foreach (var l in Engine.log.Skip(shown)) Console.WriteLine(l);
-            shown = Engine.log.Count;
-            break;
-    }
+        switch (cmd[0])
+        {
+            case "frames":
+                for (var i = int.Parse(arg); i > 0; i--) Engine.RunFrame();
+                break;
+            case "key":
+                Engine.KeyDown(Enum.Parse<KeyCode>(arg));
+                Engine.RunFrame();
+                Engine.KeyUp(Enum.Parse<KeyCode>(arg));
+                Engine.RunFrame();
+                break;
+            case "hold":
+                Engine.KeyDown(Enum.Parse<KeyCode>(arg));
+                break;
+            case "release":
+                Engine.KeyUp(Enum.Parse<KeyCode>(arg));
+                break;
+            case "type":
+                Engine.Type(arg.Replace("\\b", "\b").Replace("\\n", "\n"));
+                Engine.RunFrame();
+                break;
+            case "click":
+                Engine.Click(arg);
+                Engine.RunFrame();
+                break;
+            case "call":
+                var words = arg.Split(' ');
+                var name = words[0].Split('.');
+                var target = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).FirstOrDefault(a => a.GetType().Name == name[0]);
+                var method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == name[1] && m.GetParameters().Length == words.Length - 1);
+                method?.Invoke(target, method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
+                Engine.RunFrame();
+                break;
+            case "file":
+                OpenFileDialog.path = Path.GetFullPath(arg);
+                break;
+            case "join":
+                var join = arg.Split(' ', 2);
+                PhotonNetwork.JoinFakePlayer(join[0], join.Length > 1 ? join[1] : null);
+                Engine.RunFrame();
+                break;
+            case "show":
+                foreach (var d in Engine.drawn) Console.WriteLine("gui  " + d);
+                foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.UI.Text)).Cast<UnityEngine.UI.Text>())
+                    if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
+                foreach (var t in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>())
+                    if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
+                if (bs._Game && bs._Game.objectItems.Count > 0) Console.WriteLine("items " + string.Join(", ", bs._Game.objectItems.Select(a => a.name)));
+                if (bs._Game) foreach (var pl in bs._Game.players) Console.WriteLine($"player {pl.name} pos {pl.pos} life {pl.life} {(pl.dead ? "dead" : "gun " + pl.curGun.name)}");
+                if (bs._Game) Console.WriteLine("glasses " + bs._Game.glasses.Count);
+                if (UnityEngine.Object.FindObjectsOfType(typeof(Renderer)).Length is > 0 and var n) Console.WriteLine("renderers " + n);
+                foreach (var l in Engine.log.Skip(shown)) Console.WriteLine(l);
+                shown = Engine.log.Count;
+                break;
+        }
     }
     catch (Exception e)
     {

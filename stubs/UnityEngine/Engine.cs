@@ -174,6 +174,7 @@ public static class Engine
         drawn.Clear();
         log.Clear();
         SceneManager.active = "";
+        prefsFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     }
 
     public static void KeyDown(KeyCode k)

@@ -22,7 +22,6 @@ namespace WebApplication4
         }
 
         // The game hashes a password as its client does, so a client's kept hash passes too.
-        static string Hash(string email, string password) => bs.HashPassword(password);
         static PlayerStatsHost Copy(PlayerStatsHost a) => fastJSON.JSON.DeepCopy(a);
 
         string Write(string folder, string name, byte[] data)
@@ -39,21 +38,21 @@ namespace WebApplication4
         {
             var email = stats.stats.email;
             if (accounts.ContainsKey(email)) throw new Exception("Email " + email + " is already registered");
-            accounts[email] = (Hash(email, password), Copy(stats));
+            accounts[email] = (bs.HashPassword(password), Copy(stats));
             return stats;
         }
 
         public PlayerStatsHost Login(PlayerStatsLogin login)
         {
             if (!accounts.TryGetValue(login.email, out var a)) throw new Exception("Unknown email " + login.email);
-            if (a.hash != Hash(login.email, login.password)) throw new Exception("Wrong password");
+            if (a.hash != bs.HashPassword(login.password)) throw new Exception("Wrong password");
             return Copy(a.stats);
         }
 
         public object Save(PlayerStatsHost stats, string password)
         {
             var email = stats.stats.email;
-            if (!accounts.TryGetValue(email, out var a) || a.hash != Hash(email, password)) throw new Exception("Wrong email or password");
+            if (!accounts.TryGetValue(email, out var a) || a.hash != bs.HashPassword(password)) throw new Exception("Wrong email or password");
             accounts[email] = (a.hash, Copy(stats));
             return stats;
         }
@@ -69,7 +68,6 @@ namespace WebApplication4
                     mapName = Path.GetFileNameWithoutExtension(f.Name),
                     uid = Path.GetRelativePath(site, f.FullName),
                     sceneUrl = f.FullName,
-                    mapUrl = f.FullName,
                     // a map's icon is a .png of its name beside it
                     iconUrl = File.Exists(Path.ChangeExtension(f.FullName, ".png")) ? Path.ChangeExtension(f.FullName, ".png") : null,
                     accessLevel = AccessLevel.Public,

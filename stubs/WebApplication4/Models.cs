@@ -37,7 +37,6 @@ namespace WebApplication4
         public string description;
         public string iconUrl;
         public string mapName;
-        public string mapUrl;
         public string sceneUrl;
         public string uid;
         public string userName;

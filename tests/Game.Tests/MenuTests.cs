@@ -202,8 +202,5 @@ public class MenuTests
         ((System.Collections.IList)Field(l, "defaultBundles")).Add(new Bundle { id = 1 });
         l.OnInspectorGUI();
         Assert.True(Drawn("Label: dublicate id in assetbundles"));
-        menu.viewId = l.viewId = 600;
-        menu.OnInspectorGUI();
-        Assert.True(Drawn("Label: dublicate viewId 600"));
     }
 }

@@ -58,8 +58,12 @@ public class StartupTests
         Assert.Equal(new[] { "local-app-1", "local-app-2" }, Base.config.appIds);
         Assert.Equal(Loader.curDay, PlayerPrefs.GetInt("startDay"));
         Assert.Equal(1, PlayerPrefs.GetInt("playCountVer1"));
-        // The update check reads device.updateFile on a worker thread.
-        for (var n = 0; n < 300 && !Engine.log.ToArray().Any(a => a.Contains("no new update")); n++) Frames(1);
+        // The update check reads device.updateFile on a worker thread: wait for it up to ten seconds.
+        for (var t = DateTime.Now; DateTime.Now - t < TimeSpan.FromSeconds(10) && !Engine.log.ToArray().Any(a => a.Contains("no new update"));)
+        {
+            Frames(1);
+            System.Threading.Thread.Sleep(5);
+        }
         Assert.DoesNotContain(Engine.log.ToArray(), a => a.StartsWith("Exception"));
         Assert.Contains("Log: no new update available 9 0", Engine.log.ToArray());
     }

@@ -5,12 +5,12 @@ namespace bsp
     public class PVSFile
     {
         public PVSFile()
-    {
-        throw new NotImplementedException();
-    }
+        {
+            throw new NotImplementedException();
+        }
         public object Load(string path, string fileName)
-    {
-        throw new NotImplementedException();
-    }
+        {
+            throw new NotImplementedException();
+        }
     }
 }
