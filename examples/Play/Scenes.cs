@@ -85,7 +85,7 @@ static class Scenes
         var skin = Make<PlayerSkin>("Skin", s =>
         {
             s.gameObject.AddComponent<Animator>();
-            s.AnimatorParameters = new AnimatorControllerParameter[0];
+            s.AnimatorParameters = System.Array.ConvertAll(System.Enum.GetNames(typeof(AnimParams)), n => new AnimatorControllerParameter { name = n });
             s.headTransform = s.transform;
             s.transformCache = s.gameObject.AddComponent<TransformCache>();
             s.transformCacheOutline = Go<TransformCache>("outline", s.transform);

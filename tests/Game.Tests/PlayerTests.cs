@@ -69,7 +69,7 @@ public class PlayerTests
         Go("le").AddComponent<LevelEditor>().buyZonePrefab = shop;
         var skin = Go("skin").AddComponent<PlayerSkin>();
         skin.gameObject.AddComponent<Animator>();
-        skin.AnimatorParameters = new AnimatorControllerParameter[0];
+        skin.AnimatorParameters = System.Array.ConvertAll(System.Enum.GetNames(typeof(AnimParams)), n => new AnimatorControllerParameter { name = n });
         skin.headTransform = skin.transform;
         skin.transformCache = skin.gameObject.AddComponent<TransformCache>();
         skin.transformCacheOutline = Go("outline", skin.transform).AddComponent<TransformCache>();
@@ -93,6 +93,7 @@ public class PlayerTests
         Frames(60);
         Engine.KeyUp(KeyCode.W);
         Assert.True(pl.pos.z > 0.5f && pl.pos.y >= 0.99f);
+        Assert.True(pl.skin.GetComponent<Animator>().GetFloat(Animator.StringToHash("Vertical")) > 0);
         Engine.KeyDown(KeyCode.Space);
         Frames(5);
         Assert.True(pl.pos.y > 1.05f);
