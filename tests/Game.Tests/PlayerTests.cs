@@ -123,7 +123,17 @@ public class PlayerTests
         Assert.Equal(60f, (float)pl.life);
         Engine.SendToAll("OnPhotonPlayerConnected", PhotonNetwork.player);
         Assert.Equal(100f, (float)pl.life);
+        Assert.Contains("Log: SetTeam team1", Engine.log);
+        // A remote copy more than 10 away snaps to the serialized position.
+        var b = Make(TeamEnum.team2);
+        b.pos = pl.pos + Vector3.right * 20;
+        var w = new PhotonStream(true, null);
+        Serialize(pl, w);
+        Serialize(b, new PhotonStream(false, w.ToArray()));
+        Assert.Equal(pl.pos, b.pos);
     }
+    static void Serialize(Player p, PhotonStream s) => typeof(Player).GetMethod("OnPhotonSerializeView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        .Invoke(p, new object[] { s, new PhotonMessageInfo(PhotonNetwork.time) });
 
     [Fact]
     public void IsEnemyByZombieNoTeamsAndTeam()

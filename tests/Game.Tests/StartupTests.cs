@@ -51,7 +51,17 @@ public class StartupTests
     [Fact]
     public void StartupReadsConfigAndSavesPlayDay()
     {
+        // With no web server the ping fails and the game goes offline; with one it stays online.
+        bs.Proxy<WebApplication4.IController>.server = null;
+        Web.offline = false;
         Boot();
+        Frames(5);
+        Assert.True(Web.offline);
+        bs.Proxy<WebApplication4.IController>.server = new WebApplication4.Controller(new Uri(Site()).LocalPath);
+        Web.offline = false;
+        Boot();
+        Frames(5);
+        Assert.False(Web.offline);
         Assert.Contains("Log: Loader Awake ", Engine.log);
         Assert.False(Base.settings.debug);
         Assert.Equal(AccessLevel.Public, Base.settings.accessLevel);
