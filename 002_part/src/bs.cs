@@ -250,7 +250,7 @@ public class bs : Base
         StartCoroutine(Guard());
     }
     public float posy { set { pos = pos.SetY(value); } }
-    public Quaternion rot { get; set; }
+    public Quaternion rot { get { return transform.rotation; } set { transform.rotation = value; } }
     public static Ambient _Ambient => Find<Ambient>();
     public static bl_MiniMap _bl_MiniMap => Singleton<bl_MiniMap>.i ??= new bl_MiniMap();
     public static bool admin => settings.accessLevel == AccessLevel.Dev;

@@ -103,6 +103,13 @@ public class PlayerTests
         Input.axes.Clear();
         Base.lockCursor = false;
         Assert.Equal(85, System.Math.Abs(pl.mouse.y), 3);
+        // Turned right, W walks along the look direction.
+        pl.mouse = new Vector2(90, 0);
+        var x = pl.pos.x;
+        Engine.KeyDown(KeyCode.W);
+        Frames(30);
+        Engine.KeyUp(KeyCode.W);
+        Assert.True(pl.pos.x > x + 0.5f);
     }
 
     [Fact]
