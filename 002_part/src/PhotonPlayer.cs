@@ -11,12 +11,13 @@ public partial class PhotonPlayer
         return g == null ? 0 : (float)g.kills.count / Mathf.Max(1, g.deaths.count);
     }
     bool loaded;
-    // The first call loads the saved stats; later calls save them when asked.
-    public void UpdateValues(bool save = true)
+    // The local player's first call loads the saved stats; later calls save them.
+    public void UpdateValues(bool b = true)
     {
+        if (!IsLocal) return;
         if (!loaded && PlayerPrefs.HasKey("stats"))
             Serializer.FillObject(PlayerPrefs.GetString("stats"), statsHost);
-        else if (loaded && save)
+        else if (loaded)
             PlayerPrefs.SetString("stats", fastJSON.JSON.ToJSON(statsHost));
         loaded = true;
     }

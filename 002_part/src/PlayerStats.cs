@@ -11,5 +11,5 @@ public class PlayerStats
     public string clan;
     public string deviceId;
     public string email = "";
-    public string name;
+    public string name = "";
 }

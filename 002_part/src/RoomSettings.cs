@@ -22,7 +22,7 @@ public class RoomSettings
     [FieldAtrEnd]
     public int mpVersion;
     public int version;
-    public List<Bundle> assetBunddles = new List<Bundle>();
+    public List<Bundle> assetBunddles => map.assetBunddles;
     public List<MapStat> mapMods = new List<MapStat>();
     public MapOption mapOptions;
     public MapStat map = new MapStat();

@@ -182,7 +182,7 @@ public class LevelTests
         Engine.KeyDown(KeyCode.Space);
         Engine.RunFrame();
         Assert.Empty(LightmapSettings.lightmaps);
-        Assert.Equal(new[] { "ttn01" }, MapConfig.LoadWads("room"));
+        Assert.Equal(new[] { "ttn01" }, MapConfig.LoadWads("yard"));
 
         Set(null, typeof(Base), "mainSite", "file:///nonexistent/");
         new GameObject("BspTest2").AddComponent<BspTest>();

@@ -65,6 +65,10 @@ public class MenuTests
     public void Accounts()
     {
         Boot();
+        menu.ShowGuestWindow();
+        Frames(1);
+        Assert.True(Drawn("Button: Enter"));
+        GuiClasses.CloseWindow();
         menu.ShowRegisterWindow();
         Frames(1);
         Assert.True(Drawn("Label: invalid Email"));
@@ -97,8 +101,8 @@ public class MenuTests
         Assert.Equal(50, bs._PlayerStats.totalMoney);
         menu.ShowGuestWindow();
         Type("Nick", "guest");
-        Click("Enter");
-        Assert.Equal("guest", bs._PlayerStats.name);
+        Click("Enter", 70);
+        Assert.Contains("\"name\":\"guest\"", PlayerPrefs.GetString("stats"));
     }
 
     [Fact]
@@ -160,6 +164,9 @@ public class MenuTests
         ignored.Add(r.Name);
         Assert.False(menu.ValidateRoom(r));
         ignored.Clear();
+        r.sets.map.assetBunddles.Add(new Bundle { accesLevel = AccessLevel.Dev });
+        Assert.False(menu.ValidateRoom(r));
+        r.sets.map.assetBunddles.Clear();
         GuiClasses.CloseWindow();
         menu.SelectServerListWindow();
         Frames(70);

@@ -10,11 +10,12 @@ namespace bsp
     {
         public static VDFFile config;
 
-        // The wads a map needs are named by its worldspawn "wad" key; read from the site's copy of the map.
+        // The wads a map needs are named by its worldspawn "wad" key; read from the site's copy of the map under maps/.
         public static IEnumerable<string> LoadWads(string mapName)
         {
-            var path = new Uri(new Uri(Base.mainSite), "maps/" + mapName + ".bsp").LocalPath;
-            if (!File.Exists(path)) return new string[0];
+            var maps = new Uri(new Uri(Base.mainSite), "maps/").LocalPath;
+            var path = Directory.Exists(maps) ? Directory.GetFiles(maps, mapName + ".bsp", SearchOption.AllDirectories).FirstOrDefault() : null;
+            if (path == null) return new string[0];
             return (new BSPModel(File.ReadAllBytes(path)).Entities.ReadEntity()["wad"] ?? "")
                 .Split(';', StringSplitOptions.RemoveEmptyEntries)
                 .Select(a => Path.GetFileNameWithoutExtension(a.Replace('\\', '/')));
