@@ -51,10 +51,10 @@ public class Base : MonoBehaviour
     }
     public static IEnumerator AddMethodRepeat(float seconds, Action action)
     {
-        for (;;)
+        for (var end = Time.time + seconds; Time.time < end;)
         {
-            for (var end = Time.time + seconds; Time.time < end;) yield return null;
             action();
+            yield return null;
         }
     }
     public static string Concat(params object[] args)

@@ -16,26 +16,32 @@ public class bsNetwork : bs
     }
     public void CallRPC(Action rpc)
     {
+        rpcCount++;
         photonView.RPC(rpc.Method.Name, PhotonTargets.All);
     }
     public void CallRPC<T1, T2, T3, T4>(Action<T1, T2, T3, T4> rpc, T1 a1, T2 a2, T3 a3, T4 a4)
     {
+        rpcCount++;
         photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2, a3, a4);
     }
     public void CallRPC<T1, T2, T3>(Action<T1, T2, T3> rpc, T1 a1, T2 a2, T3 a3)
     {
+        rpcCount++;
         photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2, a3);
     }
     public void CallRPC<T1, T2>(Action<T1, T2> rpc, T1 a1, T2 a2)
     {
+        rpcCount++;
         photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2);
     }
     public void CallRPC<T1>(Action<T1> rpc, T1 a1)
     {
+        rpcCount++;
         photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1);
     }
     public void CallRPC2<T1, T2, T3>(Action<T1, T2, T3> rpc, PhotonPlayer target, T1 a1, T2 a2, T3 a3)
     {
+        rpcCount++;
         photonView.RPC(rpc.Method.Name, target, a1, a2, a3);
     }
     void OnPhotonPlayerConnected(PhotonPlayer photonPlayer)
@@ -44,7 +50,7 @@ public class bsNetwork : bs
     }
     public bool IsMine => owner == PhotonNetwork.player;
     public float messagePing => PhotonNetwork.GetPing() / 1000f;
-    public int viewId { get; set; }
+    public int viewId { get { return photonView.viewID; } set { photonView.viewID = value; } }
     public PhotonPlayer owner => PhotonNetwork.room?.players.Find(a => a.ID == photonView.ownerId) ?? PhotonNetwork.player;
     public PhotonView photonView => GetComponent<PhotonView>();
     public static int rpcCount { get; set; }

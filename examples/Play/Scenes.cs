@@ -135,11 +135,13 @@ static class Scenes
         });
         var prefab = PlayerPrefab(game);
         var pl = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+        pl.viewId = PhotonNetwork.AllocateViewID();
         pl.gameObject.SetActive(true);
         // A bot of the other team spawns itself on the next frame, then the player; a grenade of the player's lies by a glass in the zone's middle.
         var bot = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
         bot.Input2.bot = true;
         bot.team = TeamEnum.team2;
+        bot.viewId = PhotonNetwork.AllocateViewID();
         bot.gameObject.SetActive(true);
         bs._Loader.StartCoroutine2(Base.AddMethod(() => pl.RPCReset(true, pl.GetSpawnStartPos(pl.team).pos)));
         ((Glass)bs._LevelEditor.glassPrefab.Create(Vector3.right)).Load();

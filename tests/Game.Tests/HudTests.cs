@@ -17,7 +17,7 @@ public class HudTests
         var g = new GameObject();
         g.SetActive(false);
         g.AddComponent<CharacterController>();
-        g.AddComponent<PhotonView>();
+        g.AddComponent<PhotonView>().viewID = PhotonNetwork.AllocateViewID();
         var p = g.AddComponent<Player>();
         p.Input2 = g.AddComponent<Input2>();
         p.playerAudioSource = g.AddComponent<AudioSource>();
@@ -86,7 +86,7 @@ public class HudTests
         Frames(3);
         var s = h.centerText.text;
         Assert.Contains("25\nGame starts in 7\n", s);
-        Assert.Equal(s.IndexOf("hi"), s.LastIndexOf("hi"));
+        Assert.True(s.IndexOf("hi") >= 0 && s.IndexOf("hi") == s.LastIndexOf("hi"));
         Frames(70);
         Assert.StartsWith("Game starts in", h.centerText.text);
         Assert.DoesNotContain("hi", h.centerText.text);
@@ -116,10 +116,10 @@ public class HudTests
     public void GrenadeDamageFallsToHalfAtTheEdge()
     {
         var game = NewGame();
+        var mate = Pl(TeamEnum.team1, true);
         var thrower = Pl(TeamEnum.team1, true);
         var centre = Pl(TeamEnum.team2, true);
         var edge = Pl(TeamEnum.team2, true);
-        var mate = Pl(TeamEnum.team1, true);
         game.players = new List<Player> { thrower, centre, edge, mate };
         new GameObject().AddComponent<ObsCamera>().pl = mate;
         var l = new GameObject().AddComponent<L>();
@@ -143,6 +143,7 @@ public class HudTests
         Assert.False(b || glass.gameObject.activeInHierarchy);
         Assert.Empty(game.glasses);
         Assert.Equal(new[] { 70, 60, 80, 100 }, game.players.ConvertAll(p => (int)(float)p.life));
+        Assert.Same(thrower, typeof(Player).GetField("killedBy", Priv).GetValue(centre));
     }
 
     [Fact]

@@ -166,8 +166,9 @@ public class PlayerTests
         foreach (var (t, id) in new[] { (TeamEnum.team1, 2), (TeamEnum.team2, 3), (TeamEnum.team1, 1) })
         {
             var s = Go("spawn", null, false).AddComponent<Spawn>();
+            s.gameObject.AddComponent<PhotonView>();
             s.team = t; s.viewId = id; s.spawnTime = id;
-            s.spawn = new PosRot { pos = Vector3.up * id, team = t };
+            s.pos = Vector3.up * id;
             bs._Game.spawns.Add(s);
         }
         Assert.Equal(Vector3.up, a.GetSpawnStartPos(TeamEnum.team1).pos);
