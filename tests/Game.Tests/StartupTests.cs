@@ -48,6 +48,16 @@ public class StartupTests
         for (var i = 0; i < n; i++) Engine.RunFrame();
     }
 
+    // The update check reads device.updateFile on a worker thread: wait for it up to ten seconds.
+    static void UpdateChecked()
+    {
+        for (var t = DateTime.Now; DateTime.Now - t < TimeSpan.FromSeconds(10) && !Engine.log.ToArray().Any(a => a.Contains("no new update"));)
+        {
+            Frames(1);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
     [Fact]
     public void StartupReadsConfigAndSavesPlayDay()
     {
@@ -68,12 +78,7 @@ public class StartupTests
         Assert.Equal(new[] { "local-app-1", "local-app-2" }, Base.config.appIds);
         Assert.Equal(Loader.curDay, PlayerPrefs.GetInt("startDay"));
         Assert.Equal(1, PlayerPrefs.GetInt("playCountVer1"));
-        // The update check reads device.updateFile on a worker thread: wait for it up to ten seconds.
-        for (var t = DateTime.Now; DateTime.Now - t < TimeSpan.FromSeconds(10) && !Engine.log.ToArray().Any(a => a.Contains("no new update"));)
-        {
-            Frames(1);
-            System.Threading.Thread.Sleep(5);
-        }
+        UpdateChecked();
         Assert.DoesNotContain(Engine.log.ToArray(), a => a.StartsWith("Exception"));
         Assert.Contains("Log: no new update available 9 0", Engine.log.ToArray());
     }
@@ -119,6 +124,8 @@ public class StartupTests
     public void DebugKeyShowsOverlayAndConsoleMergesRepeats()
     {
         var l = Boot();
+        // With debug on, an update found later would be downloaded: let the check end first.
+        UpdateChecked();
         Engine.KeyDown(KeyCode.D);
         Frames(1);
         Assert.False(Base.settings.debug);
