@@ -44,6 +44,9 @@ public static class Engine
             Time.fixedTime += Time.fixedDeltaTime;
             Each(all, "FixedUpdate");
         }
+        // A scene's button is clicked by its object's name; the event system runs before the scripts' updates.
+        foreach (var b in objects.ToArray().SelectMany(g => g.comps).OfType<UI.Button>().Where(b => b.isActiveAndEnabled && clicks.Remove(b.name)).ToArray())
+            b.onClick.Invoke();
         Each(all, "Update");
         foreach (var b in all)
             if (b && b.gameObject.activeInHierarchy)
