@@ -116,7 +116,6 @@ public static class PhotonNetwork
 
     public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby) => Enter(roomName, roomOptions, true, false);
     public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby) => Enter(roomName, roomOptions, true, true);
-    public static bool JoinRoom(string roomName) => Enter(roomName, null, offline, true);
 
     static bool Enter(string name, RoomOptions o, bool create, bool join)
     {
@@ -227,8 +226,6 @@ public class PunRPC : System.Attribute
 public enum PhotonTargets
 {
     All,
-    Others,
-    MasterClient,
 }
 
 public class RoomOptions

@@ -6,7 +6,7 @@ namespace UnityEngine
     {
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Linear = 1 }
 
     public class AudioListener : Behaviour
     {

@@ -92,7 +92,7 @@ public static class Engine
     internal static void Step(MonoBehaviour b, Coroutine c)
     {
         c.frame = Time.frameCount;
-        if (c.wait is Coroutine n && !n.done || c.wait is WaitForSeconds && Time.time < c.until) return;
+        if (c.wait is Coroutine n && !n.done) return;
         try
         {
             if (!c.r.MoveNext())
@@ -110,7 +110,6 @@ public static class Engine
             return;
         }
         c.wait = c.r.Current is IEnumerator e2 ? b.StartCoroutine(e2) : c.r.Current;
-        if (c.wait is WaitForSeconds w) c.until = Time.time + w.s;
     }
 
     internal static object Send(Component c, string m, params object[] args)

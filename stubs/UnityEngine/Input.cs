@@ -69,11 +69,10 @@ namespace UnityEngine
         Mouse5 = 328,
     }
 
-    // The phone's on-screen keyboard: the start or a test types into the last opened one and closes it.
+    // The phone's on-screen keyboard.
     public class TouchScreenKeyboard
     {
-        public static TouchScreenKeyboard last;
-        public static TouchScreenKeyboard Open(string text) => last = new TouchScreenKeyboard { text = text };
+        public static TouchScreenKeyboard Open(string text) => new TouchScreenKeyboard { text = text };
         public bool done { get; set; }
         public bool wasCanceled { get; set; }
         public string text { get; set; }

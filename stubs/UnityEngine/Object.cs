@@ -53,13 +53,6 @@ public class Coroutine
     internal object wait;
     internal bool done;
     internal int frame;
-    internal float until;
-}
-
-public class WaitForSeconds
-{
-    internal float s;
-    public WaitForSeconds(float seconds) => s = seconds;
 }
 
 public class DefaultExecutionOrder : Attribute
@@ -115,7 +108,6 @@ public class GameObject : Object
         self = value;
         if (was != activeInHierarchy) Engine.Activate(this, value);
     }
-    public bool activeSelf => self;
     public bool activeInHierarchy => self && !destroyed && (tr.parent is null || tr.parent.go.activeInHierarchy);
     public Transform transform => tr;
 }

@@ -21,7 +21,6 @@ namespace WebApplication4
             this.site = Path.GetFullPath(site);
         }
 
-        // The game hashes a password as its client does, so a client's kept hash passes too.
         static PlayerStatsHost Copy(PlayerStatsHost a) => fastJSON.JSON.DeepCopy(a);
 
         string Write(string folder, string name, byte[] data)

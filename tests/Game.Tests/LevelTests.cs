@@ -114,7 +114,7 @@ public class LevelTests
         bs._Game.resourceBundles = new[] { new GameObject().AddComponent<ResourceBundle>() };
         bs._Game.resourceBundles[0].roots = new[] { root };
         Assert.Equal(inBundle, Resources2.Load2("p"));
-        Assert.True(inBundle.activeSelf);
+        Assert.True(inBundle.activeInHierarchy);
         Assert.Null(Resources2.Load2("q"));
         Assert.Contains("Error: q not found", Engine.log);
     }
