@@ -10,6 +10,7 @@ public class Game : bs
         waitPls = 0,
         PreMatch = 1,
         finnish = 2,
+        match = 3,
     }
 
     public Action playerCountChanged;
@@ -19,6 +20,7 @@ public class Game : bs
     public Bounds bounds;
     public Dictionary<int, PlayerSkin> playerSkins = new Dictionary<int, PlayerSkin>();
     public float matchTime;
+    public float preMatchLength = 10, matchLength = 300, finnishLength = 10;
     public Game.GameState gameState;
     public GameRes res;
     public List<BombPlace> BombPlace;
@@ -54,6 +56,35 @@ public class Game : bs
             players.Clear();
             players.AddRange(playersAll.Where(a => !a.spectator));
         };
+    }
+    // Waits for two players, counts the PreMatch down, plays the match, then counts down to the next round, which
+    // resets the players.
+    void Update()
+    {
+        matchTime = Mathf.Max(0, matchTime - Time.deltaTime);
+        if (players.Count < 2)
+            SetState(GameState.waitPls, 0);
+        else if (gameState == GameState.waitPls)
+            SetState(GameState.PreMatch, preMatchLength);
+        else if (matchTime == 0 && gameState == GameState.match)
+            SetState(GameState.finnish, finnishLength);
+        else if (matchTime == 0)
+        {
+            SetState(GameState.match, matchLength);
+            foreach (var p in players)
+                if (p.IsMine)
+                {
+                    p.RPCReset(false);
+                    p.RPCReset(true, p.GetSpawnStartPos(p.team).pos);
+                }
+        }
+    }
+    void SetState(GameState state, float time)
+    {
+        gameState = state;
+        matchTime = time;
+        preMatch = state == GameState.PreMatch;
+        started = state == GameState.match;
     }
     public void EmitParticles(Vector3 pos, Vector3 normal, Transform prefab, bool decal = false)
     {

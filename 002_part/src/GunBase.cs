@@ -61,6 +61,7 @@ public class GunBase : MonoBehaviour
         if (!haveGun)
             return;
         var drop = (WeaponShop)bs._LevelEditor.buyZonePrefab.Create(pl.pos, Quaternion.identity);
+        drop.Load();
         drop.infinite = drop.allWeapons = false;
         drop.deadPlayerDrop = true;
         drop.weapons[id] += info;

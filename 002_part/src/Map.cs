@@ -24,10 +24,11 @@ public class Map
     public string mapName => map.mapName;
     public string userName => map.userName;
 
-    // The menu's windows close as the game scene loads.
+    // The menu's windows close and the cursor locks for play as the game scene loads.
     public IEnumerator LoadingScreen()
     {
         GuiClasses.CloseWindow();
+        Base.lockCursor = true;
         bs.LoadScene(gameScene);
         yield return null;
     }

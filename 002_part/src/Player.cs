@@ -583,6 +583,7 @@ public class Player : bsNetwork, ISetLife, IOnTriggerEnter, IOnTriggerExit, IOnA
 
     public void RPCCreateDrop() {
         var buyZone = bs._LevelEditor.buyZonePrefab.Create(pos, Quaternion.identity, false, false, false) as WeaponShop;
+        buyZone.Load();
         buyZone.infinite = buyZone.allWeapons = false;
         buyZone.timeToBuy = 9999;
         buyZone.boundsTr.localScale *= 5;

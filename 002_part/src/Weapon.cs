@@ -4,10 +4,11 @@ public class Weapon : GunBase
 {
     public int bullets;
     public int totalBullets;
-    public int clipSize = 30, startBullets = 90;
+    public int clipSize = 30, startBullets = 90, damage = 20;
     public float reloadTime = 2, fireInterval = 0.1f;
     float lastShot;
-    // Each shot takes a bullet from the clip.
+    // Each shot takes a bullet from the clip and goes from the camera along the aim: the first collider it
+    // meets takes it, a player at the bone hit (the head from just under its eyes), a glass breaks, a wall stops it.
     public override void Update2()
     {
         base.Update2();
@@ -15,6 +16,13 @@ public class Weapon : GunBase
         {
             bullets--;
             lastShot = Time.time;
+            if (!pl.IsMine || !Physics.Raycast(pl.Cam.pos, pl.Cam.forward, out var hit, 1000, ~0) || !hit.transform)
+                return;
+            var p = hit.transform.GetComponentInParent<Player>();
+            if (p)
+                p.RPCAddLife(-damage, pl.viewId, id, hit.point.y > p.hpos.y - 0.25f ? HumanBodyBones.Head : HumanBodyBones.Hips);
+            else
+                hit.transform.GetComponentInParent<Glass>()?.SetLife(-damage, hit.point);
         }
     }
     public override void Reset()

@@ -2,6 +2,8 @@ using System;
 
 public class bsNetwork : bs
 {
+    // While a joining player is being synced, the calls go to that player only.
+    static PhotonPlayer joining;
     public virtual void Awake()
     {
     }
@@ -14,30 +16,33 @@ public class bsNetwork : bs
     public virtual void OnPlConnected(PhotonPlayer photonPlayer)
     {
     }
-    public void CallRPC(Action rpc)
+    void Send(string rpc, params object[] args)
     {
         rpcCount++;
-        photonView.RPC(rpc.Method.Name, PhotonTargets.All);
+        if (joining != null)
+            photonView.RPC(rpc, joining, args);
+        else
+            photonView.RPC(rpc, PhotonTargets.All, args);
+    }
+    public void CallRPC(Action rpc)
+    {
+        Send(rpc.Method.Name);
     }
     public void CallRPC<T1, T2, T3, T4>(Action<T1, T2, T3, T4> rpc, T1 a1, T2 a2, T3 a3, T4 a4)
     {
-        rpcCount++;
-        photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2, a3, a4);
+        Send(rpc.Method.Name, a1, a2, a3, a4);
     }
     public void CallRPC<T1, T2, T3>(Action<T1, T2, T3> rpc, T1 a1, T2 a2, T3 a3)
     {
-        rpcCount++;
-        photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2, a3);
+        Send(rpc.Method.Name, a1, a2, a3);
     }
     public void CallRPC<T1, T2>(Action<T1, T2> rpc, T1 a1, T2 a2)
     {
-        rpcCount++;
-        photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1, a2);
+        Send(rpc.Method.Name, a1, a2);
     }
     public void CallRPC<T1>(Action<T1> rpc, T1 a1)
     {
-        rpcCount++;
-        photonView.RPC(rpc.Method.Name, PhotonTargets.All, a1);
+        Send(rpc.Method.Name, a1);
     }
     public void CallRPC2<T1, T2, T3>(Action<T1, T2, T3> rpc, PhotonPlayer target, T1 a1, T2 a2, T3 a3)
     {
@@ -46,7 +51,15 @@ public class bsNetwork : bs
     }
     void OnPhotonPlayerConnected(PhotonPlayer photonPlayer)
     {
-        OnPlConnected(photonPlayer);
+        joining = photonPlayer;
+        try
+        {
+            OnPlConnected(photonPlayer);
+        }
+        finally
+        {
+            joining = null;
+        }
     }
     public bool IsMine => owner == PhotonNetwork.player;
     public float messagePing => PhotonNetwork.GetPing() / 1000f;

@@ -14,8 +14,17 @@ Scenes.Register(site);
 // The game scene needs the Loader that scene "1" starts and keeps, and a room as the menu sets it up.
 var game = args.FirstOrDefault() == Map.gameScene;
 if (args.Length == 0 || game) SceneManager.LoadScene("1");
-if (game) bs._Loader.InitRoom();
-if (args.Length > 0) SceneManager.LoadScene(args[0]);
+if (game)
+{
+    // Opened as a level opens it, its room hosted (offline, as the Host window's Start before a connection),
+    // with objects to try the jobs on.
+    bs._Loader.InitRoom();
+    bs._Loader.StartCoroutine(bs.room.Map.LoadingScreen());
+    PhotonNetwork.offlineMode = true;
+    bs._Loader.HostGameRoom();
+    Scenes.Trial();
+}
+else if (args.Length > 0) SceneManager.LoadScene(args[0]);
 var shown = 0;
 for (string line; (line = Console.ReadLine()) != null;)
 {
@@ -41,6 +50,18 @@ for (string line; (line = Console.ReadLine()) != null;)
             case "release":
                 Engine.KeyUp(Enum.Parse<KeyCode>(arg));
                 break;
+            case "mouse":
+                var delta = arg.Split(' ');
+                Input.axes["Mouse X"] = float.Parse(delta[0]);
+                Input.axes["Mouse Y"] = float.Parse(delta[1]);
+                Engine.RunFrame();
+                Input.axes.Clear();
+                break;
+            case "scroll":
+                Input.mouseScrollDelta = new Vector2(0, float.Parse(arg));
+                Engine.RunFrame();
+                Input.mouseScrollDelta = Vector2.zero;
+                break;
             case "type":
                 Engine.Type(arg.Replace("\\b", "\b").Replace("\\n", "\n"));
                 Engine.RunFrame();
@@ -54,7 +75,8 @@ for (string line; (line = Console.ReadLine()) != null;)
                 var name = words[0].Split('.');
                 var target = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).FirstOrDefault(a => a.GetType().Name == name[0]);
                 var method = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == name[1] && m.GetParameters().Length == words.Length - 1);
-                method?.Invoke(target, method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
+                if (method == null) Debug.LogError("no method " + words[0] + " with " + (words.Length - 1) + " arguments");
+                method?.Invoke(target, method.GetParameters().Select((p, i) => Arg(words[i + 1], p.ParameterType)).ToArray());
                 Engine.RunFrame();
                 break;
             case "file":
@@ -62,7 +84,10 @@ for (string line; (line = Console.ReadLine()) != null;)
                 break;
             case "join":
                 var join = arg.Split(' ', 2);
-                PhotonNetwork.JoinFakePlayer(join[0], join.Length > 1 ? join[1] : null);
+                // A room made for that player is set up as a host sets one up: a map of site/maps/ and a player limit.
+                var sets = new RoomSettings { map = bs.Proxy<WebApplication4.IController>.server.GetMaps(0, 0, (GameType)(-1), 0).First(m => m.uid.StartsWith("maps")) };
+                PhotonNetwork.JoinFakePlayer(join[0], join.Length > 1 ? join[1] : null, new RoomOptions
+                    { MaxPlayers = (byte)sets.maxPlayers, CustomRoomProperties = new() { ["sets"] = sets }, CustomRoomPropertiesForLobby = new[] { "sets" } });
                 Engine.RunFrame();
                 break;
             case "show":
@@ -84,4 +109,15 @@ for (string line; (line = Console.ReadLine()) != null;)
     {
         Debug.LogException(e is System.Reflection.TargetInvocationException t ? t.InnerException : e);
     }
+}
+
+// A word as a parameter's type: an enum's name, a comma-separated array, or what Convert takes.
+static object Arg(string word, Type type)
+{
+    if (type.IsEnum) return Enum.Parse(type, word);
+    if (!type.IsArray) return Convert.ChangeType(word, type);
+    var items = word.Split(',', StringSplitOptions.RemoveEmptyEntries);
+    var array = Array.CreateInstance(type.GetElementType(), items.Length);
+    for (var i = 0; i < items.Length; i++) array.SetValue(Arg(items[i], type.GetElementType()), i);
+    return array;
 }

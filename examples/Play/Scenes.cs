@@ -66,12 +66,15 @@ static class Scenes
     }
 
     // A level item prefab: inactive, networked, with its bounds.
-    static T Item<T>() where T : ItemBase => Make<T>(typeof(T).Name, i =>
+    static T Item<T>(System.Action<T> set = null) where T : ItemBase => Make<T>(typeof(T).Name, i =>
     {
         i.gameObject.AddComponent<PhotonView>();
         i.boundsTr = Go<Transform>("bounds", i.transform);
         i.light = i.gameObject.AddComponent<Light>();
+        set?.Invoke(i);
     }, false);
+
+    static void Solid(ItemBase i) => i.boundsTr.gameObject.AddComponent<BoxCollider>();
 
     static void Game()
     {
@@ -86,7 +89,9 @@ static class Scenes
         {
             s.gameObject.AddComponent<Animator>();
             s.AnimatorParameters = System.Array.ConvertAll(System.Enum.GetNames(typeof(AnimParams)), n => new AnimatorControllerParameter { name = n });
-            s.headTransform = s.transform;
+            s.headTransform = Go<Transform>("head", s.transform);
+            s.headTransform.localPosition = Vector3.up * 0.7f;
+            s.canCrouch = true;
             s.transformCache = s.gameObject.AddComponent<TransformCache>();
             s.transformCacheOutline = Go<TransformCache>("outline", s.transform);
             s.animWalkFactorCurve = s.animCrouchFactorCurve = AnimationCurve.Linear(0, 1, 1, 1);
@@ -99,8 +104,9 @@ static class Scenes
             g.res = new GameRes { skullIcon = "(skull)", headshotIcon = "(head)", BloodDecal = new GameObject("BloodDecal"), ExpDecal = new GameObject("ExpDecal"),
                 multiKillSounds = new[] { new AudioClip(), new AudioClip(), new AudioClip() }, SprayPrefab = new GameObject("Spray").AddComponent<TextMesh>().gameObject };
             g.bounds = new Bounds { size = new Vector3(100, 100, 100) };
+            g.gameObject.AddComponent<AudioSource>();
             g.playerSkins[0] = skin;
-            g.playerClasses = new[] { new PlayerClass { walkSpeed = 4, jump = 5, gravity = 1, q3Speed = 1, q3Decline = 0.9f, q3minVel = 0.01f, playerLife = 100, fallDamageFactor = 1,
+            g.playerClasses = new[] { new PlayerClass { EnableRun = true, walkSpeed = 4, jump = 5, gravity = 1, q3Speed = 1, q3Decline = 0.9f, q3minVel = 0.01f, playerLife = 100, fallDamageFactor = 1,
                 weightCurve = AnimationCurve.Linear(0, 1, 1, 1), weaponGroups = new[] {
                     new WeaponGroup { Group = WeaponGroupE.knife, keyCode = KeyCode.Alpha3 }, new WeaponGroup { Group = WeaponGroupE.primary, keyCode = KeyCode.Alpha1 },
                     new WeaponGroup { Group = WeaponGroupE.grenade, keyCode = KeyCode.Alpha4 } } } };
@@ -118,37 +124,59 @@ static class Scenes
         });
         Make<LevelEditor>("LevelEditor", le =>
         {
-            le.spawnCtPrefab = le.spawnTPrefab = Item<Spawn>();
+            le.spawnCtPrefab = Item<Spawn>(s => s.team = TeamEnum.team1);
+            le.spawnTPrefab = Item<Spawn>(s => s.team = TeamEnum.team2);
             le.ladderPrefab = Item<Ladder>();
             le.sunLightPrefab = Item<LightSun>();
             le.lightPrefab = Item<LightLamp>();
             le.buyZonePrefab = game.weaponShop;
             le.bombPlacePrefab = Item<BombPlace>();
             le.doorPrefab = Item<Door>();
-            le.glassPrefab = Item<Glass>();
-            le.wallPrefab = Item<Wall>();
+            le.glassPrefab = Item<Glass>(Solid);
+            le.wallPrefab = Item<Wall>(Solid);
         });
         Make<MiniMap>("MiniMap", m =>
         {
             m.cam = Go<Camera>("cam", Go<Transform>("camTr", m.transform));
             m.image = Go<Renderer>("image", m.transform);
         });
-        var prefab = PlayerPrefab(game);
-        var pl = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+        playerPrefab = PlayerPrefab(game);
+        var pl = Object.Instantiate(playerPrefab, Vector3.zero, Quaternion.identity);
         pl.viewId = PhotonNetwork.AllocateViewID();
         pl.gameObject.SetActive(true);
-        // A bot of the other team spawns itself on the next frame, then the player; a grenade of the player's lies by a glass in the zone's middle.
-        var bot = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+        // The player picks its team once in the room, after the level's items: the input that a team choice gives.
+        pl.StartCoroutine2(Base.AddMethod(() => PhotonNetwork.room != null, () => pl.RPCSetClass(0, pl.team)));
+    }
+    static Player playerPrefab;
+
+    // What the start adds to the game scene that it opens by name, to try the jobs on: a bot of the other team
+    // (it spawns itself), a glass and a wall, a live grenade of the player's by a prop, and the test behaviours.
+    public static void Trial()
+    {
+        var bot = Object.Instantiate(playerPrefab, Vector3.zero, Quaternion.identity);
         bot.Input2.bot = true;
         bot.team = TeamEnum.team2;
         bot.viewId = PhotonNetwork.AllocateViewID();
         bot.gameObject.SetActive(true);
-        bs._Loader.StartCoroutine2(Base.AddMethod(() => pl.RPCReset(true, pl.GetSpawnStartPos(pl.team).pos)));
         ((Glass)bs._LevelEditor.glassPrefab.Create(Vector3.right)).Load();
-        var g = Go<GrenadeBullet>("GrenadeBullet");
-        g.transform.position = Vector3.up * 0.5f;
-        g.explosion = Go<Transform>("explosion", g.transform);
-        typeof(GrenadeBullet).GetField("gun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(g, pl.gunsDict[2]);
+        var wall = bs._LevelEditor.wallPrefab.Create(new Vector3(0, 1.5f, 4));
+        wall.boundsTr.localScale = new Vector3(2, 3, 0.2f);
+        wall.Load();
+        var grenade = (Grenade)bs._Player.gunsDict[2];
+        var g = Object.Instantiate(grenade.bullet, Vector3.up * 0.5f, Quaternion.identity);
+        typeof(GrenadeBullet).GetField("gun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(g, grenade);
+        g.explosion.gameObject.AddComponent<AutoDestroy>().time = 1;
+        g.gameObject.SetActive(true);
+        var prop = Go<PhysicObject>("prop");
+        prop.transform.position = new Vector3(-2, 0.5f, 0);
+        prop.gameObject.AddComponent<Rigidbody>();
+        prop.gameObject.AddComponent<BoxCollider>();
+        Camera.main.gameObject.AddComponent<DrunkEffect>();
+        Make<GUIEffectPicker>("GUIEffectPicker", e => e.FX = new[] { g.explosion });
+        Go<WireCube>("WireCube");
+        Go<Test2>("Test2");
+        Go<Test4>("Test4");
+        Make<TestInstance>("TestInstance", t => t.gameObject.AddComponent<PhotonView>());
     }
 
     static Player PlayerPrefab(Game game) => Make<Player>("Player", pl =>
@@ -156,6 +184,7 @@ static class Scenes
         var go = pl.gameObject;
         go.AddComponent<PhotonView>().ownerId = PhotonNetwork.player.ID;
         go.AddComponent<CharacterController>();
+        go.layer = 8;
         go.AddComponent<TransformCache>();
         pl.team = TeamEnum.team1;
         pl.playerAudioSource = go.AddComponent<AudioSource>();
@@ -167,10 +196,16 @@ static class Scenes
         pl.playerClassPrefab = game.playerClasses[0];
         Gun<Knife>(pl, 0, WeaponGroupE.knife, 1);
         var w = Gun<Weapon>(pl, 1, WeaponGroupE.primary, 1);
+        w.weaponIcon = "(rifle)";
         w.scope = Go<Scope>("scope", w.transform);
         w.scope.scopeFov = 20;
         var g = Gun<Grenade>(pl, 2, WeaponGroupE.grenade, 2);
         g.range = 15; g.damage = 40; g.time = 5;
+        g.bullet = Make<GrenadeBullet>("GrenadeBullet", b =>
+        {
+            b.gameObject.AddComponent<Rigidbody>();
+            b.explosion = Go<Transform>("explosion", b.transform);
+        }, false);
         Gun<Armor>(pl, 3, WeaponGroupE.secondary, 1, false).life = 50;
         pl.c4 = Gun<C4>(pl, 4, WeaponGroupE.bomb, 0, false);
         Gun<Money>(pl, 5, WeaponGroupE.secondary, -1, false);

@@ -26,7 +26,19 @@ public enum ClientState
 
 public enum CloudRegionCode
 {
+    eu = 0,
+    us = 1,
+    asia = 2,
+    jp = 3,
     none = 4,
+    au = 5,
+    usw = 6,
+    sa = 7,
+    cae = 8,
+    kr = 9,
+    @in = 10,
+    ru = 11,
+    rue = 12,
 }
 
 public enum ConnectionState
@@ -160,10 +172,11 @@ public static class PhotonNetwork
     }
 
     // The start program's stand-in for a second client: a player joins the room this client is in, or
-    // the named room on the server (made, as that player's own room, when there is none).
-    public static void JoinFakePlayer(string name, string roomName = null)
+    // the named room on the server (made with the options, as that player's own room, when there is none).
+    public static void JoinFakePlayer(string name, string roomName = null, RoomOptions o = null)
     {
-        var r = roomName == null ? inRoom : rooms.GetValueOrDefault(roomName) ?? (rooms[roomName] = new RoomInfo(roomName) { Name = roomName, CustomProperties = new Hashtable() });
+        var r = roomName == null ? inRoom : rooms.GetValueOrDefault(roomName) ?? (rooms[roomName] = new RoomInfo(roomName)
+            { Name = roomName, MaxPlayers = o?.MaxPlayers ?? 0, CustomProperties = o?.CustomRoomProperties ?? new Hashtable(), lobbyProps = o?.CustomRoomPropertiesForLobby });
         if (r == null) throw new InvalidOperationException("not in a room");
         var p = new PhotonPlayer(false, ++lastId, name);
         r.players.Add(p);

@@ -8,9 +8,14 @@ public partial class PhotonView : Photon.MonoBehaviour
     public int ownerId;
     public int viewID { get; set; }
 
-    // Every target is this process: the [PunRPC] method of that name on this object's components runs here.
+    // The [PunRPC] method of that name on this object's components runs here for all, and for one player only on
+    // that player's side: a player that the start lets join has none, so that call is logged.
     public void RPC(string methodName, PhotonTargets target, params object[] parameters) => Call(methodName, parameters);
-    public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters) => Call(methodName, parameters);
+    public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
+    {
+        if (targetPlayer == PhotonNetwork.player) Call(methodName, parameters);
+        else Debug.Log("RPC " + methodName + " to " + targetPlayer.NickName);
+    }
 
     void Call(string name, object[] args)
     {

@@ -34,9 +34,16 @@ public static class Debug
     public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     public static void DrawRay(Vector3 start, Vector3 dir) { }
+    internal static List<Action> fromWorkers = new();
     static void Write(LogType t, object m, string st)
     {
         var s = m?.ToString() ?? "Null";
+        // A worker thread's message is handed on at the next frame, on the main thread, as Unity does.
+        if (Environment.CurrentManagedThreadId != Engine.mainThread)
+        {
+            lock (fromWorkers) fromWorkers.Add(() => Write(t, s, st));
+            return;
+        }
         Engine.log.Add(t + ": " + s + (t == LogType.Exception ? "\n" + st : ""));
         Application.Raise(s, st, t);
     }
@@ -78,7 +85,8 @@ public static class PlayerPrefs
             if (file != Engine.prefsFile)
             {
                 file = Engine.prefsFile;
-                d = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new();
+                var json = File.Exists(file) ? File.ReadAllText(file) : "";
+                d = json.Trim() != "" ? JsonSerializer.Deserialize<Dictionary<string, string>>(json) : new();
             }
             return d;
         }

@@ -19,10 +19,19 @@ public static class Engine
     internal static List<(Object o, float t)> dying = new();
     internal static List<string> clicks = new();
     internal static string typed, focus;
+    internal static int mainThread = Environment.CurrentManagedThreadId;
     static Dictionary<(Type, string), MethodInfo> methods = new();
 
     public static void RunFrame()
     {
+        mainThread = Environment.CurrentManagedThreadId;
+        Action[] logs;
+        lock (Debug.fromWorkers)
+        {
+            logs = Debug.fromWorkers.ToArray();
+            Debug.fromWorkers.Clear();
+        }
+        foreach (var l in logs) l();
         try
         {
             beforeFrame?.Invoke();
@@ -43,6 +52,7 @@ public static class Engine
         {
             Time.fixedTime += Time.fixedDeltaTime;
             Each(all, "FixedUpdate");
+            foreach (Rigidbody r in Object.FindObjectsOfType(typeof(Rigidbody))) r.Step();
         }
         // A scene's button is clicked by its object's name; the event system runs before the scripts' updates.
         foreach (var b in objects.ToArray().SelectMany(g => g.comps).OfType<UI.Button>().Where(b => b.isActiveAndEnabled && clicks.Remove(b.name)).ToArray())
@@ -59,6 +69,9 @@ public static class Engine
                 }
             }
         Each(all, "LateUpdate");
+        Each(all, "OnDrawGizmos");
+        foreach (var b in all)
+            if (b.isActiveAndEnabled && b.GetComponent<Camera>() is { enabled: true }) Send(b, "OnRenderImage", null, null);
         drawn.Clear();
         GUI.label = null;
         Event.current = new Event
@@ -172,6 +185,7 @@ public static class Engine
         Input.str = "";
         clicks.Clear();
         typed = focus = null;
+        mainThread = Environment.CurrentManagedThreadId;
         GUI.enabled = true;
         drawn.Clear();
         log.Clear();

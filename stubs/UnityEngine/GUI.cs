@@ -11,13 +11,24 @@ public static class GUI
         label = kind == "Label" ? text : null;
     }
     internal static bool Clicked(string text) => enabled && Engine.clicks.Remove(text);
+    internal static bool Focus(string name)
+    {
+        if (name != null && Engine.clicks.Remove(name)) Engine.focus = name;
+        return Engine.focus == name;
+    }
     public static bool Button(Rect position, string text)
     {
         Draw("Button", text);
         return Clicked(text);
     }
+    // Clicked by the label drawn before it ("Slider" when there is none), it takes the next typed number.
     public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
     {
+        if (Focus(label ?? "Slider") && float.TryParse(Engine.typed, out var typed))
+        {
+            value = typed;
+            Engine.typed = null;
+        }
         value = Mathf.Clamp(value, leftValue, rightValue);
         Draw("Slider", value.ToString());
         return value;
@@ -55,15 +66,18 @@ public static class GUILayout
     }
     public static GUILayoutOption Height(float height) => new();
     public static GUILayoutOption Width(float width) => new();
+    // Typed text goes on the end of the text; a backspace deletes its last character.
     public static string TextField(string text, params GUILayoutOption[] options)
     {
-        if (GUI.label != null && Engine.clicks.Remove(GUI.label)) Engine.focus = GUI.label;
-        if (Engine.typed != null && (Engine.focus == null || Engine.focus == GUI.label))
+        var focused = GUI.Focus(GUI.label);
+        if (Engine.typed != null && (Engine.focus == null || focused))
         {
-            text = Engine.typed;
+            foreach (var c in Engine.typed)
+                if (c == '\b') text = text[..System.Math.Max(0, text.Length - 1)];
+                else if (c != '\n') text += c;
             Engine.typed = null;
         }
-        if (Engine.focus == GUI.label) GUIUtility.focused = true;
+        if (focused) GUIUtility.focused = true;
         GUI.Draw("TextField", text);
         return text;
     }

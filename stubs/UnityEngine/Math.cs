@@ -11,6 +11,7 @@ public struct Bounds
         return p.x >= a.x && p.y >= a.y && p.z >= a.z && p.x <= b.x && p.y <= b.y && p.z <= b.z;
     }
     public Vector3 center { get; set; }
+    public Vector3 max => center + size * 0.5f;
     public Vector3 min => center - size * 0.5f;
     public Vector3 size { get; set; }
 }

@@ -70,6 +70,7 @@ public class GameObject : Object
     internal Transform tr;
     internal bool self = true, keep;
     internal string tag = "Untagged";
+    public int layer { get; set; }
     public GameObject() : this("New Game Object") { }
     public GameObject(string name)
     {
@@ -166,7 +167,7 @@ public class Object
     }
     static GameObject Clone(GameObject g, Dictionary<Object, Object> map)
     {
-        var n = new GameObject(g.name) { self = g.self, tag = g.tag };
+        var n = new GameObject(g.name) { self = g.self, tag = g.tag, layer = g.layer };
         map[g] = n;
         map[g.tr] = n.tr;
         n.tr.lp = g.tr.lp;

@@ -23,6 +23,8 @@ public class CharacterController : Collider
         return isGrounded ? CollisionFlags.Below : 0;
     }
     public bool isGrounded { get; private set; }
+    // the capsule's box, radius 0.5
+    public override Bounds bounds => new() { center = transform.position + center, size = new Vector3(1, height, 1) };
     public float height { get; set; } = 2;
     public Vector3 center { get; set; }
     public Vector3 velocity { get; private set; }
@@ -30,6 +32,8 @@ public class CharacterController : Collider
 
 public class Collider : Component
 {
+    // a unit box scaled by the transform
+    public virtual Bounds bounds => new() { center = transform.position, size = transform.lossyScale };
     public bool enabled { get; set; } = true;
     public bool isTrigger { get; set; }
 }
@@ -56,13 +60,35 @@ public class Physics
         Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
     public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) =>
         Raycast(origin, direction, out _, maxDistance, layerMask);
-    // The world's only collider is the floor at y = 0, hit from above
+    // The floor at y = 0, hit from above, and the enabled colliders of the layers in the mask by their bounds;
+    // a ray that starts inside a collider goes out through it
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
     {
         var d = direction.normalized;
         float dist = d.y < 0 && origin.y >= 0 ? origin.y / -d.y : float.PositiveInfinity;
-        hitInfo = dist <= maxDistance ? new RaycastHit { point = origin + d * dist, normal = Vector3.up } : default;
+        hitInfo = new RaycastHit { normal = Vector3.up };
+        foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
+        {
+            var b = c.bounds;
+            if (!c.enabled || c.isTrigger || (layerMask >> c.gameObject.layer & 1) == 0 || b.Contains(origin)) continue;
+            float far = dist, x = Enter(origin.x, d.x, b.min.x, b.max.x, ref far), y = Enter(origin.y, d.y, b.min.y, b.max.y, ref far),
+                z = Enter(origin.z, d.z, b.min.z, b.max.z, ref far), t = Mathf.Max(x, Mathf.Max(y, z));
+            if (t < 0 || t > far) continue;
+            dist = t;
+            hitInfo.transform = c.transform;
+            hitInfo.normal = t == x ? new Vector3(-MathF.Sign(d.x), 0, 0) : t == y ? new Vector3(0, -MathF.Sign(d.y), 0) : new Vector3(0, 0, -MathF.Sign(d.z));
+        }
+        hitInfo.point = origin + d * dist;
+        if (dist > maxDistance) hitInfo = default;
         return dist <= maxDistance;
+    }
+    // Where the ray enters the slab between lo and hi; far becomes where it leaves at the latest
+    static float Enter(float o, float v, float lo, float hi, ref float far)
+    {
+        float a = (lo - o) / v, b = (hi - o) / v;
+        if (v == 0) far = o < lo || o > hi ? -1 : far;
+        else far = Mathf.Min(far, Mathf.Max(a, b));
+        return v == 0 ? float.NegativeInfinity : Mathf.Min(a, b);
     }
     public static void SyncTransforms()
     {
@@ -72,6 +98,19 @@ public class Physics
 
 public class Rigidbody : Component
 {
+    // Falls under gravity until it lies on the floor
+    internal void Step()
+    {
+        if (isKinematic) return;
+        velocity += Physics.gravity * Time.fixedDeltaTime;
+        var p = position + velocity * Time.fixedDeltaTime;
+        if (p.y <= 0)
+        {
+            p.y = 0;
+            velocity = Vector3.zero;
+        }
+        position = p;
+    }
     public bool isKinematic { get; set; }
     public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
     public RigidbodyInterpolation interpolation { get; set; }

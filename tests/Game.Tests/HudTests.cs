@@ -14,7 +14,7 @@ public class HudTests
 
     static Player Pl(TeamEnum t, bool active = false)
     {
-        var g = new GameObject();
+        var g = new GameObject { layer = 8 };
         g.SetActive(false);
         g.AddComponent<CharacterController>();
         g.AddComponent<PhotonView>().viewID = PhotonNetwork.AllocateViewID();
@@ -80,6 +80,7 @@ public class HudTests
     {
         var h = NewHud();
         bs._Game.gameState = Game.GameState.PreMatch;
+        bs._Game.players.AddRange(new Player[2]);
         bs._Game.matchTime = 7.5f;
         h.CenterText("hi", 1);
         h.DamageDeal(10); h.DamageDeal(15);

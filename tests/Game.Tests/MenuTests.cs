@@ -77,7 +77,7 @@ public class MenuTests
         Type("Password", "secret1");
         Type("Repeat Password", "secret");
         Assert.True(Drawn("Label: passwords dont match"));
-        Type("Repeat Password", "secret1");
+        Type("Repeat Password", "1");
         Click("Register");
         menu.ShowRegisterWindow();
         Type("Repeat Password", "secret1");
@@ -100,7 +100,7 @@ public class MenuTests
         Assert.False(GuiClasses.win.active);
         Assert.Equal(50, bs._PlayerStats.totalMoney);
         menu.ShowGuestWindow();
-        Type("Nick", "guest");
+        Type("Nick", new string('\b', 30) + "guest");
         Click("Enter", 70);
         Assert.Contains("\"name\":\"guest\"", PlayerPrefs.GetString("stats"));
     }
@@ -112,7 +112,7 @@ public class MenuTests
         menu.ShowHostGameWindow();
         Click("Server Settings");
         Click("TeamDeathMatch");
-        Type("startMoney", "800");
+        Type("startMoney", "\b800");
         Assert.Equal(GameType.TeamDeathMatch, bs.roomSettings.gameType);
         Click("Back");
         Click("SelectMap");
@@ -133,7 +133,7 @@ public class MenuTests
         OpenFileDialog.path = data + "yard.unity3dBundle";
         Click("Load Bundle from file", 3);
         Assert.Equal("yard.unity3dBundle", bs.mapStats.assetBunddles.Single().name);
-        Type("RoomName", "arena");
+        Type("RoomName", new string('\b', 30) + "arena");
         PhotonNetwork.JoinFakePlayer("ann", "arena");
         bs._Loader.HostGameRoom();
         Frames(2);

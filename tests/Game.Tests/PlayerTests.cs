@@ -52,8 +52,9 @@ public class PlayerTests
         Engine.prefsFile = System.IO.Path.GetTempPath() + System.IO.Path.GetRandomFileName();
         bs.hostRoom = new RoomInfo("room");
         bs.roomSettings.gameType = type;
+        Go("main").AddComponent<Camera>().tag = "MainCamera";
         var game = Go("game").AddComponent<Game>();
-        game.res = new GameRes { skullIcon = "(skull)" };
+        game.res = new GameRes { skullIcon = "(skull)", headshotIcon = "(head)", BloodDecal = Go("blood"), ExpDecal = Go("decal") };
         game.bounds = new Bounds { size = new Vector3(1000, 1000, 1000) };
         Go("obs").AddComponent<ObsCamera>();
         Go("zone").AddComponent<Zone>();
@@ -128,9 +129,10 @@ public class PlayerTests
         var pl = Scene();
         pl.RPCAddLife(-40);
         Assert.Equal(60f, (float)pl.life);
-        Engine.SendToAll("OnPhotonPlayerConnected", PhotonNetwork.player);
-        Assert.Equal(100f, (float)pl.life);
-        Assert.Contains("Log: SetTeam team1", Engine.log);
+        // The sync goes to the joining player only.
+        Engine.SendToAll("OnPhotonPlayerConnected", new PhotonPlayer(false, 9, "bob"));
+        Assert.Equal(60f, (float)pl.life);
+        Assert.Contains("Log: RPC SetTeam to bob", Engine.log);
         // A remote copy more than 10 away snaps to the serialized position.
         var b = Make(TeamEnum.team2);
         b.pos = pl.pos + Vector3.right * 20;
@@ -260,5 +262,110 @@ public class PlayerTests
         Engine.KeyDown(KeyCode.T);
         Frames(1);
         Assert.Contains(Object.FindObjectsOfType(typeof(TextMesh)), t => ((TextMesh)t).text == "X");
+    }
+
+    static void Shoot(Player pl, float pitch)
+    {
+        pl.mouse = new Vector2(0, pitch);
+        Engine.KeyDown(KeyCode.Mouse0);
+        Frames(2);
+        Engine.KeyUp(KeyCode.Mouse0);
+        Frames(10);
+    }
+
+    [Fact]
+    public void Job17_ShotsHitHeadOrBodyBreakGlassAndStopAtWalls()
+    {
+        var pl = Scene();
+        var b = Make(TeamEnum.team2);
+        pl.viewId = 1; b.viewId = 2;
+        void Respawn(int life)
+        {
+            b.RPCReset(true, new Vector3(0, 1, 5), 0);
+            b.life = life;
+            bs._ObsCamera.ObserverPlayer(pl);
+        }
+        Respawn(100);
+        pl.RPCSelectGun(1);
+        Frames(10);
+        Shoot(pl, 0);
+        Assert.Equal(80f, (float)b.life);
+        Respawn(20);
+        Shoot(pl, 0);
+        Assert.True(b.dead && pl.Kills == 1);
+        Assert.Contains("(skull)(head)", hud.KillText.text);
+        Respawn(20);
+        Shoot(pl, -6);
+        Assert.Contains("(skull) ", hud.KillText.text);
+        Respawn(100);
+        var glass = Go("glass").AddComponent<Glass>();
+        bs._Game.glasses.Add(glass);
+        Go("box", glass.transform).AddComponent<BoxCollider>().transform.position = new Vector3(0, 1, 2);
+        Shoot(pl, 0);
+        Assert.True(b.life == 100 && bs._Game.glasses.Count == 0);
+        Go("wall").AddComponent<BoxCollider>().transform.position = new Vector3(0, 1, 2);
+        Shoot(pl, 0);
+        Assert.Equal(100f, (float)b.life);
+    }
+
+    [Fact]
+    public void GrenadeIsThrownFallsAndGoesOff()
+    {
+        var pl = Scene();
+        var g = Gun<Grenade>(pl, 3, WeaponGroupE.grenade, 2);
+        g.time = 2; g.range = 3; g.damage = 10;
+        g.Init();
+        g.Reset();
+        g.bullet = Go("b", null, false).AddComponent<GrenadeBullet>();
+        g.bullet.gameObject.AddComponent<Rigidbody>();
+        g.bullet.explosion = Go("e", g.bullet.transform).transform;
+        var foe = Make(TeamEnum.team2);
+        foe.RPCReset(true, new Vector3(0, 1, 5), 0);
+        bs._ObsCamera.ObserverPlayer(pl);
+        pl.RPCSelectGun(3);
+        Engine.KeyDown(KeyCode.Mouse0);
+        Frames(1);
+        var b = (GrenadeBullet)Assert.Single(Object.FindObjectsOfType(typeof(GrenadeBullet)));
+        Assert.True(g.count == 1 && b.range == 3);
+        Frames(60);
+        Assert.True(b.pos.y == 0 && b.pos.z > 2);
+        Frames(70);
+        Assert.False(b);
+        Assert.True(foe.life < 100 && pl.life == 100);
+    }
+
+    [Fact]
+    public void DroppedGunIsFoundAndPickedUp()
+    {
+        var pl = Scene();
+        bs._LevelEditor.buyZonePrefab.timeToBuy = 10;
+        pl.RPCSelectGun(1);
+        Engine.KeyDown(KeyCode.G);
+        Frames(1);
+        Assert.False(pl.gunsDict[1].haveGun);
+        pl.nearestWeaponShop.AutoBuyRandomWeapons();
+        Assert.True(pl.gunsDict[1].haveGun);
+    }
+
+    [Fact]
+    public void MatchWaitsCountsDownPlaysAndRestarts()
+    {
+        var pl = Scene();
+        pl.money = Gun<Money>(pl, 5, WeaponGroupE.secondary, 0);
+        var game = bs._Game;
+        game.preMatchLength = game.matchLength = game.finnishLength = 1;
+        bs.roomSettings.startMoney = 800;
+        Frames(2);
+        Assert.Equal(Game.GameState.waitPls, game.gameState);
+        Make(TeamEnum.team2);
+        Frames(2);
+        Assert.True(game.gameState == Game.GameState.PreMatch && game.preMatch && game.matchTime < 1);
+        Frames(70);
+        Assert.True(game.started && pl.money.count == 800);
+        pl.RPCDie();
+        Frames(70);
+        Assert.Equal(Game.GameState.finnish, game.gameState);
+        Frames(70);
+        Assert.True(game.started && pl.alive);
     }
 }
