@@ -231,8 +231,11 @@ public class HudTests
         Engine.Reset();
         new GameObject().AddComponent<VarParseGuiTest>().skin = new GUISkin();
         Frames(1);
-        Engine.Type("edited");
+        Engine.Click("life");
+        Engine.Type("7");
         Frames(3);
-        Assert.Contains("TextField: edited", Engine.drawn);
+        // user.life edited, users2's user and sub's source drawn through their fields, pos read-only
+        foreach (var d in new[] { "TextField: 7", "TextField: 30", "TextField: two", "Label: pos: {\"x\":0,\"y\":0,\"z\":0}" })
+            Assert.Contains(d, Engine.drawn);
     }
 }
