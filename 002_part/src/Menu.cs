@@ -138,7 +138,7 @@ public class Menu : bsNetwork
             {
                 loginPassword = HashPassword(loginPassword = password);
                 Proxy<IController>.Call(a => a.Login(new PlayerStatsLogin { email = email, password = password }), PlayerLogged,
-                    error => { ShowPopup(error.Message, Back); });
+                    error => { loginPassword = null; ShowPopup(error.Message, Back); });
 
                 ui.ShowPopup("Loading");
             }

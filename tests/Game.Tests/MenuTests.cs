@@ -90,11 +90,13 @@ public class MenuTests
         Frames(2);
         bs._PlayerStats.totalMoney = 0;
         menu.ShowLoginWindow();
+        Type("Password", "wrong12");
         Type("Email", "x@x.org");
         Click("Login");
         Assert.True(Drawn("Label: Unknown email x@x.org"));
         Click("OK");
         menu.ShowLoginWindow();
+        Type("Password", "secret1");
         Type("Email", "b@x.org");
         Click("Login");
         Assert.False(GuiClasses.win.active);
