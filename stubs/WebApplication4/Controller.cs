@@ -98,7 +98,8 @@ namespace WebApplication4
 
         public Bundle UploadBundle(Bundle bundle, object arg2, byte[] data)
         {
-            bundle.id = bundles.Count + 1;
+            // ids up to 100 are the game's default bundles (Loader.defaultBundles)
+            bundle.id = bundles.Count + 101;
             Write("bundles/bundle/" + bundle.id, bundle.name, data);
             bundles.Add(bundle);
             return bundle;
