@@ -24,11 +24,11 @@ public class Map
     public string mapName => map.mapName;
     public string userName => map.userName;
 
-    // The menu's windows close as the game scene loads.
+    // The menu's windows close as the game scene loads, once for a level: its mods load into the same scene.
     public IEnumerator LoadingScreen()
     {
         GuiClasses.CloseWindow();
-        bs.LoadScene(gameScene);
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != gameScene) bs.LoadScene(gameScene);
         yield return null;
     }
 
