@@ -1,10 +1,21 @@
 using System;
 using UnityEngine;
 
-public static class GLDebug
+// Runs the registered actions each frame before the other behaviours' updates.
+[DefaultExecutionOrder(-1000)]
+public class GLDebug : MonoBehaviour
 {
+    static GLDebug i;
+    Action preUpdate;
+
     public static void RegisterPreUpdate(Action preUpdate)
     {
-        Engine.beforeFrame += preUpdate;
+        if (!i) DontDestroyOnLoad(i = new GameObject("GLDebug").AddComponent<GLDebug>());
+        i.preUpdate += preUpdate;
+    }
+
+    void Update()
+    {
+        preUpdate();
     }
 }

@@ -19,25 +19,18 @@ public class bs : Base
         public static void Call<TR>(Expression<Func<T, TR>> call, Action<TR> onSuccess = null, Action<Exception> onError = null, object arg4 = null)
         {
             var f = call.Compile();
-            Action run = null;
-            run = () =>
+            _Loader.StartCoroutine(AddMethod(() =>
             {
-                Engine.beforeFrame -= run;
-                try
+                TR r;
+                try { r = f(server); }
+                catch (Exception e)
                 {
-                    TR r;
-                    try { r = f(server); }
-                    catch (Exception e)
-                    {
-                        if (onError == null) Debug.LogError(e.Message);
-                        else onError(e);
-                        return;
-                    }
-                    onSuccess?.Invoke(r);
+                    if (onError == null) Debug.LogError(e.Message);
+                    else onError(e);
+                    return;
                 }
-                catch (Exception e) { Debug.LogException(e); }
-            };
-            Engine.beforeFrame += run;
+                onSuccess?.Invoke(r);
+            }));
         }
         public static void Call2<TR>(Expression<Func<T, TR>> call, Action<TR> onSuccess, Action<Exception> onError, bool b) => Call(call, onSuccess, onError);
     }

@@ -82,7 +82,9 @@ public static class Engine
         Input.str = "";
     }
 
-    static List<MonoBehaviour> Live() => objects.ToArray().SelectMany(g => g.comps).OfType<MonoBehaviour>().ToList();
+    // Behaviours in creation order, after their classes' DefaultExecutionOrder.
+    static List<MonoBehaviour> Live() => objects.ToArray().SelectMany(g => g.comps).OfType<MonoBehaviour>()
+        .OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
 
     static void Each(List<MonoBehaviour> all, string m)
     {

@@ -57,7 +57,8 @@ public class Coroutine
 
 public class DefaultExecutionOrder : Attribute
 {
-    public DefaultExecutionOrder(int order) { }
+    public DefaultExecutionOrder(int order) => this.order = order;
+    public int order { get; }
 }
 
 public class ExecuteInEditMode : Attribute
