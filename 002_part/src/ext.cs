@@ -55,7 +55,7 @@ public static class ext
     }
     public static string Join(this IEnumerable<string> e, string separator)
     {
-        throw new NotImplementedException();
+        return string.Join(separator, e);
     }
     public static string Or(this string s, string other)
     {
