@@ -584,7 +584,7 @@ public class Loader : bsNetwork {
         if (dlg.Open()) {
             var map = new MapStat {sceneUrl = "file://" + dlg.file};
             bs.Proxy<IController>.Call<string>(x => x.UploadFile(Path.GetFileName(dlg.file), File.ReadAllBytes(dlg.file))
-                , s => { bs.roomSettings.map.sceneUrl = s; Debug.Log("Map url to " + s); }, null, null);
+                , s => { bs.roomSettings.map.sceneUrl = bs.roomSettings.map.uid = s; Debug.Log("Map url to " + s); }, null, null);
             uploadingMap = Web.lastWeb;
             map.mapName = Path.GetFileNameWithoutExtension(dlg.file);
             map.type = MapType.Guest;
