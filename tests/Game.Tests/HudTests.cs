@@ -238,4 +238,15 @@ public class HudTests
         foreach (var d in new[] { "TextField: 7", "TextField: 30", "TextField: two", "Label: pos: {\"x\":0,\"y\":0,\"z\":0}" })
             Assert.Contains(d, Engine.drawn);
     }
+
+    [Fact]
+    public void MemCheckWarnsOnGrowth()
+    {
+        Engine.Reset();
+        var m = new GameObject().AddComponent<MemCheck>();
+        typeof(MemCheck).GetField("lastCheck", Priv).SetValue(m, -9f);
+        typeof(MemCheck).GetField("oldMem", Priv).SetValue(m, -500f);
+        Frames(1);
+        Assert.Contains(Engine.log, a => a.StartsWith("Warning: Memory increased by"));
+    }
 }

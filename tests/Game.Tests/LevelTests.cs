@@ -77,9 +77,20 @@ public class LevelTests
         Assert.Single(bs._Game.BombPlace);
         Assert.Equal(Enumerable.Range(600, 15), items.Select(a => a.viewId));
         Assert.Contains(614, PhotonNetwork.manuallyAllocatedViewIds);
-        var door = items.OfType<Door>().First();
-        Assert.Equal(bs._LevelEditor.level[6], Assert.Single(door.sceneMeshes).Value);
-        Assert.Equal("door1", door.targetName);
+        var doors = items.OfType<Door>().ToArray();
+        Assert.Equal(bs._LevelEditor.level[6], Assert.Single(doors[0].sceneMeshes).Value);
+        Assert.Equal("door1", doors[0].targetName);
+        Assert.Equal(64 * 0.03f - 4 * 0.0254f, doors[0].move.x, 3);
+        Assert.Equal(new Vector3(0, 90, 0), doors[1].rotate);
+        Assert.Equal("door1", doors[1].target);
+        var walls = items.OfType<Wall>().ToDictionary(a => a.name);
+        Assert.True(walls["func_illusionary"].noColliders);
+        Assert.False(walls["func_wall"].noColliders);
+        Assert.True(walls["worldspawn"].isStatic);
+        Assert.Equal(-1, bs._Game.weaponShop.timeToBuy);
+        Assert.Equal(50, items.OfType<Glass>().Single().lifeDef);
+        Assert.Contains("Welcome to the test room\n", bs.mapStats.description);
+        Assert.NotNull(items.OfType<Ladder>().Single().boundsTr.GetComponent<BoxCollider>());
     }
 
     // NoDetail: networked objects and the camera go, the scene is reloaded, the ambient's info built; no faces or items.
@@ -117,24 +128,6 @@ public class LevelTests
         Assert.True(inBundle.activeInHierarchy);
         Assert.Null(Resources2.Load2("q"));
         Assert.Contains("Error: q not found", Engine.log);
-    }
-
-    [Fact]
-    public void ParseBspClassnameRules()
-    {
-        var items = LoadRoom();
-        var doors = items.OfType<Door>().ToArray();
-        Assert.Equal(64 * 0.03f - 4 * 0.0254f, doors[0].move.x, 3);
-        Assert.Equal(new Vector3(0, 90, 0), doors[1].rotate);
-        Assert.Equal("door1", doors[1].target);
-        var walls = items.OfType<Wall>().ToDictionary(a => a.name);
-        Assert.True(walls["func_illusionary"].noColliders);
-        Assert.False(walls["func_wall"].noColliders);
-        Assert.True(walls["worldspawn"].isStatic);
-        Assert.Equal(-1, bs._Game.weaponShop.timeToBuy);
-        Assert.Equal(50, items.OfType<Glass>().Single().lifeDef);
-        Assert.Contains("Welcome to the test room\n", bs.mapStats.description);
-        Assert.NotNull(items.OfType<Ladder>().Single().boundsTr.GetComponent<BoxCollider>());
     }
 
     [Fact]

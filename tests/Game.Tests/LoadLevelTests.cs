@@ -9,13 +9,13 @@ using Xunit;
 [Collection("engine")]
 public class LoadLevelTests
 {
-    // Loader.LoadLevel(true) as the menu's Start: the map uploaded and loaded into items, the room hosted; an error pops up and leads back to scene "1".
+    // Loader.LoadLevel(true) as the menu's Start: the map uploaded and loaded into items with its mod's, the room hosted; an error pops up and leads back to scene "1".
     [Fact]
     public void LoadLevelHostsMapOrPopsUpError()
     {
         Engine.Reset();
         var site = Directory.CreateTempSubdirectory().FullName + "/";
-        foreach (var f in new[] { "maps/room.bsp", "wad/ttn01.wad", "android/sounds.zip" })
+        foreach (var f in new[] { "maps/room.bsp", "maps/DeathMatch/yard.bsp", "wad/ttn01.wad", "android/sounds.zip" })
         {
             Directory.CreateDirectory(Path.GetDirectoryName(site + f));
             File.Copy(Path.Combine(AppContext.BaseDirectory, "../../../../../site/", f), site + f);
@@ -33,11 +33,12 @@ public class LoadLevelTests
         loader.InitRoom();
         GuiClasses.ShowWindow(() => { });
         bs.roomSettings.map = new MapStat { mapName = "room", uid = "maps/room.bsp", sceneUrl = site + "maps/room.bsp" };
+        bs.roomSettings.mapMods.Add(new MapStat { mapName = "yard", uid = "y", sceneUrl = site + "maps/DeathMatch/yard.bsp" });
         loader.LoadLevel(true);
         for (var i = 0; i < 20; i++) Engine.RunFrame();
-        Assert.Equal(15, bs._Game.objectItems.Count);
+        Assert.Equal(22, bs._Game.objectItems.Count);
         Assert.Single(Directory.GetFiles(site + "uploads/bsp"));
-        Assert.NotNull(PhotonNetwork.room);
+        Assert.Equal(bs.roomSettings.maxPlayers, PhotonNetwork.room.MaxPlayers);
         Assert.False(GuiClasses.win.active);
         bs.roomSettings.map.uid = null;
         loader.LoadLevel(true);

@@ -69,6 +69,8 @@ public class PlayerTests
         Go("le").AddComponent<LevelEditor>().buyZonePrefab = shop;
         var skin = Go("skin").AddComponent<PlayerSkin>();
         skin.gameObject.AddComponent<Animator>();
+        skin.gameObject.AddComponent<PhotonView>();
+        skin.gameObject.AddComponent<AnimatorSync>();
         skin.AnimatorParameters = System.Array.ConvertAll(System.Enum.GetNames(typeof(AnimParams)), n => new AnimatorControllerParameter { name = n });
         skin.headTransform = skin.transform;
         skin.transformCache = skin.gameObject.AddComponent<TransformCache>();
@@ -131,6 +133,7 @@ public class PlayerTests
         Engine.SendToAll("OnPhotonPlayerConnected", PhotonNetwork.player);
         Assert.Equal(100f, (float)pl.life);
         Assert.Contains("Log: SetTeam team1", Engine.log);
+        Assert.Contains("Log: messagePing0", Engine.log); // AnimatorSync's state reached the joiner
         // A remote copy more than 10 away snaps to the serialized position.
         var b = Make(TeamEnum.team2);
         b.pos = pl.pos + Vector3.right * 20;
