@@ -24,12 +24,13 @@ public class Map
     public string mapName => map.mapName;
     public string userName => map.userName;
 
-    // The menu's windows close and the cursor locks for play as the game scene loads.
+    // The menu's windows close and the cursor locks for play as the game scene loads, once for a level: its mods
+    // load into the same scene.
     public IEnumerator LoadingScreen()
     {
         GuiClasses.CloseWindow();
         Base.lockCursor = true;
-        bs.LoadScene(gameScene);
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != gameScene) bs.LoadScene(gameScene);
         yield return null;
     }
 

@@ -90,11 +90,13 @@ public class MenuTests
         Frames(2);
         bs._PlayerStats.totalMoney = 0;
         menu.ShowLoginWindow();
+        Type("Password", "x");
         Type("Email", "x@x.org");
         Click("Login");
         Assert.True(Drawn("Label: Unknown email x@x.org"));
         Click("OK");
         menu.ShowLoginWindow();
+        Type("Password", "\b");
         Type("Email", "b@x.org");
         Click("Login");
         Assert.False(GuiClasses.win.active);

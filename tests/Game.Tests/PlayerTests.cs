@@ -70,6 +70,8 @@ public class PlayerTests
         Go("le").AddComponent<LevelEditor>().buyZonePrefab = shop;
         var skin = Go("skin").AddComponent<PlayerSkin>();
         skin.gameObject.AddComponent<Animator>();
+        skin.gameObject.AddComponent<PhotonView>();
+        skin.gameObject.AddComponent<AnimatorSync>();
         skin.AnimatorParameters = System.Array.ConvertAll(System.Enum.GetNames(typeof(AnimParams)), n => new AnimatorControllerParameter { name = n });
         skin.headTransform = skin.transform;
         skin.transformCache = skin.gameObject.AddComponent<TransformCache>();
@@ -133,6 +135,7 @@ public class PlayerTests
         Engine.SendToAll("OnPhotonPlayerConnected", new PhotonPlayer(false, 9, "bob"));
         Assert.Equal(60f, (float)pl.life);
         Assert.Contains("Log: RPC SetTeam to bob", Engine.log);
+        Assert.Contains("Log: RPC SyncAnim to bob", Engine.log);
         // A remote copy more than 10 away snaps to the serialized position.
         var b = Make(TeamEnum.team2);
         b.pos = pl.pos + Vector3.right * 20;
