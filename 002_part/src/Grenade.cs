@@ -11,8 +11,9 @@ public class Grenade : GunBase
     // Mouse0 throws one from the camera along the aim; it goes off after time.
     public override void Update2()
     {
+        var was = isShooting;
         base.Update2();
-        if (!pl.InputGetKeyDown(KeyCode.Mouse0) || count <= 0)
+        if (!isShooting || was || count <= 0)
             return;
         count--;
         var b = Instantiate(bullet, pl.Cam.pos, pl.Cam.rot);

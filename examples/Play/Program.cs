@@ -85,7 +85,7 @@ for (string line; (line = Console.ReadLine()) != null;)
             case "join":
                 var join = arg.Split(' ', 2);
                 // A room made for that player is set up as a host sets one up: a map of site/maps/ and a player limit.
-                var sets = new RoomSettings { map = bs.Proxy<WebApplication4.IController>.server.GetMaps(0, 0, (GameType)(-1), 0).First(m => m.uid.StartsWith("maps")) };
+                var sets = new RoomSettings { map = bs.Proxy<WebApplication4.IController>.server.GetMaps(WebApplication4.OrderBy.Date, 0, (GameType)(-1), AccessLevel.Dev).First(m => m.uid.StartsWith("maps")) };
                 PhotonNetwork.JoinFakePlayer(join[0], join.Length > 1 ? join[1] : null, new RoomOptions
                     { MaxPlayers = (byte)sets.maxPlayers, CustomRoomProperties = new() { ["sets"] = sets }, CustomRoomPropertiesForLobby = new[] { "sets" } });
                 Engine.RunFrame();

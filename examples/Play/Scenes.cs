@@ -165,7 +165,8 @@ static class Scenes
         var grenade = (Grenade)bs._Player.gunsDict[2];
         var g = Object.Instantiate(grenade.bullet, Vector3.up * 0.5f, Quaternion.identity);
         typeof(GrenadeBullet).GetField("gun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(g, grenade);
-        g.explosion.gameObject.AddComponent<AutoDestroy>().time = 1;
+        // the explosion goes a second after the 5 s fuse
+        g.explosion.gameObject.AddComponent<AutoDestroy>().time = 6;
         g.gameObject.SetActive(true);
         var prop = Go<PhysicObject>("prop");
         prop.transform.position = new Vector3(-2, 0.5f, 0);

@@ -14,6 +14,7 @@ public class LoadLevelTests
     public void LoadLevelHostsMapOrPopsUpError()
     {
         Engine.Reset();
+        Base.lockCursor = false;
         var site = Directory.CreateTempSubdirectory().FullName + "/";
         foreach (var f in new[] { "maps/room.bsp", "maps/DeathMatch/yard.bsp", "wad/ttn01.wad", "android/sounds.zip" })
         {
@@ -39,7 +40,7 @@ public class LoadLevelTests
         Assert.Equal(22, bs._Game.objectItems.Count);
         Assert.Single(Directory.GetFiles(site + "uploads/bsp"));
         Assert.Equal(bs.roomSettings.maxPlayers, PhotonNetwork.room.MaxPlayers);
-        Assert.False(GuiClasses.win.active);
+        Assert.True(!GuiClasses.win.active && Base.lockCursor);
         bs.roomSettings.map.uid = null;
         loader.LoadLevel(true);
         Assert.Equal("bspId is null in " + site + "maps/room.bsp", loader.LastError);

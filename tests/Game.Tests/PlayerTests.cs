@@ -327,7 +327,7 @@ public class PlayerTests
         bs._ObsCamera.ObserverPlayer(pl);
         pl.RPCSelectGun(3);
         Engine.KeyDown(KeyCode.Mouse0);
-        Frames(1);
+        Frames(2);
         var b = (GrenadeBullet)Assert.Single(Object.FindObjectsOfType(typeof(GrenadeBullet)));
         Assert.True(g.count == 1 && b.range == 3);
         Frames(60);
