@@ -63,6 +63,7 @@ public class GunBase : MonoBehaviour
         var drop = (WeaponShop)bs._LevelEditor.buyZonePrefab.Create(pl.pos, Quaternion.identity);
         drop.Load();
         drop.infinite = drop.allWeapons = false;
+        drop.timeToBuy = 9999;
         drop.deadPlayerDrop = true;
         drop.weapons[id] += info;
         drop.Sync();

@@ -74,7 +74,12 @@ static class Scenes
         set?.Invoke(i);
     }, false);
 
-    static void Solid(ItemBase i) => i.boundsTr.gameObject.AddComponent<BoxCollider>();
+    // A collider the size of the item's model (none without one).
+    static void Solid(ItemBase i)
+    {
+        i.boundsTr.localScale = Vector3.zero;
+        i.boundsTr.gameObject.AddComponent<BoxCollider>();
+    }
 
     static void Game()
     {
@@ -158,10 +163,12 @@ static class Scenes
         bot.team = TeamEnum.team2;
         bot.viewId = PhotonNetwork.AllocateViewID();
         bot.gameObject.SetActive(true);
-        ((Glass)bs._LevelEditor.glassPrefab.Create(Vector3.right)).Load();
-        var wall = bs._LevelEditor.wallPrefab.Create(new Vector3(0, 1.5f, 4));
-        wall.boundsTr.localScale = new Vector3(2, 3, 0.2f);
-        wall.Load();
+        foreach (var (item, at) in new[] { (bs._LevelEditor.glassPrefab, new Vector3(1, 1, 0)), (bs._LevelEditor.wallPrefab, new Vector3(0, 1.5f, 4)) })
+        {
+            var i = item.Create(at);
+            i.boundsTr.localScale = new Vector3(2, 3, 0.2f);
+            i.Load();
+        }
         var grenade = (Grenade)bs._Player.gunsDict[2];
         var g = Object.Instantiate(grenade.bullet, Vector3.up * 0.5f, Quaternion.identity);
         typeof(GrenadeBullet).GetField("gun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(g, grenade);

@@ -341,7 +341,6 @@ public class PlayerTests
     public void DroppedGunIsFoundAndPickedUp()
     {
         var pl = Scene();
-        bs._LevelEditor.buyZonePrefab.timeToBuy = 10;
         pl.RPCSelectGun(1);
         Engine.KeyDown(KeyCode.G);
         Frames(1);
