@@ -147,7 +147,7 @@ public static class PhotonNetwork
             }
             if (r == null)
             {
-                r = new RoomInfo(name) { Name = name, MaxPlayers = (byte)(o?.MaxPlayers ?? 0), CustomProperties = o?.CustomRoomProperties ?? new Hashtable(), lobbyProps = o?.CustomRoomPropertiesForLobby };
+                r = NewRoom(name, o);
                 if (!offline) rooms[name] = r;
                 Engine.SendToAll("OnCreatedRoom");
             }
@@ -158,6 +158,9 @@ public static class PhotonNetwork
         });
         return true;
     }
+
+    static RoomInfo NewRoom(string name, RoomOptions o) => new RoomInfo(name)
+        { Name = name, MaxPlayers = o?.MaxPlayers ?? 0, CustomProperties = o?.CustomRoomProperties ?? new Hashtable(), lobbyProps = o?.CustomRoomPropertiesForLobby };
 
     public static bool LeaveRoom()
     {
@@ -175,8 +178,7 @@ public static class PhotonNetwork
     // the named room on the server (made with the options, as that player's own room, when there is none).
     public static void JoinFakePlayer(string name, string roomName = null, RoomOptions o = null)
     {
-        var r = roomName == null ? inRoom : rooms.GetValueOrDefault(roomName) ?? (rooms[roomName] = new RoomInfo(roomName)
-            { Name = roomName, MaxPlayers = o?.MaxPlayers ?? 0, CustomProperties = o?.CustomRoomProperties ?? new Hashtable(), lobbyProps = o?.CustomRoomPropertiesForLobby });
+        var r = roomName == null ? inRoom : rooms.GetValueOrDefault(roomName) ?? (rooms[roomName] = NewRoom(roomName, o));
         if (r == null) throw new InvalidOperationException("not in a room");
         var p = new PhotonPlayer(false, ++lastId, name);
         r.players.Add(p);
