@@ -9,7 +9,7 @@ public class GUIEffectPicker : MonoBehaviour {
 		
 		for (int i = 0; i < FX.Length; i++){
 			if (GUI.Button(new Rect(120 * i, 0, 120, 80), FX[i].gameObject.name)){
-
+				Instantiate(FX[i], FX[i].position, FX[i].rotation);
 			}
 		}
 

@@ -71,7 +71,7 @@ public class Game : bs
         else if (matchTime == 0)
         {
             SetState(GameState.match, matchLength);
-            foreach (var p in players)
+            foreach (var p in players.OrderBy(a => a == _Player))
                 if (p.IsMine)
                 {
                     p.RPCReset(false);

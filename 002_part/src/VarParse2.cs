@@ -57,7 +57,7 @@ public class VarParse2
         }
         else if (t == typeof(string))
             v = GuiClasses.TextField(n, (string)v);
-        else if (!atr.recursive || t.IsValueType || v == null)
+        else if (!atr.recursive || t.IsValueType)
         {
             var s = GuiClasses.TextField(n, JsonSerializer.Serialize(v, t, Serializer.options));
             try { v = JsonSerializer.Deserialize(s, t, Serializer.options); }
@@ -69,10 +69,10 @@ public class VarParse2
             var items = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(SubsetList<>) ? ((Delegate)t.GetField("source").GetValue(v)).DynamicInvoke() : v;
             if (items is IDictionary dict)
                 foreach (var k in dict.Keys.Cast<object>().ToList())
-                    dict[k] = Draw(k.ToString(), dict[k]?.GetType() ?? typeof(object), dict[k], atr);
+                    dict[k] = Draw(k.ToString(), dict[k].GetType(), dict[k], atr);
             else if (items is IList l)
                 for (int i = 0; i < l.Count; i++)
-                    l[i] = Draw(i.ToString(), l[i]?.GetType() ?? typeof(object), l[i], atr);
+                    l[i] = Draw(i.ToString(), l[i].GetType(), l[i], atr);
             else
                 foreach (var (f, a) in Marked(t, atr))
                     f.SetValue(v, Draw(f.Name, f.FieldType, f.GetValue(v), a));

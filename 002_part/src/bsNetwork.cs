@@ -52,14 +52,8 @@ public class bsNetwork : bs
     void OnPhotonPlayerConnected(PhotonPlayer photonPlayer)
     {
         joining = photonPlayer;
-        try
-        {
-            OnPlConnected(photonPlayer);
-        }
-        finally
-        {
-            joining = null;
-        }
+        OnPlConnected(photonPlayer);
+        joining = null;
     }
     public bool IsMine => owner == PhotonNetwork.player;
     public float messagePing => PhotonNetwork.GetPing() / 1000f;

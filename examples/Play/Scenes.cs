@@ -155,7 +155,8 @@ static class Scenes
     static Player playerPrefab;
 
     // What the start adds to the game scene that it opens by name, to try the jobs on: a bot of the other team
-    // (it spawns itself), a glass and a wall, a live grenade of the player's by a prop, and the test behaviours.
+    // (it spawns itself), a glass and a wall, a prop for a thrown grenade to push, the effect picker with the grenade's
+    // explosion, and the test behaviours.
     public static void Trial()
     {
         var bot = Object.Instantiate(playerPrefab, Vector3.zero, Quaternion.identity);
@@ -169,18 +170,12 @@ static class Scenes
             i.boundsTr.localScale = new Vector3(2, 3, 0.2f);
             i.Load();
         }
-        var grenade = (Grenade)bs._Player.gunsDict[2];
-        var g = Object.Instantiate(grenade.bullet, Vector3.up * 0.5f, Quaternion.identity);
-        typeof(GrenadeBullet).GetField("gun", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(g, grenade);
-        // the explosion goes a second after the 5 s fuse
-        g.explosion.gameObject.AddComponent<AutoDestroy>().time = 6;
-        g.gameObject.SetActive(true);
         var prop = Go<PhysicObject>("prop");
         prop.transform.position = new Vector3(-2, 0.5f, 0);
         prop.gameObject.AddComponent<Rigidbody>();
         prop.gameObject.AddComponent<BoxCollider>();
         Camera.main.gameObject.AddComponent<DrunkEffect>();
-        Make<GUIEffectPicker>("GUIEffectPicker", e => e.FX = new[] { g.explosion });
+        Make<GUIEffectPicker>("GUIEffectPicker", e => e.FX = new[] { ((Grenade)bs._Player.gunsDict[2]).bullet.explosion });
         Go<WireCube>("WireCube");
         Go<Test2>("Test2");
         Go<Test4>("Test4");
@@ -212,7 +207,7 @@ static class Scenes
         g.bullet = Make<GrenadeBullet>("GrenadeBullet", b =>
         {
             b.gameObject.AddComponent<Rigidbody>();
-            b.explosion = Go<Transform>("explosion", b.transform);
+            b.explosion = Go<Renderer>("explosion", b.transform).transform;
         }, false);
         Gun<Armor>(pl, 3, WeaponGroupE.secondary, 1, false).life = 50;
         pl.c4 = Gun<C4>(pl, 4, WeaponGroupE.bomb, 0, false);

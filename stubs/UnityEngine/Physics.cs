@@ -40,7 +40,7 @@ public class Collider : Component
 
 public class Collision
 {
-    // filled by whoever reports the hit (the floor-only world reports none)
+    // filled by whoever reports the hit (the physics here reports none)
     public Rigidbody rigidbody { get; set; }
     public Vector3 relativeVelocity { get; set; }
 }

@@ -188,13 +188,15 @@ public class HudTests
     public void Job19_DemoPieces()
     {
         NewGame();
-        new GameObject().AddComponent<GUIEffectPicker>().FX = new[] { new GameObject("boom").transform };
+        new GameObject().AddComponent<GUIEffectPicker>().FX = new[] { new GameObject("boom").AddComponent<Renderer>().transform };
         var t2 = new GameObject().AddComponent<Test2>();
         var pv = t2.gameObject.AddComponent<PhotonView>();
         t2.gameObject.AddComponent<TestInstance>();
         Time.timeScale = 20;
-        Frames(2);
-        Assert.True(Engine.drawn.Contains("Button: boom") && Time.timeScale == 15);
+        Frames(1);
+        Engine.Click("boom");
+        Frames(1);
+        Assert.True(Engine.drawn.Contains("Button: boom") && Time.timeScale == 15 && Object.FindObjectsOfType(typeof(Renderer)).Length == 2);
         Engine.Click("useNull");
         Frames(3);
         Assert.Null(((List<Transform>)typeof(Test2).GetField("trs", Priv).GetValue(t2))[0].parent);
@@ -230,13 +232,20 @@ public class HudTests
     public void SettingsPanelEditsPersistAcrossFrames()
     {
         Engine.Reset();
-        new GameObject().AddComponent<VarParseGuiTest>().skin = new GUISkin();
-        Frames(1);
-        Engine.Click("life");
-        Engine.Type("7");
-        Frames(3);
-        // user.life edited, users2's user and sub's source drawn through their fields, pos read-only
-        foreach (var d in new[] { "TextField: 7", "TextField: 30", "TextField: two", "Label: pos: {\"x\":0,\"y\":0,\"z\":0}" })
+        var t = new GameObject().AddComponent<VarParseGuiTest>();
+        t.skin = new GUISkin();
+        // a nested field is focused by its label, as the start's click does, then typed into
+        foreach (var (label, text) in new[] { ("life", "7"), ("0", "9") })
+        {
+            Engine.Click(label);
+            Frames(1);
+            Engine.Type(text);
+            Frames(2);
+        }
+        // user.life and intlist[0] edited, users2's user and sub's source drawn through their fields, pos read-only
+        var s = (VarParseGuiTest.Session)typeof(VarParse2).GetField("target", Priv).GetValue(t.test);
+        Assert.Equal((57f, 19), (s.user.life, s.intlist[0]));
+        foreach (var d in new[] { "TextField: 30", "TextField: two", "Label: pos: {\"x\":0,\"y\":0,\"z\":0}" })
             Assert.Contains(d, Engine.drawn);
     }
 

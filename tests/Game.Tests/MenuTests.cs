@@ -126,6 +126,7 @@ public class MenuTests
         Click("SelectMap");
         Click("Load Map from file", 3);
         Assert.Equal(site + "/uploads/maps/room.bsp", bs.mapStats.sceneUrl);
+        Assert.Equal(bs.mapStats.sceneUrl, bs.mapStats.uid);
         Click("Browse Bundles");
         OpenFileDialog.path = data + "props.unity3dBundle";
         Click("Load Bundle from file");

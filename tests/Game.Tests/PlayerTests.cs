@@ -277,7 +277,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job17_ShotsHitHeadOrBodyBreakGlassAndStopAtWalls()
+    public void Job15_ShotsHitHeadOrBodyBreakGlassAndStopAtWalls()
     {
         var pl = Scene();
         var b = Make(TeamEnum.team2);
@@ -359,7 +359,11 @@ public class PlayerTests
         bs.roomSettings.startMoney = 800;
         Frames(2);
         Assert.Equal(Game.GameState.waitPls, game.gameState);
-        Make(TeamEnum.team2);
+        // a bot of the local player's, as the start makes one: a round start leaves the camera on the player
+        var bot = Make(TeamEnum.team2, false);
+        bot.Input2.bot = true;
+        bot.money = Gun<Money>(bot, 5, WeaponGroupE.secondary, 0);
+        bot.gameObject.SetActive(true);
         Frames(2);
         Assert.True(game.gameState == Game.GameState.PreMatch && game.preMatch && game.matchTime < 1);
         Frames(70);
@@ -368,6 +372,6 @@ public class PlayerTests
         Frames(70);
         Assert.Equal(Game.GameState.finnish, game.gameState);
         Frames(70);
-        Assert.True(game.started && pl.alive);
+        Assert.True(game.started && pl.alive && bs._ObsPlayer == pl);
     }
 }
