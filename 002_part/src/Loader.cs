@@ -50,13 +50,14 @@ public class Loader : bsNetwork {
     {
         client = new WebClient();
         var uri = new Uri(bs.settings.config.device.updateFile + "?r" + Random.value);
-        client.OpenReadAsync(uri);
         client.OpenReadCompleted += Client_OpenReadCompleted;
+        client.OpenReadAsync(uri);
         while (client.IsBusy) yield return null;
         var contentLength = Convert.ToInt32(client.ResponseHeaders["Content-Length"]);
         if (curSize == contentLength || (curSize == 0 && !Base.isDebug))
         {
             Debug.Log("no new update available " + contentLength + " " + curSize);
+            curSize = contentLength;
             yield break;
         }
         curSize = contentLength;
@@ -249,7 +250,7 @@ public class Loader : bsNetwork {
         try {
             var bundle2 = new Bundle();
             bundle = AssetBundle.LoadFromFile(file);
-            if (bundle.GetAllScenePaths().Length == 0) throw new AccessViolationException("scenes not found ");
+            if (bundle == null || bundle.GetAllScenePaths().Length == 0) throw new AccessViolationException("scenes not found ");
             if (bs._Game != null) LoadSceneAssetBundle(bundle.GetAllScenePaths().FirstOrDefault());
             bundle2.name = Path.GetFileName(file);
             bundle2.userName = bs._playerName;
@@ -495,7 +496,7 @@ public class Loader : bsNetwork {
                         dd.Add(scene, new Link(null, () => LoadSceneAssetBundle(scene)));
 
                 if (bs.settings.serverDownloadBsp)
-                    dd.Add(fileName,
+                    dd.Add(stat.sceneUrl,
                         bs.StartDownload2(stat.sceneUrl, x => File.WriteAllBytes(fileName, x.bytes)
                             , isCached: isLocalUrl));
                 if (bs.settings.localServer) return;

@@ -129,7 +129,7 @@ public class Menu : bsNetwork
         {
             SetupWindow("Login", 300, 200);
 
-            var password = userSettings.password = HashPassword(userSettings.password) == loginPassword ? loginPassword : TextField("Password", userSettings.password);
+            var password = userSettings.password = HashPassword(userSettings.password) == loginPassword ? userSettings.password : TextField("Password", userSettings.password);
             email = TextField("Email", email);
 
             var valid = email.Contains("@") && !email.Contains(" ") && email.Length >= 3 && password.Length >= 6;
@@ -328,7 +328,7 @@ public class Menu : bsNetwork
                         if (Button("Remove"))
                             bs._PlayerStats.friends.Remove(a);
 
-                        if (ButtonValidate("Join Game", a.frinendInfo != null && a.frinendInfo.IsInRoom))
+                        if (ButtonValidate("Join Game", a.frinendInfo != null && a.frinendInfo.IsInRoom && PhotonNetwork.GetRoomList().Any(r => r.Name == a.frinendInfo.Room)))
                             JoinRoom(PhotonNetwork.GetRoomList().FirstOrDefault(r => r.Name == a.frinendInfo.Room));
                     });
                 }

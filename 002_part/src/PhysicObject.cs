@@ -33,14 +33,10 @@ public class PhysicObject : Base
 
     public void Reset2()
     {
-        // A zero position is treated as never captured, so only the physics flags are restored.
-        if(pos != Vector3.zero)
-        {
-            rigidbody.velocity = Vector3.zero;
-            rigidbody.angularVelocity = Vector3.zero;
-            transform.position = pos;
-            transform.rotation = rot;
-        }
+        rigidbody.velocity = Vector3.zero;
+        rigidbody.angularVelocity = Vector3.zero;
+        transform.position = pos;
+        transform.rotation = rot;
         collider.isTrigger = !breakable;
         rigidbody.isKinematic = true;
     }

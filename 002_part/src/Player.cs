@@ -647,7 +647,6 @@ public class Player : bsNetwork, ISetLife, IOnTriggerEnter, IOnTriggerExit, IOnA
                 bs._Hud.CenterText("Draw");
             if (observing)
                 bs._ObsCamera.ObserverPlayer(killedBy);
-            killedBy.lastTimeKill = Time.time;
             if (killedBy.IsMine) {
                 if (killedBy.IsEnemy(this))
                 {
@@ -655,11 +654,12 @@ public class Player : bsNetwork, ISetLife, IOnTriggerEnter, IOnTriggerExit, IOnA
                         killedBy.CallRPC(killedBy.SetZombieKills, killedBy.ZombieKills + 1);
                     else
                         killedBy.CallRPC(killedBy.SetKills, killedBy.Kills + 1);
+                    bs._Game.RpcAddTeamScore((Team)killedBy.team, 1);
                 }
-                bs._Game.RpcAddTeamScore((Team)team, 1);
             }
             if (killedBy.observing)
                 MultiKillSound();
+            killedBy.lastTimeKill = Time.time;
             if (isHeead) {
                 bs.PlayOneShot(playerClassPrefab.headShootSound, pos);
                 if (killedBy.observing || observing)
@@ -968,7 +968,7 @@ public class Player : bsNetwork, ISetLife, IOnTriggerEnter, IOnTriggerExit, IOnA
             inputVel += Vector3.left * (!running ? 0.7f : crouchSpeedFactor);
         if (InputGetKey(KeyCode.D))
             inputVel += Vector3.right * (!running ? 0.7f : crouchSpeedFactor);
-        return inputVel.normalized;
+        return inputVel.magnitude > 1 ? inputVel.normalized : inputVel;
     }
     void UpdateAimBot() {
         if (Time.time - HitTime < 0)
@@ -980,8 +980,8 @@ public class Player : bsNetwork, ISetLife, IOnTriggerEnter, IOnTriggerExit, IOnA
             if (AimBotenemy != null) {
                 var qua = Quaternion.LookRotation(AimBotenemy.hpos - Camera.main.transform.position).eulerAngles;
                 var inputDir = new Vector2(Mathf.DeltaAngle(rotation.x, qua.x), Mathf.DeltaAngle(rotation.y, qua.y));
-                var y = inputDir.y * Mathf.Min(0.04f, Time.deltaTime) * ((float)bs.roomSettings.autoAimX * 2) / Mathf.Max(15, (pos - AimBotenemy.pos).x) * 10;
-                var x = inputDir.x * Mathf.Min(0.04f, Time.deltaTime) * ((float)bs.roomSettings.autoAimY * 2) / Mathf.Max(15, (pos - AimBotenemy.pos).y) * 10;
+                var y = inputDir.y * Mathf.Min(0.04f, Time.deltaTime) * ((float)bs.roomSettings.autoAimX * 2) / Mathf.Max(15, (pos - AimBotenemy.pos).magnitude) * 10;
+                var x = inputDir.x * Mathf.Min(0.04f, Time.deltaTime) * ((float)bs.roomSettings.autoAimY * 2) / Mathf.Max(15, (pos - AimBotenemy.pos).magnitude) * 10;
                 inputDir = new Vector3(x, y);
                 mouse += inputDir;
             }
@@ -1084,7 +1084,7 @@ public class Player : bsNetwork, ISetLife, IOnTriggerEnter, IOnTriggerExit, IOnA
                     bs._ObsCamera.PlayDamageAnim();
                 }
                 if (v < -0.6f)
-                    legHitTime = Time.time + 0.2f * skin.hitSlowDown;
+                    legHitTime = Mathf.Max(legHitTime, Time.time + 0.2f * skin.hitSlowDown);
             }
         }
     }
@@ -1151,8 +1151,10 @@ public class Player : bsNetwork, ISetLife, IOnTriggerEnter, IOnTriggerExit, IOnA
         for (int i = castsStack.Count - 1; i >= 0; i--)
         {
             var a = castsStack[i];
-            if (a.time < 0)
+            if (a.time < 0) {
                 castsStack.RemoveAt(i);
+                continue;
+            }
             if (i == castsStack.Count - 1 || a.medkit is Vodka) {
                 a.time -= Time.deltaTime;
                 a.medkit.UpdateEffect();

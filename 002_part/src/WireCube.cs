@@ -13,10 +13,13 @@ public class WireCube : bs
     //UNITY_EDITORでしか使えないスクリプトをコンストラクタに書くとエラー。
     void Awake()
     {
-        // Creates the mesh only once, since each CreatePrimitive call also adds a cube object to
-        // the scene.
+        // CreatePrimitive also adds a cube object to the scene: only its mesh is kept.
         if (!cube)
-            cube = GameObject.CreatePrimitive(PrimitiveType.Cube).GetComponent<MeshFilter>().sharedMesh;
+        {
+            var primitive = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            cube = primitive.GetComponent<MeshFilter>().sharedMesh;
+            DestroyImmediate(primitive);
+        }
     }
     void OnDrawGizmos()
     {

@@ -129,8 +129,7 @@ public class bs : Base
     }
     public static string HashPassword(string password)
     {
-        return password.Length == 32 && System.Linq.Enumerable.All(password, Uri.IsHexDigit) ? password
-            : Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(password)));
+        return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(password)));
     }
     public static T InstanciateAndParent<T>(T prefab, Transform parent, bool worldPositionStays) where T : UnityEngine.Object
     {

@@ -188,6 +188,8 @@ public class HudTests
     public void Job19_DemoPieces()
     {
         NewGame();
+        new GameObject().AddComponent<WireCube>();
+        Assert.Empty(Object.FindObjectsOfType(typeof(MeshFilter)));
         new GameObject().AddComponent<GUIEffectPicker>().FX = new[] { new GameObject("boom").AddComponent<Renderer>().transform };
         var t2 = new GameObject().AddComponent<Test2>();
         var pv = t2.gameObject.AddComponent<PhotonView>();

@@ -35,9 +35,13 @@ public class LoadLevelTests
         GuiClasses.ShowWindow(() => { });
         bs.roomSettings.map = new MapStat { mapName = "room", uid = "maps/room.bsp", sceneUrl = site + "maps/room.bsp" };
         bs.roomSettings.mapMods.Add(new MapStat { mapName = "yard", uid = "y", sceneUrl = site + "maps/DeathMatch/yard.bsp" });
+        File.Delete("room.bsp.mp3");
+        bs.settings.isServer = bs.settings.serverDownloadBsp = true;
         loader.LoadLevel(true);
         for (var i = 0; i < 20; i++) Engine.RunFrame();
         Assert.Equal(22, bs._Game.objectItems.Count);
+        Assert.True(File.Exists("room.bsp.mp3"));
+        bs.settings.isServer = false;
         Assert.Single(Directory.GetFiles(site + "uploads/bsp"));
         Assert.Equal(bs.roomSettings.maxPlayers, PhotonNetwork.room.MaxPlayers);
         Assert.True(!GuiClasses.win.active && Base.lockCursor);

@@ -101,6 +101,11 @@ public class MenuTests
         Click("Login");
         Assert.False(GuiClasses.win.active);
         Assert.Equal(50, bs._PlayerStats.totalMoney);
+        // a remembered password logs in again
+        menu.ShowLoginWindow();
+        Type("Email", "b@x.org");
+        Click("Login");
+        Assert.False(GuiClasses.win.active);
         menu.ShowGuestWindow();
         Type("Nick", new string('\b', 30) + "guest");
         Click("Enter", 70);
@@ -154,6 +159,10 @@ public class MenuTests
         menu.MultiplayerWindow();
         Frames(2);
         Assert.Equal("ann", bs._PlayerStats.friends[0].frinendInfo.Room);
+        bs._PlayerStats.friends[0].frinendInfo.Room = "private";
+        Click("ann");
+        Click("Join Game");
+        Assert.DoesNotContain(Engine.log, a => a.StartsWith("Exception"));
         bs._Loader.HostGameRoom();
         Frames(2);
         menu.OnReceivedRoomListUpdate();

@@ -54,7 +54,8 @@ public class PlayerTests
         bs.roomSettings.gameType = type;
         Go("main").AddComponent<Camera>().tag = "MainCamera";
         var game = Go("game").AddComponent<Game>();
-        game.res = new GameRes { skullIcon = "(skull)", headshotIcon = "(head)", BloodDecal = Go("blood"), ExpDecal = Go("decal") };
+        game.gameObject.AddComponent<AudioSource>();
+        game.res = new GameRes { skullIcon = "(skull)", headshotIcon = "(head)", multiKillSounds = new AudioClip[2], BloodDecal = Go("blood"), ExpDecal = Go("decal") };
         game.bounds = new Bounds { size = new Vector3(1000, 1000, 1000) };
         Go("obs").AddComponent<ObsCamera>();
         Go("zone").AddComponent<Zone>();
@@ -113,6 +114,13 @@ public class PlayerTests
         Frames(30);
         Engine.KeyUp(KeyCode.W);
         Assert.True(pl.pos.x > x + 0.5f);
+        // S walks back at 0.7 of W's speed on the ground (3 in 30 frames)
+        Frames(60);
+        x = pl.pos.x;
+        Engine.KeyDown(KeyCode.S);
+        Frames(30);
+        Engine.KeyUp(KeyCode.S);
+        Assert.InRange(x - pl.pos.x, 1.8f, 2.4f);
     }
 
     [Fact]
@@ -289,17 +297,21 @@ public class PlayerTests
             bs._ObsCamera.ObserverPlayer(pl);
         }
         Respawn(100);
+        var score = ((Team)TeamEnum.team1).score;
         pl.RPCSelectGun(1);
         Frames(10);
         Shoot(pl, 0);
         Assert.Equal(80f, (float)b.life);
         Respawn(20);
         Shoot(pl, 0);
-        Assert.True(b.dead && pl.Kills == 1);
+        Assert.True(b.dead && pl.Kills == 1 && ((Team)TeamEnum.team1).score == score + 1);
         Assert.Contains("(skull)(head)", hud.KillText.text);
+        // a kill more than 2 s after the last is no multikill
+        Frames(130);
         Respawn(20);
         Shoot(pl, -6);
         Assert.Contains("(skull) ", hud.KillText.text);
+        Assert.Equal(1, typeof(Player).GetField("multikill", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(pl));
         Respawn(100);
         var glass = Go("glass").AddComponent<Glass>();
         bs._Game.glasses.Add(glass);

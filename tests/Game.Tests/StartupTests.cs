@@ -81,6 +81,7 @@ public class StartupTests
         UpdateChecked();
         Assert.DoesNotContain(Engine.log.ToArray(), a => a.StartsWith("Exception"));
         Assert.Contains("Log: no new update available 9 0", Engine.log.ToArray());
+        Assert.Equal(9, PlayerPrefs.GetInt("update3"));
     }
 
     [Fact]
