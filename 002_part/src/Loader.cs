@@ -53,6 +53,7 @@ public class Loader : bsNetwork {
         client.OpenReadCompleted += Client_OpenReadCompleted;
         client.OpenReadAsync(uri);
         while (client.IsBusy) yield return null;
+        if (client.ResponseHeaders == null) yield break;
         var contentLength = Convert.ToInt32(client.ResponseHeaders["Content-Length"]);
         if (curSize == contentLength || (curSize == 0 && !Base.isDebug))
         {

@@ -16,13 +16,13 @@ public class StartupTests
     }
 
     // Scene "1" as the start builds it: Settings, then Loader with Input2, log text and console.
-    static Loader Boot(int version = 1, Action prefs = null, bool methodLog = false)
+    static Loader Boot(int version = 1, Action prefs = null, bool methodLog = false, string site = null)
     {
         Engine.Reset();
         Engine.prefsFile = Path.GetTempFileName();
         File.WriteAllText(Engine.prefsFile, "{}");
         prefs?.Invoke();
-        Base.mainSite = Site();
+        Base.mainSite = site ?? Site();
         Loader l = null;
         Engine.scenes["1"] = () =>
         {
@@ -49,9 +49,9 @@ public class StartupTests
     }
 
     // The update check reads device.updateFile on a worker thread: wait for it up to ten seconds.
-    static void UpdateChecked()
+    static void UpdateChecked(string text = "no new update")
     {
-        for (var t = DateTime.Now; DateTime.Now - t < TimeSpan.FromSeconds(10) && !Engine.log.ToArray().Any(a => a.Contains("no new update"));)
+        for (var t = DateTime.Now; DateTime.Now - t < TimeSpan.FromSeconds(10) && !Engine.log.ToArray().Any(a => a.Contains(text));)
         {
             Frames(1);
             System.Threading.Thread.Sleep(5);
@@ -82,6 +82,14 @@ public class StartupTests
         Assert.DoesNotContain(Engine.log.ToArray(), a => a.StartsWith("Exception"));
         Assert.Contains("Log: no new update available 9 0", Engine.log.ToArray());
         Assert.Equal(9, PlayerPrefs.GetInt("update3"));
+        // A site with no update file: the check ends without an exception.
+        var d = Directory.CreateTempSubdirectory().FullName;
+        File.Copy(new Uri(Site() + "dead cop.json").LocalPath, Path.Combine(d, "dead cop.json"));
+        Boot(site: new Uri(d + "/").AbsoluteUri);
+        UpdateChecked("update check");
+        Frames(2);
+        Assert.Contains(Engine.log.ToArray(), a => a.StartsWith("Log: update check System.Net.WebException"));
+        Assert.DoesNotContain(Engine.log.ToArray(), a => a.StartsWith("Exception"));
     }
 
     [Fact]
